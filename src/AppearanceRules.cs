@@ -1,0 +1,71 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlatformPlacementRule
+{
+	public InfiniteObject platform;
+	public bool canSpawn;
+	int platformIndex;
+	public PlatformPlacementRule(InfiniteObject p, bool c)
+	{
+		platform = p;
+		canSpawn = c;
+	}
+	/// <summary>
+	/// Records the index only when the object is this rule's platform, and reports whether it
+	/// matched.
+	/// </summary>
+	public bool assignIndexToObject (InfiniteObject infiniteObject, int index) {
+		if (infiniteObject == platform) {
+            platformIndex = index;
+            return true;
+		}
+        return false;
+	}
+	
+	/// <summary>
+	/// With canSpawn true, spawning is allowed only on that platform. With false, it is allowed
+	/// everywhere except there.
+	/// </summary>
+	public bool canSpawnObject(int index)
+	{
+		if (index == platformIndex) {
+			return canSpawn;
+		}
+		return !canSpawn;
+	}
+}
+public class CollidableAppearanceRules : AppearanceRules {
+	public System.Collections.Generic.List<PlatformPlacementRule>  avoidPlatforms;
+
+	public override void assignIndexToObject (InfiniteObject infiniteObject, int index)
+	{
+		base.assignIndexToObject (infiniteObject, index);
+		for (int i = 0; i < avoidPlatforms.Count; i++) {
+			// Stops at the first rule that claims the object, so it receives one index.
+			if (avoidPlatforms [i].assignIndexToObject (infiniteObject, index)) {
+				break;
+			}
+		}
+    }
+	public override bool canSpawnObject(float distance, ObjectSpawnData spawnData)
+	{
+		if (!base.canSpawnObject (distance, spawnData)) {
+			return false;
+		}
+        for (int i = 0; i < avoidPlatforms.Count; i++)
+        {
+            // Every rule must allow the last spawned platform.
+            if (!avoidPlatforms[i].canSpawnObject(infiniteObjectHistory.getLastLocalIndex(ObjectType.Platform)))
+            {
+                return false;
+            }
+        }
+        // The spawn slots must share at least one bit with this object's slot mask.
+        if ((spawnData.slotPositions & (thisInfiniteObject as CollidableObject).getSlotPositionsMask()) == 0)
+        {
+            return false;
+        }
+		return true;
+	}
+}

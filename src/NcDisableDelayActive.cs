@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Nature/Effect/Util/Disable Delay Active")]
+public class NcDisableDelayActive : MonoBehaviour
+{
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections;
+
+public class RankBack : MonoBehaviour
+{
+    public chartsGrooveListener cgListener;
+
+    IEnumerator OnClick()
+    {
+        UIFadeManager uifManager = GetComponent<UIFadeManager>();
+
+        uifManager.btnClicked();
+
+        while (uifManager.isFading) yield return null;
+
+        cgListener.ChartsOut();
+
+        // Clears the click owner so other buttons respond again.
+        MenuClick.mClick = null;
+
+        // Removing the collider stops a second click.
+        Destroy(collider);
+    }
+}

@@ -207,7 +207,7 @@ public class AITemplate : MonoBehaviour {
 
     protected void OnTriggerEnter(Collider other) {
         autoEscapeListener pEscape = other.GetComponent<autoEscapeListener>();
-        if (pEscape && pEscape.atAction == AtWhichAction.JumpAction) {
+        if (pEscape && pEscape.atAction == autoAction.ActionJump) {
             Jump();
         }
 

@@ -1,5 +1,27 @@
 using UnityEngine;
 
+/// <summary>
+/// Decides whether this object may be spawned. The generator gives every prefab its index among
+/// the prefabs of its type through assignIndexToObject; this rule stores its own object's index on it.
+/// </summary>
+public class AppearanceRules : MonoBehaviour {
+	// The object is not spawned before the run reaches this distance.
+	public float minDistance;
+
+	protected InfiniteObjectHistory infiniteObjectHistory { get { return InfiniteObjectHistory.instance; } }
+	protected InfiniteObject thisInfiniteObject { get { return GetComponent<InfiniteObject>(); } }
+
+	public virtual void assignIndexToObject (InfiniteObject infiniteObject, int index) {
+		if (infiniteObject == thisInfiniteObject) {
+			infiniteObject.localIndex = index;
+		}
+	}
+
+	public virtual bool canSpawnObject(float distance, ObjectSpawnData spawnData) {
+		return distance >= minDistance;
+	}
+}
+
 [System.Serializable]
 public class PlatformPlacementRule
 {

@@ -1,0 +1,1 @@
+public enum BrokenTubeType { Enter, Exit }

@@ -1,0 +1,1 @@
+public enum ExecuteType { Undefined, Test }

@@ -1,0 +1,1 @@
+public enum GameOverType { Pit, DuckObstacle, Quit }

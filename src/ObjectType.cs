@@ -1,0 +1,1 @@
+public enum ObjectType { Platform, Scene, Obstacle, Coin, PowerUp }

@@ -1,0 +1,3 @@
+public class PlatformObject : InfiniteObject {
+	public override ObjectType getObjectType() { return ObjectType.Platform; }
+}

@@ -1,0 +1,3 @@
+public class SceneObject : InfiniteObject {
+	public override ObjectType getObjectType() { return ObjectType.Scene; }
+}

@@ -1,0 +1,1 @@
+public enum SoundEffects { JumpSoundEffect, UnderAtkSoundEffect, AttackSoundEffect, BOUNCE_EFFECT, DragonScream, READY_GO_EFFECT, MenuMove, BUYSOUNDEFFECT, BUYSUCCESSEFFECT, ITEMSFULL_EFFECT, ATTBROKEN_EFFECT, SPATT_EFFECT, BOSSATT_EFFECT }

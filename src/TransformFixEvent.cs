@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void TransformFixEvent(ref Vector3 position, ref Quaternion rotation);

@@ -1,0 +1,2 @@
+// The moves a tutorial trigger explains.
+public enum TutorialType { Jump, Slide, ChangeSlot, Turn }

@@ -1,0 +1,1 @@
+public enum autoAction { ActionJump, ActionSlide }

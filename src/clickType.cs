@@ -1,0 +1,1 @@
+public enum clickType { BACK, START }

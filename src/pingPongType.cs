@@ -1,0 +1,2 @@
+// Horizon moves along the right axis, Vertical along the up axis.
+public enum pingPongType { Horizon, Vertical }

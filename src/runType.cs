@@ -1,0 +1,1 @@
+public enum runType { Normal, Test, BossTest }

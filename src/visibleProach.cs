@@ -1,0 +1,1 @@
+public enum visibleProach { Left, Right }

@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine.MonoBehaviour (the Unity engine is not available here).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started, listed;
+        public bool useGUILayout = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return StartRoutine(routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            object r = Host.Invoke(this, methodName, value, value != null, out bool found);
+            if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+            return r is IEnumerator e ? StartRoutine(e, methodName) : null;
+        }
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
+        internal Coroutine StartRoutine(IEnumerator routine, string methodName)
+        {
+            if (routine == null) return null;
+            if (destroyed || go is null || !go.live)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(this, routine, methodName);
+            Host.coroutines.Add(co);
+            co.Resume();
+            return co;
+        }
+
+        public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
+        public void StopCoroutine(IEnumerator routine) { Stop(c => ReferenceEquals(c.routine, routine)); }
+        public void StopCoroutine(Coroutine routine) { Stop(c => ReferenceEquals(c, routine)); }
+        public void StopAllCoroutines() { Stop(c => true); }
+        void Stop(System.Predicate<Coroutine> match)
+        {
+            foreach (Coroutine c in Host.coroutines.ToArray())
+                if (ReferenceEquals(c.owner, this) && match(c)) c.Kill();
+        }
+
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.timeD + time, rate = repeatRate });
+        }
+        public void CancelInvoke() { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
+        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
+        public bool IsInvoking() { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
+        public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        internal override void ResetState() { base.ResetState(); started = false; listed = false; }
+    }
+}

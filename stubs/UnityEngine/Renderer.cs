@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.Renderer (the Unity engine is not available here).
+namespace UnityEngine
+{
+    // Holds its state; nothing is drawn.
+    public class Renderer : Component
+    {
+        bool mEnabled = true, mInstanced;
+        Material mShared;
+        public bool castShadows = true, receiveShadows = true;
+
+        public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
+
+        public Material sharedMaterial { get { return mShared; } set { mShared = value; mInstanced = false; } }
+
+        // The first use makes the renderer its own copy of the shared material, as Unity does.
+        public Material material
+        {
+            get
+            {
+                if (!mInstanced)
+                {
+                    Material m = mShared ? new Material(mShared) : new Material(Shader.Find("Diffuse"));
+                    m.name = (mShared ? mShared.name : "Default-Diffuse") + " (Instance)";
+                    mShared = m; mInstanced = true;
+                }
+                return mShared;
+            }
+            set { mShared = value; mInstanced = true; }
+        }
+
+        // World box of the mesh shown (of a unit cube when there is none), through the transform.
+        public Bounds bounds
+        {
+            get { Mesh m = LocalMesh(); return Collider.WorldBox(transform, m ? m.bounds : new Bounds(Vector3.zero, Vector3.one)); }
+        }
+
+        internal virtual Mesh LocalMesh()
+        {
+            MeshFilter f = GetComponent<MeshFilter>();
+            return f ? f.sharedMesh : null;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.SkinnedMeshRenderer (the Unity engine is not available here).
+namespace UnityEngine
+{
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Transform[] bones = new Transform[0];
+        public Mesh sharedMesh;
+
+        internal override Mesh LocalMesh() { return sharedMesh; }
+    }
+}

@@ -111,6 +111,10 @@ public class RUNNNERACHIEVEMENTS : MonoBehaviour
         {
             sumJurney = 0;
         }
+		for(int i = raSetments.Length - 1; i >= 0; i--)
+		{
+			if(raSetments[i].Achieve(sumJurney)) break;
+		}
 		DataManager.instance.updateDistance(sumJurney);
         
 		prePos = pos;

@@ -21,9 +21,8 @@ public class IUCPayAndroid
 	{
 		get
 		{
-			// Only sets the helper's class when none is set yet, so an earlier wrapper's class
-			// stays in place for these calls.
-			if(AndroidSDKHelper.Instance.klass == null)
+			// Points the shared helper at this Java class, whichever wrapper set it last.
+			if(AndroidSDKHelper.Instance.klass != klass)
 			{
 				AndroidSDKHelper.Instance.klass = klass;
 			}

@@ -172,6 +172,7 @@ public class GamePillingListener : MonoBehaviour {
 	/// </summary>
 	/// <param name="productId">Product identifier.</param>
 	public void OnPurchaseSuccess(string productId){
+		int id = PlayerPrefs.GetInt("FullLevelCharacter");
 		tearUpOrder();
 		PlayerPrefs.SetInt("BuyBehavior", 1);
 		productId = sdkToLocalId(productId, MMPayAndroid.Instance.codePreDress);
@@ -181,7 +182,6 @@ public class GamePillingListener : MonoBehaviour {
 			if(CharacterLevelUpManager.instance){
 				CharacterLevelUpManager.instance.FullLevel();
 			}else{
-				int id = PlayerPrefs.GetInt("FullLevelCharacter");
 				PlayerPrefs.SetInt(fullLevelRefferKey + "Character" + id, ValidDatas.instance.roles.Length - 1);
 			}
 			return;

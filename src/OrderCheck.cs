@@ -10,7 +10,7 @@ public class OrderCheck : MonoBehaviour {
 		{
 			yield return null;
 		}
-		if(!PlayerPrefs.HasKey("orderId"))
+		if(!PlayerPrefs.HasKey("OrderId"))
 		{
 			yield break;
 		}
@@ -18,7 +18,7 @@ public class OrderCheck : MonoBehaviour {
 		{
 			yield break;
 		}
-		string orderId = PlayerPrefs.GetString("orderId");
+		string orderId = PlayerPrefs.GetString("OrderId");
 		string purchasingProduct = PlayerPrefs.GetString("PurchasingProduct");
 		bool checkResult = GfanPayAndroid.Instance.CheckOrder(orderId);
 		if(checkResult)

@@ -14,13 +14,13 @@ namespace JavaStandIns
 
         public static string NewOrderId() { return (++lastOrder).ToString("D8"); }
 
-        // settles one pay request; on payment the SDK calls the game back with successArg
+        // settles one pay request; on payment the SDK calls the game back with successArg in the next frame
         public static bool Settle(string orderId, string gameObject, string callBack, string successArg)
         {
             if (!payNextOrder) return false;
             payNextOrder = false;
             paidOrders.Add(orderId ?? NewOrderId());
-            UnityPlayer.UnitySendMessage(gameObject, callBack, successArg);
+            Host.javaMessages.Add(() => UnityPlayer.UnitySendMessage(gameObject, callBack, successArg)); // the pay dialog answers in a later frame
             return true;
         }
     }

@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly List<string> sceneNames = new List<string>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingLevel;
+        internal static readonly List<Action> javaMessages = new List<Action>(); // messages Java sends back later (a pay dialog's answer), delivered in the next frame
 
         public static float frameTime = 0.02f;
         public static bool verbose;
@@ -34,7 +35,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 foreach (Component c in g.components) c.destroyed = true;
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); javaMessages.Clear();
             sceneNames.Clear(); scenes.Clear(); loadedLevels.Clear(); pendingLevel = null; exceptions.Clear();
             Resources.registered.Clear(); Resources.loaded.Clear();
             Time.Reset(); Input.Reset(); frameTime = 0.02f; quitRequested = false;
@@ -63,6 +64,7 @@ namespace UnityEngine
                 finally { Time.inFixed = false; }
             }
             RunStarts();
+            foreach (Action m in javaMessages.ToArray()) { javaMessages.Remove(m); m(); }
             Each("Update");
             ResumeAll(Coroutine.Wait.Frame);
             RunInvokes();

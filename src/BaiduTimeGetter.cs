@@ -59,7 +59,7 @@ public class BaiduTimeGetter : MonoBehaviour
     [ContextMenu("Log Baidu Time")]
     public void Log()
     {
-        DateTime dt = BaiduTime(string.Empty);
+        DateTime dt = BaiduTime();
         Debug.Log(dt.ToString());
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static int levelIndex;
 
         public static RuntimePlatform platform { get { return plat; } }
-        public static bool isPlaying { get { return true; } }
+        public static bool isPlaying { get { return !Host.editMode; } }
         public static bool isEditor { get { return plat == RuntimePlatform.OSXEditor || plat == RuntimePlatform.WindowsEditor; } }
         public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.persistentDataPath); return Host.persistentDataPath; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }

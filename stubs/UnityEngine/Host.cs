@@ -24,6 +24,7 @@ namespace UnityEngine
         public static float frameTime = 0.02f;
         public static bool verbose;
         public static bool quitRequested;
+        public static bool editMode;   // the editor outside play mode (editor commands): Application.isPlaying is false
         public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RunnerGame");
         public static readonly List<string> loadedLevels = new List<string>();
         // Exceptions thrown by game code in engine calls (Unity logs them and goes on); each distinct one is also written to stderr.
@@ -38,7 +39,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); javaMessages.Clear();
             sceneNames.Clear(); scenes.Clear(); loadedLevels.Clear(); pendingLevel = null; exceptions.Clear();
             Resources.registered.Clear(); Resources.loaded.Clear();
-            Time.Reset(); Input.Reset(); frameTime = 0.02f; quitRequested = false;
+            Time.Reset(); Input.Reset(); frameTime = 0.02f; quitRequested = false; editMode = false;
             Application.plat = RuntimePlatform.Android; Application.levelName = ""; Application.levelIndex = 0;
             Screen.w = 640; Screen.h = 1136;
             Random.InitState(0);

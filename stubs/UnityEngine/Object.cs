@@ -52,7 +52,9 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(g)) list.Add(g);
                 foreach (Component c in g.components) if (type.IsInstanceOfType(c)) list.Add(c);
             }
-            return list.ToArray();
+            Object[] found = (Object[])Array.CreateInstance(type, list.Count); // as Unity: an array of the asked type
+            list.CopyTo(found);
+            return found;
         }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }

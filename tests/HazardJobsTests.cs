@@ -449,6 +449,20 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
+    public void Job19_APropClickedBeforeTheTimerListWakesIsUsedOnTheNextFrame()
+    {
+        PlayerPrefs.SetInt("prop_magnetCharacter0", 2);
+        Scene(Track(400), Hud());
+        InSceneItemTimeList times = InSceneItemTimeList.instance;
+        InSceneItemTimeList.instance = null;
+        Host.Click(GameObject.Find("Magnet"));
+        InSceneItemTimeList.instance = times;
+        Host.Step(3);
+        Assert.Equal(1, PlayerPrefs.GetInt("prop_magnetCharacter0"));
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void Job20_RunnerStrikesEnemies_KillCountAndComboRise()
     {
         Scene(Track(400), Hud());

@@ -32,7 +32,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	// Progress of the tween, 0 at the start and 1 at the end.
-	public float tweenFactor { get { return mFactor; } }
 
 	// Advances while enabled; a tween of style Once switches itself off when it reaches its end.
 	protected virtual void Update()

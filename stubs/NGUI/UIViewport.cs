@@ -7,5 +7,4 @@ public class UIViewport : MonoBehaviour
 	public Camera sourceCamera;
 	public Transform topLeft;
 	public Transform bottomRight;
-	public float fullSize = 1f;
 }

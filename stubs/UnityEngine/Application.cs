@@ -7,16 +7,10 @@ namespace UnityEngine
     {
         internal static RuntimePlatform plat = RuntimePlatform.Android;
         internal static string levelName = "";
-        internal static int levelIndex;
 
         public static RuntimePlatform platform { get { return plat; } }
         public static bool isPlaying { get { return !Host.editMode; } }
-        public static bool isEditor { get { return plat == RuntimePlatform.OSXEditor || plat == RuntimePlatform.WindowsEditor; } }
         public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.persistentDataPath); return Host.persistentDataPath; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static int loadedLevel { get { return levelIndex; } }
-        public static string loadedLevelName { get { return levelName; } }
-        public static int targetFrameRate { get; set; } = -1;
 
         public static void LoadLevel(string name) { Host.pendingLevel = name; Host.loadedLevels.Add(name); }
         public static void LoadLevel(int index) { LoadLevel(index >= 0 && index < Host.sceneNames.Count ? Host.sceneNames[index] : "Level" + index); }

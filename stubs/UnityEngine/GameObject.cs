@@ -163,7 +163,6 @@ namespace UnityEngine
             foreach (GameObject g in Host.objects) if (g.tag == tag && g.live) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var l = new List<GameObject>();

@@ -40,7 +40,7 @@ namespace UnityEngine
             sceneNames.Clear(); scenes.Clear(); loadedLevels.Clear(); pendingLevel = null; exceptions.Clear();
             Resources.registered.Clear(); Resources.loaded.Clear();
             Time.Reset(); Input.Reset(); frameTime = 0.02f; quitRequested = false; editMode = false;
-            Application.plat = RuntimePlatform.Android; Application.levelName = ""; Application.levelIndex = 0;
+            Application.plat = RuntimePlatform.Android; Application.levelName = "";
             Screen.w = 640; Screen.h = 1136;
             Random.InitState(0);
             PlayerPrefs.Load();
@@ -126,8 +126,6 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parent is null && !g.asset && !g.keep) Object.DestroyNow(g);
             Application.levelName = level;
-            Application.levelIndex = Math.Max(0, sceneNames.IndexOf(level));
-            Time.levelLoadD = Time.timeD;
             Action build;
             if (scenes.TryGetValue(level, out build)) build();
         }
@@ -203,7 +201,7 @@ namespace UnityEngine
 
         public static Touch MakeTouch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition)
         {
-            return new Touch { m_FingerId = fingerId, m_Position = position, m_Phase = phase, m_PositionDelta = deltaPosition, m_TimeDelta = frameTime, m_TapCount = 1 };
+            return new Touch { m_FingerId = fingerId, m_Position = position, m_Phase = phase, m_PositionDelta = deltaPosition, m_TimeDelta = frameTime };
         }
         public static void SetTouches(params Touch[] touches) { Input.touchList = (Touch[])(touches ?? new Touch[0]).Clone(); }
         public static void Swipe(Vector2 from, Vector2 to, int frames = 5)

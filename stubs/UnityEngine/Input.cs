@@ -15,8 +15,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 mousePosition { get { return mousePos; } }
         public static Vector3 acceleration { get { return accel; } }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started, listed;
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartRoutine(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -17,7 +16,6 @@ namespace UnityEngine
             if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return r is IEnumerator e ? StartRoutine(e, methodName) : null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         internal Coroutine StartRoutine(IEnumerator routine, string methodName)
         {
@@ -53,7 +51,6 @@ namespace UnityEngine
         public bool IsInvoking() { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
         public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
 
         internal override void ResetState() { base.ResetState(); started = false; listed = false; }
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
 
-        public Material sharedMaterial { get { return mShared; } set { mShared = value; mInstanced = false; } }
 
         // The first use makes the renderer its own copy of the shared material, as Unity does.
         public Material material

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        internal int m_FingerId, m_TapCount;
+        internal int m_FingerId;
         internal Vector2 m_Position, m_PositionDelta;
         internal float m_TimeDelta;
         internal TouchPhase m_Phase;
@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector2 position { get { return m_Position; } }
         public Vector2 deltaPosition { get { return m_PositionDelta; } }
         public float deltaTime { get { return m_TimeDelta; } }
-        public int tapCount { get { return m_TapCount; } }
         public TouchPhase phase { get { return m_Phase; } }
     }
 }

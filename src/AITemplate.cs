@@ -162,7 +162,8 @@ public class AITemplate : MonoBehaviour {
         // retries; with no exit link the platform becomes null and the retry stops at the null
         // check.
         while (index + 1 >= currentPlatform.walkGuidarPoints.Count) {
-            subDistance -= currentPlatform.walkGuidarPoints.Count * currentPlatform.pointStep;
+            // A platform with N points is (N-1)*pointStep long; its last point is the next one's first.
+            subDistance -= (currentPlatform.walkGuidarPoints.Count - 1) * currentPlatform.pointStep;
 
             currentPlatform = currentPlatform.exitLinks.Length == 0 ? null
                               : currentPlatform.exitLinks[0];

@@ -34,7 +34,7 @@ public class BossEndRound_Listener : MonoBehaviour {
 		while(uiPanel.alpha > 0f){
 			uiPanel.alpha -= alphaZeroSpeed;
 		
-			originalUIHint.getMyUIHint().ScaleAndFadeKey("BossDiamond",maxScale,scaleZeroSpeed,1f,alphaZeroSpeed);
+			originalUIHint.getMyUIHint().ScaleAndFadeKey("BossCoin",maxScale,scaleZeroSpeed,1f,alphaZeroSpeed);
 			originalUIHint.getMyUIHint().ScaleAndFadeKey("BossDiamond",maxScale,scaleZeroSpeed,1f,alphaZeroSpeed);
 			yield return null;
 		}

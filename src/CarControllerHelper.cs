@@ -33,6 +33,8 @@ public class CarControllerHelper : PlayerControllerHelper
         leftConPoint = carPoint.transform.InverseTransformPoint ( leftCON.position );
         rightConPoint = carPoint.transform.InverseTransformPoint ( rightCON.position );
 
+        // This Awake hides the base one, so the walk along the path is registered here too.
+        aclEvent += HorMoveEvent;
         aclEvent += TiltEvent;
         fpEvent += carSetFinalPosition;
         tfEvent += fixTransform;

@@ -73,6 +73,7 @@ public class CarTaker : MonoBehaviour
         // writes.
         PlayerControllerHelper.instance = playerTransform.GetComponent<PlayerControllerHelper> ();
         PlayerControllerHelper.instance.SetPlatform ( plink );
+        PlayerControllerHelper.instance.FixSubDistance ();
 
         PlayerControllerHelper.instance.maxSpeed = smaxSpeed;
         PlayerControllerHelper.instance.minSpeed = sminSpeed;

@@ -100,6 +100,8 @@ public class PlaneExitListener : MonoBehaviour
         InputController.instance.freezeEvent = false;
         pListener.LeavePlane();
         pcHelper.overrideBouncepowerForOneJump(overrideBouncPower);
+        // The jump's time is worked out on its first physics step.
+        yield return new WaitForFixedUpdate();
 
         float duration = pcHelper.jpMissingTime;
         float preTime = 0;

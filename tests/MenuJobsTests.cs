@@ -488,6 +488,7 @@ public class MenuJobsTests : TestWorld
         MajorUIPrefab();
         MenuScene();
         managers.AddComponent<ValidDatas>().startScene = Host.NewPrefab("OpenScene01");
+        managers.AddComponent<GAMEHUNGLISTENER>();
         characters = new[] { CharacterPrefab("Hero0"), CharacterPrefab("Hero1"), CharacterPrefab("Hero2") };
         Set<StaticData>("StaticData", sd => { sd.characterPrefab = characters; sd.characterTitle = new[] { "Ann", "Bo", "Cy" }; });
         GameObject view = new GameObject("SelectView");
@@ -535,6 +536,7 @@ public class MenuJobsTests : TestWorld
     void TrainScene(string endTrainTime)
     {
         run = RunScene.Build();
+        run.managers.AddComponent<fadeManager>();
         if (endTrainTime == null) PlayerPrefs.DeleteKey("EndTrainTime"); else PlayerPrefs.SetString("EndTrainTime", endTrainTime);
         PlatformLink train = RunScene.Piece("TrainRoad", 40);
         train.pLinks = new[] { run.road };

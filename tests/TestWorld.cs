@@ -1,18 +1,49 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the job tests: each test starts in a fresh world (the engine's Host reset, PlayerPrefs
-/// emptied in a folder of this test process), as a new start of the game would find it.
+/// Base of the job tests: each test starts in a fresh world (the engine's Host reset, the game's
+/// static fields back to their first values, PlayerPrefs emptied in a folder of this test process),
+/// as a new start of the game would find it.
 /// </summary>
 public abstract class TestWorld : IDisposable
 {
+    // The game's static fields as the program starts: value, and the items of a static collection.
+    static readonly List<Tuple<FieldInfo, object, ArrayList>> firstStatics = new List<Tuple<FieldInfo, object, ArrayList>>();
+
+    static TestWorld()
+    {
+        foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+        {
+            if (t.ContainsGenericParameters) continue;
+            RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsLiteral) continue;
+                object v = f.GetValue(null);
+                firstStatics.Add(Tuple.Create(f, v, v is IList l ? new ArrayList(l) : null));
+            }
+        }
+    }
+
     protected TestWorld()
     {
+        foreach (var s in firstStatics)
+        {
+            if (!s.Item1.IsInitOnly) s.Item1.SetValue(null, s.Item2);
+            if (s.Item3 == null) continue;
+            IList l = (IList)s.Item2;
+            if (l.IsFixedSize) s.Item3.CopyTo((Array)l);
+            else { l.Clear(); foreach (object o in s.Item3) l.Add(o); }
+        }
         Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "runner-tests-" + Environment.ProcessId);
         Directory.CreateDirectory(Host.persistentDataPath);
         Host.Reset();

@@ -103,14 +103,6 @@ public class EncounterJobsTests : TestWorld
     /// </summary>
     void BuildRun(int trackPoints = 60, PlatformLink next = null)
     {
-        // Statics a new process would start with.
-        PlatformLink.ClearAll();
-        PlatformLink.currentPrePlatform = null;
-        RelivePointGetter.rpGetterList.Clear();
-        TeamListener.teamListenerList.Clear();
-        BossModeExit.bossBattle = flyOverTriggerListener.enterFlyOver = flyOverTriggerListener.enterFlyOverSlot = PlayerAnimation.freezeClip = false;
-        typeof(FogSwitch).GetField("startStateGot", Hidden).SetValue(null, false);
-
         PlayerPrefs.SetString("EndTrainTime", DateTime.Now.ToString());   // trained today: no tutorial
         foreach (string m in new[] { "MajorUI", "BattleProp", "BossTip", "GameOver" })
             if (!Resources.Load<GameObject>("UI/640_1136UI/640_1136" + m)) Menu(m);
@@ -180,8 +172,7 @@ public class EncounterJobsTests : TestWorld
     {
         StartButtonListener.autoStart = true;
         delayCallMenu.overrideWithLoading = false;   // the menu's first load already happened
-        try { Host.Step(3); }
-        finally { delayCallMenu.overrideWithLoading = true; }
+        Host.Step(3);
     }
 
     static bool Until(Func<bool> condition, float maxSeconds)

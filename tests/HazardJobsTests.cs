@@ -12,10 +12,6 @@ public class HazardJobsTests : TestWorld
     // the first piece of track puts the runner on it and starts the run.
     void Scene(PlatformLink road, GameObject hud = null)
     {
-        PlatformLink.ClearAll(); // the game's statics, empty at a new start
-        BLADE_LISTENER.bListenerList.Clear();
-        RelivePointGetter.rpGetterList.Clear();
-        DeathTrigger.dTrigger = null;
         PlayerPrefs.SetString("EndTrainTime", DateTime.Now.ToString()); // trained today: no tutorial
         managers = Make("GameManager", typeof(GameManager), typeof(DataManager), typeof(ValidDatas), typeof(AudioManager),
             typeof(GAMEHUNGLISTENER), typeof(Example), typeof(TrainManager), typeof(InputController), typeof(InputManager),

@@ -7,21 +7,6 @@ public class MenuJobsTests : TestWorld
 {
     const string Start = "640_1136MajorUI(Clone)/StartMenu/", Select = "640_1136CharacterSelectionNew(Clone)/";
 
-    public MenuJobsTests() { FirstStatics(); }
-
-    public override void Dispose() { base.Dispose(); FirstStatics(); }
-
-    // the statics a new start of the game finds
-    static void FirstStatics()
-    {
-        delayCallMenu.overrideWithLoading = true;
-        delayCallMenu.canTypeStart = false;
-        MenuClick.mClick = null;
-        StartButtonListener.autoStart = false;
-        TrainManager.autoEndTrain = false;
-        MenuLoader.currentRate = 1;
-    }
-
     // ---- builders: what the scene and the prefabs hold, with their inspector fields ----
     GameObject managers;
     GameObject[] characters;

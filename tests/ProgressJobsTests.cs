@@ -9,30 +9,13 @@ public class ProgressJobsTests : TestWorld
     public ProgressJobsTests()
     {
         TimeServer.Start();
-        FreshStatics();
-    }
-
-    public override void Dispose()
-    {
-        CoinCreater.unlockCoinList.Clear();    // holds this test's prefab, which the reset destroys
-        base.Dispose();
-    }
-
-    // statics a new start of the game finds at their first values
-    static void FreshStatics()
-    {
-        delayCallMenu.overrideWithLoading = true;
-        delayCallMenu.canTypeStart = false;
-        DM_Listener.currentTaskInfo = null;
-        MenuClick.mClick = null;
-        Example.GA_STARTED = false;
     }
 
     /// <summary>A restart of the game: the engine resets (PlayerPrefs re-read from its file), the network clock is moved.</summary>
     static void Restart(double hoursLater)
     {
         Host.Reset();
-        FreshStatics();
+        ResetStatics();
         TimeServer.offset = TimeSpan.FromHours(hoursLater);
     }
 

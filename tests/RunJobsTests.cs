@@ -70,8 +70,7 @@ public class RunScene
         RunScene s = new RunScene();
         // The tutorial was finished within the day, so TrainManager goes straight to the run.
         PlayerPrefs.SetString("EndTrainTime", DateTime.Now.ToString());
-        delayCallMenu.overrideWithLoading = false; // the menu was shown before; restored for the next test
-        Host.onReset += Restore;
+        delayCallMenu.overrideWithLoading = false; // the menu was shown before
         foreach (string m in new[] { "MajorUI", "BattleProp", "GameOver" })
             Host.RegisterResource("UI/640_1136UI/640_1136" + m, Host.NewPrefab("640_1136" + m));
         Host.RegisterScene("Level", () => s.Populate(startPoints, piecePoints));
@@ -82,7 +81,6 @@ public class RunScene
         return s;
     }
 
-    static void Restore() { delayCallMenu.overrideWithLoading = true; Host.onReset -= Restore; }
 
     void Populate(int startPoints, int piecePoints)
     {

@@ -10,12 +10,6 @@ using Xunit;
 /// </summary>
 public class ScreenJobsTests : TestWorld
 {
-	public override void Dispose()
-	{
-		itemManager.characterId = 0;   // the name card's character, a static the selection screen sets
-		base.Dispose();
-	}
-
 	// ---- builders: what the scenes and menu prefabs hold ----
 
 	// An object whose inspector fields are set before it wakes, as a loaded scene gives them.

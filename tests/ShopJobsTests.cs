@@ -9,9 +9,6 @@ public class ShopJobsTests : TestWorld
     public ShopJobsTests()
     {
         System.IO.File.Delete(Application.persistentDataPath + "/foreverData.txt");
-        MenuClick.mClick = null;
-        itemManager.characterId = 0;
-        GIFTRECEPT.productId = null;
     }
 
     // ---- the menu scene the shop screens open in ----

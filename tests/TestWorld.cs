@@ -36,6 +36,17 @@ public abstract class TestWorld : IDisposable
 
     protected TestWorld()
     {
+        ResetStatics();
+        Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "runner-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(Host.persistentDataPath);
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        Umeng.UmengLog.sent.Clear();
+    }
+
+    /// <summary>The game's static fields back to their values at the start of the program.</summary>
+    protected static void ResetStatics()
+    {
         foreach (var s in firstStatics)
         {
             if (!s.Item1.IsInitOnly) s.Item1.SetValue(null, s.Item2);
@@ -44,14 +55,9 @@ public abstract class TestWorld : IDisposable
             if (l.IsFixedSize) s.Item3.CopyTo((Array)l);
             else { l.Clear(); foreach (object o in s.Item3) l.Add(o); }
         }
-        Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "runner-tests-" + Environment.ProcessId);
-        Directory.CreateDirectory(Host.persistentDataPath);
-        Host.Reset();
-        PlayerPrefs.DeleteAll();
-        Umeng.UmengLog.sent.Clear();
     }
 
-    public virtual void Dispose()
+    public void Dispose()
     {
         Host.Reset();
     }

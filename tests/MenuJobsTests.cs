@@ -57,17 +57,6 @@ public class MenuJobsTests : TestWorld
         return b;
     }
 
-    // a scene object whose inspector fields are set before it wakes
-    static T Set<T>(string name, Action<T> fields) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        fields(c);
-        go.SetActive(true);
-        return c;
-    }
-
     static GameObject Live(string name) { return GameObject.Find(name); }
 
     static GameObject Points() { return Live("640_1136Points") ?? new GameObject("640_1136Points"); }
@@ -220,7 +209,7 @@ public class MenuJobsTests : TestWorld
             managers.AddComponent<ValidDatas>().startScene = opening;
             foreach (Type t in new[] { typeof(GAMEHUNGLISTENER), typeof(CameraController), typeof(BeingHitEffect), typeof(CameraHorShake) })
                 managers.AddComponent(t);
-            Set<StaticData>("StaticData", sd => { sd.characterPrefab = characters; sd.characterTitle = new[] { "Ann", "Bo", "Cy" }; });
+            Built<StaticData>("StaticData", sd => { sd.characterPrefab = characters; sd.characterTitle = new[] { "Ann", "Bo", "Cy" }; });
             Make("Dragon", typeof(Animation), typeof(DragonAutoMove));
         };
         Host.RegisterScene("Main", build);
@@ -475,7 +464,7 @@ public class MenuJobsTests : TestWorld
         managers.AddComponent<ValidDatas>().startScene = Host.NewPrefab("OpenScene01");
         managers.AddComponent<GAMEHUNGLISTENER>();
         characters = new[] { CharacterPrefab("Hero0"), CharacterPrefab("Hero1"), CharacterPrefab("Hero2") };
-        Set<StaticData>("StaticData", sd => { sd.characterPrefab = characters; sd.characterTitle = new[] { "Ann", "Bo", "Cy" }; });
+        Built<StaticData>("StaticData", sd => { sd.characterPrefab = characters; sd.characterTitle = new[] { "Ann", "Bo", "Cy" }; });
         GameObject view = new GameObject("SelectView");
         view.SetActive(false);
         var panels = new GameObject[3];
@@ -534,7 +523,7 @@ public class MenuJobsTests : TestWorld
             box.size = new Vector3(6, 2, 1);
         }
         UnityEngine.Object.DestroyImmediate(run.managers.GetComponent<TrainManager>()); // RunScene's wakes with this day's record
-        Set<TrainManager>("Train", t => { t.sourceLink = run.start; t.trainGroup = train; });
+        Built<TrainManager>("Train", t => { t.sourceLink = run.start; t.trainGroup = train; });
 
         GameObject ui = UiPrefab("TrainUI", typeof(UIPanel), typeof(TrainUIManager));
         var tum = ui.GetComponent<TrainUIManager>();
@@ -578,7 +567,7 @@ public class MenuJobsTests : TestWorld
         Assert.Null(Live("640_1136TrainUI(Clone)"));
         Assert.NotNull(Live("640_1136BattleProp(Clone)"));
         Assert.True(InputController.instance.enabled);
-        Assert.True(Set<TrainManager>("NextRun", t => t.sourceLink = run.start).hasTrained); // the next start within the day skips it
+        Assert.True(Built<TrainManager>("NextRun", t => t.sourceLink = run.start).hasTrained); // the next start within the day skips it
         Assert.Empty(Host.exceptions);
     }
 

@@ -13,16 +13,6 @@ public class ScreenJobsTests : TestWorld
 	// ---- builders: what the scenes and menu prefabs hold ----
 
 	// An object whose inspector fields are set before it wakes, as a loaded scene gives them.
-	static T Built<T>(string name, Action<T> fields) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		fields?.Invoke(c);
-		go.SetActive(true);
-		return c;
-	}
-
 	static TextAsset Text(string name, string text) { return new TextAsset(text) { name = name }; }
 
 	// An NGUI button that fades when clicked (UIFadeManager over its sprite).

@@ -70,16 +70,6 @@ public class ShopJobsTests : TestWorld
         Built<CharacterSelectionSceneryListener>("Scenery", c => { c.cameraTransform = Make("CameraPoint").transform; c.playerTransform = Make("PlayerPoint").transform; c.selectionEffect = effect; });
     }
 
-    static T Built<T>(string name, Action<T> fields) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        fields(c);
-        go.SetActive(true);
-        return c;
-    }
-
     static UISprite[] Sprites(GameObject parent, string name, int n)
     {
         UISprite[] s = new UISprite[n];

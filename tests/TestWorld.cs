@@ -68,6 +68,17 @@ public abstract class TestWorld : IDisposable
         return new GameObject(name, components);
     }
 
+    /// <summary>A scene object whose inspector fields are set before it wakes, as a loaded scene's are.</summary>
+    protected static T Built<T>(string name, Action<T> fields) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        T c = go.AddComponent<T>();
+        fields?.Invoke(c);
+        go.SetActive(true);
+        return c;
+    }
+
     protected static T Add<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();

@@ -184,8 +184,8 @@ public class PlayerPowerUpListener : MonoBehaviour {
         }
 
         if(pTypes == PowerUpTypes.SpeedUpValueOnly) {
-            isSpeedValueUp = true;
             stopPowerUp(PowerUpTypes.SpeedIncrease);
+            isSpeedValueUp = true;
             StartCoroutine(speedInCrease(lTime,speedUpType.ValueOnly));
         }
 

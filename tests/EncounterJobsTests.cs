@@ -309,8 +309,8 @@ public class EncounterJobsTests : TestWorld
     }
 
     // ---- job 23: vehicles and wall ride ----
-    [Fact]
-    public void RunnerBoardsTheBoatRidesItAndGetsOff()
+    /// <summary>The run with a boat to board at z 18 (moving off at 28) and an exit box at z 60.</summary>
+    PlaneListener BuildBoatRide()
     {
         BuildRun(80);
         GameObject boat = Host.NewPrefab("boat");
@@ -328,6 +328,13 @@ public class EncounterJobsTests : TestWorld
         drive.shipHeightPoint.position = new Vector3(0, 0.5f, 24);
         Zone<MBoxTriggerListener>(track, 28);
         Zone<PlaneExitListener>(track, 60).bundleIndex = 40;
+        return plane;
+    }
+
+    [Fact]
+    public void RunnerBoardsTheBoatRidesItAndGetsOff()
+    {
+        BuildBoatRide();
         StartRun();
         Host.StepSeconds(1.2f);
         Assert.True(PlaneListener.instance && PlaneListener.instance.onThePlane);
@@ -341,6 +348,37 @@ public class EncounterJobsTests : TestWorld
         Assert.InRange(Helper.moveOffHeight, 0f, 0.01f);
         Assert.InRange(runner.transform.position.y, -0.01f, 0.01f);   // back on the ground
         Assert.True(DragonAutoMove.dam_Instance.enabled);
+        Clean();
+    }
+
+    [Fact]
+    public void SprintRampOnTheBoatSpeedsTheRideForItsSecondThenJumpsBackToBoatHeight()
+    {
+        PlaneListener plane = BuildBoatRide();
+        plane.gravity = 20;                                     // the runner's fall: the jump off the ramp is jumpHeight high
+        SprintListener sprint = Zone<SprintListener>(track, 30);
+        BoxCollider ramp = Part<BoxCollider>(track.gameObject, "ramp");
+        ramp.gameObject.layer = LayerMask.NameToLayer("SpeedUp");
+        ramp.transform.position = new Vector3(0, 1, 34);
+        ramp.size = new Vector3(10, 2, 6);                      // 2 high, from z 31 to 37
+        sprint.bo_20_listener = ramp.gameObject.AddComponent<SprintOffHeightListener>();
+        StartRun();
+        Assert.True(Until(() => PlaneListener.instance && PlaneListener.instance.isSprinting, 4f));
+        PlaneListener ride = PlaneListener.instance;
+        Assert.Equal(ride.powerUpSpeed, Helper.maxForwardSpeed);
+        Assert.True(CameraController.instance.rotFreezing);
+        Host.Step(2);
+        Assert.InRange(Helper.moveOffHeight, 1.4f, 1.6f);       // the ride rises onto the ramp
+        Host.StepSeconds(0.5f);                                 // off its end: it jumps, the sprint's second runs on
+        Assert.False(ride.isSprinting);
+        Assert.True(Helper.IsJumping);
+        Host.StepSeconds(0.4f);
+        Assert.Equal(ride.powerUpSpeed, Helper.maxForwardSpeed);
+        Host.StepSeconds(0.2f);
+        Assert.Equal(ride.speed, Helper.maxForwardSpeed);        // the second is over: back at the ride's speed
+        Assert.True(Until(() => !CameraController.instance.rotFreezing, 1.5f));
+        Assert.Equal(ride.overrideOffHeight, Helper.moveOffHeight);   // landed back at boat height
+        Assert.True(ride.onThePlane);
         Clean();
     }
 

@@ -19,7 +19,7 @@ namespace JavaStandIns
         {
             if (!payNextOrder) return false;
             payNextOrder = false;
-            paidOrders.Add(orderId ?? NewOrderId());
+            if (orderId != null) paidOrders.Add(orderId);
             Host.javaMessages.Add(() => UnityPlayer.UnitySendMessage(gameObject, callBack, successArg)); // the pay dialog answers in a later frame
             return true;
         }

@@ -5,11 +5,11 @@ namespace JavaStandIns
 {
     public class WXShareActivity
     {
-        public static string appId, appSecret;
+        static string appId;
 
-        static WXShareActivity() { Host.onReset += () => appId = appSecret = null; }
+        static WXShareActivity() { Host.onReset += () => appId = null; }
 
-        public static void setWXAppidAndSecret(string id, string secret, UnityPlayerActivity activity) { appId = id; appSecret = secret; }
+        public static void setWXAppidAndSecret(string id, string secret, UnityPlayerActivity activity) { appId = id; }
 
         public static void Share(string title, string url, string imagePath, UnityPlayerActivity activity, string gameObject, string callBack)
         {

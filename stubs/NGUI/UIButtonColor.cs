@@ -17,7 +17,6 @@ public class UIButtonColor : MonoBehaviour
 	public Color defaultColor
 	{
 		get { if (!mStarted) { mStarted = true; Init(); } return mColor; }
-		set { mColor = value; }
 	}
 
 	protected virtual void Start() { if (!mStarted) { mStarted = true; Init(); } }

@@ -3,12 +3,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public bool automatic = true;
-	public int manualHeight = 720;
-
-	// One UI unit is one pixel of the screen height (or of manualHeight when not automatic).
-	public int activeHeight { get { return automatic ? Mathf.Max(2, Screen.height) : Mathf.Max(2, manualHeight); } }
-
+	// One UI unit is one pixel of the screen height.
 	protected virtual void Start() { Update(); }
-	protected virtual void Update() { float s = 2f / activeHeight; transform.localScale = new Vector3(s, s, s); }
+	protected virtual void Update() { float s = 2f / Mathf.Max(2, Screen.height); transform.localScale = new Vector3(s, s, s); }
 }

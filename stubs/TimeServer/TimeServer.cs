@@ -10,7 +10,6 @@ using UnityEngine;
 public static class TimeServer
 {
     public static TimeSpan offset;  // added to the clock, e.g. TimeSpan.FromDays(1) for "tomorrow"
-    public static int port;         // 0 until started
     static TcpListener listener;
 
     static TimeServer() { Host.onReset += () => offset = TimeSpan.Zero; }
@@ -22,9 +21,8 @@ public static class TimeServer
             if (listener != null) return;
             listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(Serve) { IsBackground = true, Name = "TimeServer" }.Start();
-            string proxy = "http://127.0.0.1:" + port;
+            string proxy = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             Environment.SetEnvironmentVariable("http_proxy", proxy);
             HttpClient.DefaultProxy = new WebProxy(proxy);
 #pragma warning disable SYSLIB0014
@@ -34,7 +32,7 @@ public static class TimeServer
     }
 
     // the time page: Baidu's script call with the epoch milliseconds
-    public static string Page()
+    static string Page()
     {
         return "<html><head><script>window.baidu_time(" + (DateTimeOffset.UtcNow + offset).ToUnixTimeMilliseconds() + ");</script></head><body></body></html>";
     }

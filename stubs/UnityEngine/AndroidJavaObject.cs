@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly Type type;
         internal readonly object target; // null for a class
@@ -18,9 +18,6 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(methodName, Invoke(methodName, true, args, typeof(T))); }
         public T Get<T>(string fieldName) { return Result<T>(fieldName, Field(fieldName, false).GetValue(target)); }
         public T GetStatic<T>(string fieldName) { return Result<T>(fieldName, Field(fieldName, true).GetValue(null)); }
-        public void Set<T>(string fieldName, T val) { Field(fieldName, false).SetValue(target, Arg(val)); }
-        public void SetStatic<T>(string fieldName, T val) { Field(fieldName, true).SetValue(null, Arg(val)); }
-        public void Dispose() { }
 
         static object Arg(object a) { return a is AndroidJavaObject o ? o.target : a; }
 

@@ -65,12 +65,6 @@ namespace UnityEngine
 
         public void Stop() { foreach (AnimationState s in states) s.Stop(); }
 
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null) s.Stop();
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];

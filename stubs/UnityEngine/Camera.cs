@@ -10,7 +10,6 @@ namespace UnityEngine
         public bool orthographic;
         public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
         public Rect rect = new Rect(0, 0, 1, 1);
-        float mAspect = -1;
 
         // The enabled camera tagged "MainCamera".
         public static Camera main
@@ -32,11 +31,7 @@ namespace UnityEngine
             set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
 
-        public float aspect
-        {
-            get { Rect r = pixelRect; return mAspect > 0 ? mAspect : r.height > 0 ? r.width / r.height : 1; }
-            set { mAspect = value; }
-        }
+        public float aspect { get { Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1; } }
 
         // Half extents of the view at distance 1 (perspective) or at any distance (orthographic).
         Vector2 HalfView()

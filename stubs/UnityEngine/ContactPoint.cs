@@ -3,11 +3,10 @@ namespace UnityEngine
 {
     public struct ContactPoint
     {
-        Vector3 mPoint, mNormal;
+        Vector3 mPoint;
 
-        internal ContactPoint(Vector3 point, Vector3 normal) { mPoint = point; mNormal = normal; }
+        internal ContactPoint(Vector3 point) { mPoint = point; }
 
         public Vector3 point { get { return mPoint; } }
-        public Vector3 normal { get { return mNormal; } }
     }
 }

@@ -54,8 +54,8 @@ namespace UnityEngine
         {
             Input.BeginFrame();
             Time.frameCount++;
-            Time.unscaledDt = frameTime; Time.dt = frameTime * Time.timeScale;
-            Time.timeD += Time.dt; Time.realD += frameTime;
+            Time.dt = frameTime;
+            Time.timeD += frameTime; Time.realD += frameTime;
             RunStarts();
             while (Time.fixedTimeD + Time.fixedDeltaTime <= Time.timeD + 1e-7)
             {
@@ -114,8 +114,7 @@ namespace UnityEngine
                 if (!invokes.Contains(i)) continue;
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 if (Time.timeD < i.at - 1e-7) continue;
-                if (i.rate < 0f) invokes.Remove(i);
-                else i.at += Math.Max(i.rate, 1e-5);
+                i.at += i.rate;
                 if (!Call(i.owner, i.method, null, false)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
         }
@@ -176,18 +175,6 @@ namespace UnityEngine
             if (printed.Add(e.ToString())) Console.Error.WriteLine(e);
         }
 
-        static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
-        internal static Type FindType(string name)
-        {
-            Type t;
-            if (typeCache.TryGetValue(name, out t)) return t;
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                foreach (Type x in a.GetTypes())
-                    if (x.Name == name && typeof(Component).IsAssignableFrom(x)) t = x;
-            if (t == null) throw new ArgumentException("Can't add component because class '" + name + "' doesn't exist!");
-            return typeCache[name] = t;
-        }
-
         // ---- the host's part: assets, scenes, device ----
         public static GameObject NewPrefab(string name) { return new GameObject(name, true, true); }
         public static void RegisterResource(string path, Object asset) { Resources.registered[Resources.Clean(path)] = asset; }
@@ -201,7 +188,7 @@ namespace UnityEngine
 
         public static Touch MakeTouch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition)
         {
-            return new Touch { m_FingerId = fingerId, m_Position = position, m_Phase = phase, m_PositionDelta = deltaPosition, m_TimeDelta = frameTime };
+            return new Touch { m_FingerId = fingerId, m_Position = position, m_Phase = phase, m_PositionDelta = deltaPosition };
         }
         public static void SetTouches(params Touch[] touches) { Input.touchList = (Touch[])(touches ?? new Touch[0]).Clone(); }
         public static void Swipe(Vector2 from, Vector2 to, int frames = 5)

@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         // Unity's built-in layers, then the project's own from 8 up.
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Protect", "Coin", "Rope", "SpeedUp" };
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int mask) { return new LayerMask { m_Mask = mask }; }
 
         public static int NameToLayer(string layerName)
         {

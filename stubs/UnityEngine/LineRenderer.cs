@@ -1,12 +1,10 @@
 // Stand-in for UnityEngine.LineRenderer (the Unity engine is not available here).
 namespace UnityEngine
 {
-    // Holds its points; GetPosition and positionCount (from later Unity) let a host read them back.
+    // Holds its points; nothing is drawn.
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[0];
-
-        public int positionCount { get { return points.Length; } }
 
         public void SetVertexCount(int count) { System.Array.Resize(ref points, Mathf.Max(0, count)); }
 
@@ -15,7 +13,5 @@ namespace UnityEngine
             if (index < 0 || index >= points.Length) throw new System.IndexOutOfRangeException("LineRenderer.SetPosition index out of bounds");
             points[index] = position;
         }
-
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 }

@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine.MeshFilter (the Unity engine is not available here).
 namespace UnityEngine
 {
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-    }
+    // No mesh data is kept here.
+    public class MeshFilter : Component { }
 }

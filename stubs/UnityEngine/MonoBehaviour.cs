@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour (the Unity engine is not available here).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -32,8 +31,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Stop(c => ReferenceEquals(c.routine, routine)); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => ReferenceEquals(c, routine)); }
         public void StopAllCoroutines() { Stop(c => true); }
         void Stop(System.Predicate<Coroutine> match)
         {
@@ -41,15 +38,11 @@ namespace UnityEngine
                 if (ReferenceEquals(c.owner, this) && match(c)) c.Kill();
         }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.timeD + time, rate = repeatRate });
         }
         public void CancelInvoke() { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
-        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-        public bool IsInvoking() { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
-        public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 
 
         internal override void ResetState() { base.ResetState(); started = false; listed = false; }

@@ -33,7 +33,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Deg360(ex * Mathf.Rad2Deg), Deg360(ey * Mathf.Rad2Deg), Deg360(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Deg360(float a) { a %= 360f; if (a < 0f) a += 360f; return a >= 360f ? 0f : a; }

@@ -27,10 +27,7 @@ namespace UnityEngine
 
         public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 
-        public static bool operator ==(Rect a, Rect b) { return a.m_X == b.m_X && a.m_Y == b.m_Y && a.m_Width == b.m_Width && a.m_Height == b.m_Height; }
-        public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-
-        public override bool Equals(object o) { return o is Rect && (Rect)o == this; }
+        public override bool Equals(object o) { return o is Rect r && r.m_X == m_X && r.m_Y == m_Y && r.m_Width == m_Width && r.m_Height == m_Height; }
         public override int GetHashCode() { return m_X.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_Y.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_X, m_Y, m_Width, m_Height); }
     }

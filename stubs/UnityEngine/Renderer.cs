@@ -27,16 +27,7 @@ namespace UnityEngine
             set { mShared = value; mInstanced = true; }
         }
 
-        // World box of the mesh shown (of a unit cube when there is none), through the transform.
-        public Bounds bounds
-        {
-            get { Mesh m = LocalMesh(); return Collider.WorldBox(transform, m ? m.bounds : new Bounds(Vector3.zero, Vector3.one)); }
-        }
-
-        internal virtual Mesh LocalMesh()
-        {
-            MeshFilter f = GetComponent<MeshFilter>();
-            return f ? f.sharedMesh : null;
-        }
+        // No mesh data is kept here: the world box of a unit cube through the transform.
+        public Bounds bounds { get { return Collider.WorldBox(transform, new Bounds(Vector3.zero, Vector3.one)); } }
     }
 }

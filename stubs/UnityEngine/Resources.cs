@@ -32,14 +32,13 @@ namespace UnityEngine
                 }
             if (o is null && (systemTypeInstance == typeof(Texture) || systemTypeInstance == typeof(Texture2D))) o = new Texture2D(2, 2);
             else if (o is null && systemTypeInstance == typeof(Material)) o = new Material((Shader)null);
-            else if (o is null && systemTypeInstance == typeof(AudioClip)) o = (Object)Activator.CreateInstance(typeof(AudioClip), true);
+            else if (o is null && systemTypeInstance == typeof(AudioClip)) o = new AudioClip();
             if (o is null) return null;
             o.name = Path.GetFileName(path);
             loaded[path + "|" + systemTypeInstance.Name] = o;
             return o;
         }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {

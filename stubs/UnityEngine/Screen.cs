@@ -7,6 +7,6 @@ namespace UnityEngine
 
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
+        public static Resolution currentResolution { get { return new Resolution { width = w, height = h }; } }
     }
 }

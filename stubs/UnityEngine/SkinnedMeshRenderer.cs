@@ -4,8 +4,5 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Transform[] bones = new Transform[0];
-        public Mesh sharedMesh;
-
-        internal override Mesh LocalMesh() { return sharedMesh; }
     }
 }

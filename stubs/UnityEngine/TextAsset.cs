@@ -10,7 +10,6 @@ namespace UnityEngine
         public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
         internal TextAsset(byte[] bytes) { data = bytes; }
 
-        public byte[] bytes { get { return (byte[])data.Clone(); } }
         public string text
         {
             get

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.TextureFormat (the Unity engine is not available here).
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 }

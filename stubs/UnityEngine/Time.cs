@@ -4,21 +4,19 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeD, fixedTimeD, realD;
-        internal static float dt, unscaledDt;
+        internal static float dt;
         internal static bool inFixed;
-        static float fixedDt = 0.02f, scale = 1f;
+        const float fixedDt = 0.02f; // Unity's default fixed timestep
 
         public static float time { get { return (float)(inFixed ? fixedTimeD : timeD); } }
         public static float deltaTime { get { return inFixed ? fixedDt : dt; } }
-        public static float fixedDeltaTime { get { return fixedDt; } set { fixedDt = value > 0.0001f ? value : 0.0001f; } }
+        public static float fixedDeltaTime { get { return fixedDt; } }
         public static float realtimeSinceStartup { get { return (float)realD; } }
-        public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
-            timeD = fixedTimeD = realD = 0; dt = unscaledDt = 0f; inFixed = false;
-            fixedDt = 0.02f; scale = 1f; frameCount = 0;
+            timeD = fixedTimeD = realD = 0; dt = 0f; inFixed = false; frameCount = 0;
         }
     }
 }

@@ -5,13 +5,11 @@ namespace UnityEngine
     {
         internal int m_FingerId;
         internal Vector2 m_Position, m_PositionDelta;
-        internal float m_TimeDelta;
         internal TouchPhase m_Phase;
 
         public int fingerId { get { return m_FingerId; } }
         public Vector2 position { get { return m_Position; } }
         public Vector2 deltaPosition { get { return m_PositionDelta; } }
-        public float deltaTime { get { return m_TimeDelta; } }
         public TouchPhase phase { get { return m_Phase; } }
     }
 }

@@ -8,16 +8,14 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : IEnumerator, IDisposable
+    public class WWW : IEnumerator
     {
-        public readonly string url;
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             bytes = new byte[0];
             try
             {
@@ -83,6 +81,5 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return !isDone; }
         public void Reset() { }
-        public void Dispose() { }
     }
 }

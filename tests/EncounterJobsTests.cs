@@ -90,13 +90,6 @@ public class EncounterJobsTests : TestWorld
         return fx;
     }
 
-    static GameObject Menu(string name)
-    {
-        GameObject m = Host.NewPrefab("640_1136" + name);
-        Host.RegisterResource("UI/640_1136UI/640_1136" + name, m);
-        return m;
-    }
-
     /// <summary>
     /// The run scene as after a restart: managers, blood HUD, runner, dragon, camera rig, start
     /// button; the runner stands on a straight track (next links on at its end).
@@ -105,7 +98,7 @@ public class EncounterJobsTests : TestWorld
     {
         PlayerPrefs.SetString("EndTrainTime", DateTime.Now.ToString());   // trained today: no tutorial
         foreach (string m in new[] { "MajorUI", "BattleProp", "BossTip", "GameOver" })
-            if (!Resources.Load<GameObject>("UI/640_1136UI/640_1136" + m)) Menu(m);
+            if (!Resources.Load<GameObject>("UI/640_1136UI/640_1136" + m)) UiPrefab(m);
         track = Track("START_PLAT", trackPoints, false, next);
         track.gameObject.AddComponent<DNStart>();
 
@@ -522,13 +515,13 @@ public class EncounterJobsTests : TestWorld
         GameObject blade = Host.NewPrefab("blade");
         BLADE_LISTENER bl = blade.AddComponent<BLADE_LISTENER>();
         bl.speed = 1.5f; bl.shootLength = 30;
-        GameObject battle = Menu("BattleProp");
+        GameObject battle = UiPrefab("BattleProp");
         strategyButtonListener wave = Part<BoxCollider>(battle, "wave").gameObject.AddComponent<strategyButtonListener>();
         wave.countLabel = Part<UILabel>(battle, "count");
         wave.animSeriaze = new string[0];
         wave.strategyEffect = blade;
 
-        GameObject beat = Menu("Boss_BeatOut");
+        GameObject beat = UiPrefab("Boss_BeatOut");
         beat.AddComponent<UIPanel>();
         beat.AddComponent<BossEndRound_Listener>().pfIn = Part<multyTransformConfig>(beat, "fadePanel").gameObject.AddComponent<PanelFadeIn>();
         foreach (Type award in new[] { typeof(BossCoinAward), typeof(BossDiamondAward) })
@@ -537,7 +530,7 @@ public class EncounterJobsTests : TestWorld
             l.uiCam = Part<Camera>(beat, "uiCam");
             l.chainCountTransform = l.chainTipTransform = l.transform;
         }
-        Menu("Mask");
+        UiPrefab("Mask");
 
         BuildRun(30, road);
         track.teamNameList.Add("TEAM_END");
@@ -608,6 +601,7 @@ public class EncounterJobsTests : TestWorld
         Assert.Equal(1, PlayerPrefs.GetInt("TotalDiamond"));
         Assert.Equal(new[] { "BossCoin", "BossDiamond" }, FadingLabels());   // both award labels fade out
         Host.StepSeconds(8);                                    // the boss runs off past the round's end
+        Assert.True(boss == null);                              // and goes with its platform
         Clean();
     }
 

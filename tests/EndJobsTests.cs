@@ -28,15 +28,6 @@ public class EndJobsTests : TestWorld
         UiPrefab("Mask");
     }
 
-    /// <summary>A menu prefab where MenuLoader finds it for the 640 x 1136 screen.</summary>
-    static GameObject UiPrefab(string menu, params Type[] components)
-    {
-        GameObject p = Host.NewPrefab("640_1136" + menu);
-        foreach (Type t in components) p.AddComponent(t);
-        Host.RegisterResource("UI/640_1136UI/640_1136" + menu, p);
-        return p;
-    }
-
     static T Live<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
     /// <summary>Gives each unset widget/button field of a prefab's component a child of its own,

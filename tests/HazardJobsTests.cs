@@ -19,7 +19,6 @@ public class HazardJobsTests : TestWorld
             typeof(RUNNNERACHIEVEMENTS), typeof(CharacterConfig), typeof(CoinDuplicator), typeof(fadeManager));
         managers.GetComponent<RUNNNERACHIEVEMENTS>().raSetments = new runnerAchiveSetment[0];
         managers.GetComponent<CharacterConfig>().cpConfigs = new CameraPointsConfig[0];
-        System.IO.File.Delete(Application.persistentDataPath + "/foreverData.txt");
         managers.AddComponent<foreverDataSaver>().addPureData("magnet", "0"); // the magnet prop was bought
         managers.GetComponent<ValidDatas>().texturePathes = new[] { "EN01" };
         managers.GetComponent<ValidDatas>().blade_Kill_Throughs = new[] { 2, 2, 2, 2, 2, 2 };

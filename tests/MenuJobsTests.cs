@@ -20,41 +20,16 @@ public class MenuJobsTests : TestWorld
         Make("Main Camera", typeof(Camera)).tag = "MainCamera";
     }
 
-    // a menu prefab where MenuLoader finds it for the 640 x 1136 screen
-    static GameObject UiPrefab(string menu, params Type[] components)
-    {
-        GameObject p = Host.NewPrefab("640_1136" + menu);
-        foreach (Type t in components) p.AddComponent(t);
-        Host.RegisterResource("UI/640_1136UI/640_1136" + menu, p);
-        return p;
-    }
-
-    static GameObject Part(GameObject parent, string name, params Type[] components)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        foreach (Type t in components) go.AddComponent(t);
-        return go;
-    }
-
     static T Comp<T>(GameObject parent, string name, params Type[] before) where T : Component
     {
-        return Part(parent, name, before).AddComponent<T>();
+        return Child(parent, name, before).AddComponent<T>();
     }
 
     static Transform Point(GameObject parent, string name, Vector3 at)
     {
-        Transform t = Part(parent, name).transform;
+        Transform t = Child(parent, name).transform;
         t.position = at;
         return t;
-    }
-
-    // a button as NGUI makes it: a sprite, a collider, the fade it plays when pressed
-    static GameObject Button(GameObject parent, string name, params Type[] components)
-    {
-        GameObject b = Part(parent, name, typeof(UISprite), typeof(BoxCollider), typeof(UIFadeManager));
-        foreach (Type t in components) b.AddComponent(t);
-        return b;
     }
 
     static GameObject Live(string name) { return GameObject.Find(name); }
@@ -71,7 +46,7 @@ public class MenuJobsTests : TestWorld
     static GameObject MajorUIPrefab()
     {
         GameObject major = UiPrefab("MajorUI", typeof(UIPanel), typeof(startGameMenuManager), typeof(MajorUIListener));
-        Part(major, "Theme", typeof(UIPanel), typeof(ThemePanelListener)).GetComponent<UIPanel>().alpha = 0f;
+        Child(major, "Theme", typeof(UIPanel), typeof(ThemePanelListener)).GetComponent<UIPanel>().alpha = 0f;
         UIPanel start = Comp<UIPanel>(major, "StartMenu");
         start.alpha = 0f;
         major.GetComponent<MajorUIListener>().startMenuPanel = start;
@@ -80,7 +55,7 @@ public class MenuJobsTests : TestWorld
         UiPrefab("LOADING", typeof(UIPanel));
         UiPrefab("Mask", typeof(UIPanel));
         GameObject setting = UiPrefab("Setting", typeof(UIPanel));
-        GameObject body = Part(setting, "SettingBody", typeof(UISprite), typeof(multyTransformConfig), typeof(PanelFadeIn));
+        GameObject body = Child(setting, "SettingBody", typeof(UISprite), typeof(multyTransformConfig), typeof(PanelFadeIn));
         GameObject back = Button(body, "BtnBack", typeof(MenuClick), typeof(pf_RestartListener));
         back.GetComponent<MenuClick>().metroPanel = setting.GetComponent<UIPanel>();
         back.GetComponent<pf_RestartListener>().pfIn = body.GetComponent<PanelFadeIn>();
@@ -117,14 +92,14 @@ public class MenuJobsTests : TestWorld
     {
         GameObject op = Host.NewPrefab("OpenScene01");
         var ol = op.AddComponent<OPENSCENE01LISTENER>();
-        ol.cameraPoint = Part(op, "CameraPoint").transform;
+        ol.cameraPoint = Child(op, "CameraPoint").transform;
         ol.dragonPoint = Point(op, "DragonPoint", new Vector3(0, 0, -5));
-        ol.characterPoint = Part(op, "CharacterPoint").transform;
+        ol.characterPoint = Child(op, "CharacterPoint").transform;
         ol.characterPoint.rotation = Quaternion.Euler(0, 180, 0); // faces the dragon, turns round to run
         ol.dragonOpani = Clip("opani", 1f); ol.dragonMix = Clip("dmix", 0.5f); ol.dragonRun = Clip("drun", 1f, WrapMode.Loop);
         ol.characterIdle2 = Clip("idle2", 1f, WrapMode.Loop); ol.characterMix = Clip("mix", 0.5f); ol.characterRun = Clip("run", 1f, WrapMode.Loop);
         ol.Character = CharacterPrefab("Fallback");
-        GameObject trigger = Part(op, "StartTrigger", typeof(BoxCollider), typeof(GameStartTrigger));
+        GameObject trigger = Child(op, "StartTrigger", typeof(BoxCollider), typeof(GameStartTrigger));
         trigger.GetComponent<BoxCollider>().isTrigger = true;
         trigger.transform.position = new Vector3(0, 0, 30);
         Button(UiPrefab("AnimationSkip", typeof(UIPanel)), "BtnSkip", typeof(SkipClick));
@@ -136,7 +111,7 @@ public class MenuJobsTests : TestWorld
     {
         GameObject b = Host.NewPrefab("MenuBackdrop");
         var sr = b.AddComponent<SceneRotate>();
-        sr.playerTransform = Part(b, "RunPoint").transform;
+        sr.playerTransform = Child(b, "RunPoint").transform;
         sr.cameraTransform = Point(b, "CamPoint", new Vector3(0, 2, -6));
         sr.dragonPoint = Point(b, "DragonPoint", new Vector3(0, 0, -3));
         sr.ccInfos = new cameraConfigInfo[0];
@@ -151,7 +126,7 @@ public class MenuJobsTests : TestWorld
         cs.cameraTransform = Point(sc, "CameraPoint", new Vector3(0, 1, 46));
         cs.fieldOfView = 40f;
         cs.selectionEffect = Host.NewPrefab("SelectFx");
-        Part(cs.selectionEffect, "Curve", typeof(NcCurveAnimation));
+        Child(cs.selectionEffect, "Curve", typeof(NcCurveAnimation));
         cs.ccInfos = new cameraConfigInfo[0];
         return sc;
     }
@@ -171,8 +146,8 @@ public class MenuJobsTests : TestWorld
         ncs.lockPanels = new UIPanel[0];
         ncs.btnGift001 = Button(m, "Gift1"); ncs.btnGift002 = Button(m, "Gift2"); ncs.btnGift003 = Button(m, "Gift3");
         ncs.btnPre = Button(m, "BtnPre"); ncs.btnNext = Button(m, "BtnNext");
-        ncs.TipPoint = Part(m, "TipPoint").transform;
-        Part(ncs.gameObject, "Board", typeof(multyTransformConfig));
+        ncs.TipPoint = Child(m, "TipPoint").transform;
+        Child(ncs.gameObject, "Board", typeof(multyTransformConfig));
         var ld = Comp<levelDetermine>(m, "LevelBoard");
         ld.levelStars = new UISprite[0]; ld.bloodElements = new UISprite[0]; ld.adbListeners = new addButtonListener[0];
         var nc = Comp<NameCard_Panel>(m, "NameCard");
@@ -188,7 +163,7 @@ public class MenuJobsTests : TestWorld
         var lv = Button(m, "BtnLevelUp", typeof(AnimationButton_Click)).GetComponent<AnimationButton_Click>();
         lv.unActiveIfLock = true; lv.targetLinkMenu = "LEVELUP"; lv.animSeriaze = new string[0]; lv.linkTransferButtons = new UIFadeManager[0];
         Button(UiPrefab("LEVELUP", typeof(UIPanel)), "BtnBack", typeof(PropGrooveBack));
-        GameObject tip = Part(UiPrefab("LockTip", typeof(UIPanel)), "Tip", typeof(UISprite), typeof(multyTransformConfig), typeof(PanelFadeIn));
+        GameObject tip = Child(UiPrefab("LockTip", typeof(UIPanel)), "Tip", typeof(UISprite), typeof(multyTransformConfig), typeof(PanelFadeIn));
         tip.AddComponent<lockTipDepthListener>().pfIn = tip.GetComponent<PanelFadeIn>();
     }
 
@@ -475,7 +450,7 @@ public class MenuJobsTests : TestWorld
             panels[k].transform.position = new Vector3(4 * k, 0, 0);
             info.nameLabel = Comp<UILabel>(panels[k], "Name");
             info.skillLevelUp = Button(panels[k], "LevelUp");
-            info.CharacterPoint = Part(panels[k], "Point");
+            info.CharacterPoint = Child(panels[k], "Point");
         }
         view.AddComponent<EasyScrollView>();
         view.AddComponent<CharacterSelectionView>().itemPanels = panels;
@@ -533,10 +508,10 @@ public class MenuJobsTests : TestWorld
         for (int k = 0; k < 4; k++)
         {
             tips[k] = Comp<InputTip>(ui, "Arrow" + k, typeof(UISprite));
-            tips[k].fromTransform = Part(ui, "ArrowFrom" + k).transform;
+            tips[k].fromTransform = Child(ui, "ArrowFrom" + k).transform;
         }
         tum.tipUp = tips[0]; tum.tipDown = tips[1]; tum.tipLeft = tips[2]; tum.tipRight = tips[3];
-        Part(ui, "StateTip", typeof(UISprite), typeof(multyTransformConfig), typeof(TrainStateManager));
+        Child(ui, "StateTip", typeof(UISprite), typeof(multyTransformConfig), typeof(TrainStateManager));
     }
 
     [Fact]

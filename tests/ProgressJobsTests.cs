@@ -19,20 +19,7 @@ public class ProgressJobsTests : TestWorld
         TimeServer.offset = TimeSpan.FromHours(hoursLater);
     }
 
-    static GameObject UiPrefab(string menu, params Type[] components)
-    {
-        GameObject p = Host.NewPrefab("640_1136" + menu);
-        foreach (Type t in components) p.AddComponent(t);
-        Host.RegisterResource("UI/640_1136UI/640_1136" + menu, p);
-        return p;
-    }
-
     static T Part<T>(GameObject parent, string name) where T : Component { return Child(parent, name, typeof(T)).GetComponent<T>(); }
-
-    static GameObject Button(GameObject parent, string name, Type listener)
-    {
-        return Child(parent, name, typeof(UISprite), typeof(BoxCollider), typeof(UIFadeManager), listener);
-    }
 
     static GameObject Live(string name) { return GameObject.Find(name); }
 
@@ -364,7 +351,6 @@ public class ProgressJobsTests : TestWorld
     [Fact]
     public void PurchaseOrderAndTextureChoiceAreSavedEncryptedAndReadBackAfterRestart()
     {
-        File.Delete(SaveFile);
         itemManager.characterId = 0;
         GameObject brow = SaveScene();
         RankAsBoughtSequence.instance.recordPurchase("Sword");
@@ -393,7 +379,6 @@ public class ProgressJobsTests : TestWorld
     [Fact]
     public void RemovedPurchaseStaysGoneAfterRestartAndAPlainValueIsReadAsItStands()
     {
-        File.Delete(SaveFile);
         itemManager.characterId = 0;
         SaveScene();
         foreach (string prop in new[] { "Sword", "Shield", "Wing" }) RankAsBoughtSequence.instance.recordPurchase(prop);

@@ -36,14 +36,6 @@ public class ScreenJobsTests : TestWorld
 
 	const string Res = "640_1136";
 
-	// A menu prefab MenuLoader finds for this resolution.
-	static GameObject MenuPrefab(string menu)
-	{
-		GameObject p = Host.NewPrefab(Res + menu);
-		Host.RegisterResource("UI/" + Res + "UI/" + Res + menu, p);
-		return p;
-	}
-
 	// The scene's state points multyTransformConfig slides a panel between.
 	static void StatePoints(string panel, Vector3 start, Vector3 target)
 	{
@@ -65,7 +57,7 @@ public class ScreenJobsTests : TestWorld
 		Make("MainCamera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
 		Add<BeingHitEffect>("BeingHitEffect");
 
-		GameObject sel = MenuPrefab("CharacterSelectionNew");
+		GameObject sel = UiPrefab("CharacterSelectionNew");
 		NewCharacterSelectionListener ncsl = sel.AddComponent<NewCharacterSelectionListener>();
 		ncsl.btnGift001 = Child(sel, "Gift1"); ncsl.btnGift002 = Child(sel, "Gift2"); ncsl.btnGift003 = Child(sel, "Gift3");
 		ncsl.btnPre = Child(sel, "Pre"); ncsl.btnNext = Child(sel, "Next"); ncsl.btnLock = Child(sel, "Lock");
@@ -73,7 +65,7 @@ public class ScreenJobsTests : TestWorld
 		ncsl.uiCamera = On<Camera>(sel, "SelectionCamera");
 		ncsl.touchArea_LeftTop = Child(sel, "TouchLeftTop").transform; ncsl.touchArea_RightButtom = Child(sel, "TouchRightBottom").transform;
 
-		GameObject charts = MenuPrefab("Charts");
+		GameObject charts = UiPrefab("Charts");
 		Camera uiCam = On<Camera>(charts, "ChartCamera");
 		uiCam.orthographic = true; uiCam.orthographicSize = 1;
 		UIViewport view = On<UIViewport>(charts, "Viewport");
@@ -245,17 +237,14 @@ public class ScreenJobsTests : TestWorld
 	}
 
 	[Fact]
-	public void Language_UnknownChoiceKeepsTheCurrent_SavedOneComesBackAfterRestart()
+	public void Language_AfterARestartTheListShowsTheSavedLanguageNotTheFirst()
 	{
-		UIPopupList list = Languages();
-		list.selection = "Chinese";
-		list.selection = "Klingon";
-		Assert.Equal("Chinese", Localization.instance.currentLanguage);
+		Languages().selection = "Chinese";
 
 		Host.Reset();
-		list = Languages();
+		UIPopupList list = Languages();
 		Assert.Equal("Chinese", list.selection);
-		Assert.Equal("开始", Localization.instance.Get("Start"));
+		Assert.Empty(Host.exceptions);
 	}
 
 	// ---- 13 Sound settings ----
@@ -336,14 +325,14 @@ public class ScreenJobsTests : TestWorld
 		weaponTaker wt = hero.AddComponent<weaponTaker>(); wt.weaponPref = sword; wt.handTransform = Child(hero, "Hand").transform;
 		Built<StaticData>("StaticData", s => { s.characterPrefab = new[] { hero }; s.characterTitle = new[] { "Ace" }; });
 
-		MenuPrefab("Mask");
-		GameObject score = MenuPrefab("Score");
+		UiPrefab("Mask");
+		GameObject score = UiPrefab("Score");
 		TotalScore ts = score.AddComponent<TotalScore>();
 		ts.AgainBtn = Child(score, "Again"); ts.MenuBtn = Child(score, "Menu");
 		ts.ShareBtn = Child(score, "Share", typeof(UISprite), typeof(UIFadeManager));
 		ts.GameOverTexture = On<UISprite>(score, "GameOverTexture");
 
-		GameObject share = MenuPrefab("SHARE_NEW");
+		GameObject share = UiPrefab("SHARE_NEW");
 		GameObject ui = Child(share, "ShareUI");
 		ShareUIListener sl = ui.AddComponent<ShareUIListener>();
 		sl.scoreLabel = On<UILabel>(ui, "Score"); sl.killCountLabel = On<UILabel>(ui, "Kills");

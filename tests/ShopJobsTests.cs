@@ -6,29 +6,8 @@ using Xunit;
 /// <summary>Jobs 4 (character level-up), 5 (prop shop) and 6 (recharge / in-app purchase).</summary>
 public class ShopJobsTests : TestWorld
 {
-    public ShopJobsTests()
-    {
-        System.IO.File.Delete(Application.persistentDataPath + "/foreverData.txt");
-    }
-
     // ---- the menu scene the shop screens open in ----
     GameObject managers;
-
-    /// <summary>A button as NGUI makes it: a sprite, a collider, the fade it plays when pressed.</summary>
-    static GameObject Button(GameObject parent, string name, params Type[] components)
-    {
-        GameObject b = Child(parent, name, typeof(UISprite), typeof(BoxCollider), typeof(UIFadeManager));
-        foreach (Type t in components) b.AddComponent(t);
-        return b;
-    }
-
-    static GameObject UiPrefab(string menu, params Type[] components)
-    {
-        GameObject p = Host.NewPrefab("640_1136" + menu);
-        foreach (Type t in components) p.AddComponent(t);
-        Host.RegisterResource("UI/640_1136UI/640_1136" + menu, p);
-        return p;
-    }
 
     static storeInfo Product(string id, float price, int diamonds, int coins, int lockId = -1, params string[] unlockTags)
     {

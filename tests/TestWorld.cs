@@ -39,6 +39,7 @@ public abstract class TestWorld : IDisposable
         ResetStatics();
         Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "runner-tests-" + Environment.ProcessId);
         Directory.CreateDirectory(Host.persistentDataPath);
+        foreach (string f in Directory.GetFiles(Host.persistentDataPath)) File.Delete(f); // no save file or capture of an earlier test
         Host.Reset();
         PlayerPrefs.DeleteAll();
         Umeng.UmengLog.sent.Clear();
@@ -82,6 +83,23 @@ public abstract class TestWorld : IDisposable
     protected static T Add<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>A menu prefab where MenuLoader finds it for the 640 x 1136 screen.</summary>
+    protected static GameObject UiPrefab(string menu, params Type[] components)
+    {
+        GameObject p = Host.NewPrefab("640_1136" + menu);
+        foreach (Type t in components) p.AddComponent(t);
+        Host.RegisterResource("UI/640_1136UI/640_1136" + menu, p);
+        return p;
+    }
+
+    /// <summary>A button as NGUI makes it: a sprite, a collider, the fade it plays when pressed; then its listeners.</summary>
+    protected static GameObject Button(GameObject parent, string name, params Type[] components)
+    {
+        GameObject b = Child(parent, name, typeof(UISprite), typeof(BoxCollider), typeof(UIFadeManager));
+        foreach (Type t in components) b.AddComponent(t);
+        return b;
     }
 
     /// <summary>A child object under parent, for the parts a prefab or scene holds.</summary>

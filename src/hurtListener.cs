@@ -41,15 +41,15 @@ public class hurtListener : MonoBehaviour {
         if (ppuListener.isSpeedingUp || triggered)
             return;
 
-        if(ppuListener.isInvincible) {
-            ppuListener.stopPowerUp(PowerUpTypes.Invincibility);
-            triggered = true;
-            return;
-        }
-
         // Only a collider on the player's root counts. The component is disabled so the hit is
         // handled once.
         if (ppuListener.transform.root.collider == other) {
+            if(ppuListener.isInvincible) {
+                ppuListener.stopPowerUp(PowerUpTypes.Invincibility);
+                triggered = true;
+                return;
+            }
+
             triggered = true;
             enabled = false;
 

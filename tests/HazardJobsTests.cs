@@ -310,6 +310,8 @@ public class HazardJobsTests : TestWorld
         Scene(Track(400), Hud());
         PlayerPowerUpListener.instance.speedUpTime = 1f; // as the runner prefab may set it
         Pickup(PowerUpTypes.Invincibility, 10f);
+        GameManager.instance.activatePowerUp(PowerUpTypes.CoinMagnet, true);
+        Obstacle<TripTrigger>(18f).transform.position = new Vector3(-2f, 0.5f, 18f); // only the magnet field reaches it
         Obstacle<BarrelListener>(25f);
         Obstacle<TripTrigger>(40f);
         Host.StepSeconds(3.2f);

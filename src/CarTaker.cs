@@ -102,6 +102,7 @@ public class CarTaker : MonoBehaviour
         float smaxSpeed = PlayerControllerHelper.instance.maxSpeed;
         float sminSpeed = PlayerControllerHelper.instance.minSpeed;
         float psupSpeed = PlayerControllerHelper.instance.powerUpSpeed;
+        PlatformLink plink = PlayerControllerHelper.instance.CurrentPlatform;
         // From here on, every PlayerControllerHelper.instance user drives the car.
         PlayerControllerHelper.instance = ccHelper;
 
@@ -113,6 +114,9 @@ public class CarTaker : MonoBehaviour
         myTransform.parent = null;
         ccHelper.enabled = true;
         ccHelper.startGame ();
+        // The car drives on from the piece it stands on, not the level's first one.
+        ccHelper.SetPlatform ( plink );
+        ccHelper.FixSubDistance ();
         GetComponent<PlayerAnimation> ().init ();
         GetComponent<PlayerAnimation> ().run ();
 

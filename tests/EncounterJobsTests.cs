@@ -378,11 +378,10 @@ public class EncounterJobsTests : TestWorld
     [Fact]
     public void RunnerRidesTheTubeCarAndStepsOffWhereTheTubeEnds()
     {
-        BuildRun(30, Track("ROAD", 40, true));
-        track.gameObject.tag = "TubeRoad";
-        GameObject car = Obj("Car", typeof(BoxCollider), typeof(Animation));
-        car.transform.parent = track.transform;
-        car.animation.AddClip(Clip("run", 0.5f), "run");
+        PlatformLink tube = Track("TUBE", 20, true, Track("ROAD", 40, true));    // streamed in after the start road
+        tube.gameObject.tag = "TubeRoad";
+        GameObject car = Part<BoxCollider>(tube.gameObject, "Car").gameObject;
+        car.AddComponent<Animation>().AddClip(Clip("run", 0.5f), "run");
         car.animation.AddClip(Clip("idle", 0.5f), "idle");
         CarControllerHelper cc = car.AddComponent<CarControllerHelper>();
         cc.leftCON = Part<Transform>(car, "leftCON");
@@ -394,18 +393,23 @@ public class EncounterJobsTests : TestWorld
         taker.offVec = new Vector3(0, 0.5f, 0);
         taker.tubeRenderer = Part<MeshRenderer>(car, "tube");
         taker.tubeRenderer.transform.localScale = new Vector3(4, 4, 4);
-        car.transform.position = new Vector3(0, 0, 18);
-        Wake();
+        car.transform.localPosition = new Vector3(0, 0, 3);
+        BuildRun(20, tube);
+        InputController.instance.swipeToMoveHorizontally = true;
         StartRun();
-        Host.StepSeconds(0.8f);                                 // the runner reached the tube at z 16
-        Assert.Same(car.transform, runner.transform.parent);
-        Assert.Same(cc, Helper);
+        Assert.True(Until(() => runner.transform.parent, 2f));  // the runner reached the tube's car
+        cc = (CarControllerHelper)Helper;
+        car = cc.gameObject;
+        Assert.Equal("TUBE(Clone)", cc.CurrentPlatform.name);
         float z = car.transform.position.z;
         Host.StepSeconds(0.5f);
         Assert.True(car.transform.position.z > z + 5, "the car stood still");
-        Assert.Equal(car.transform.position + taker.offVec, runner.transform.position);
+        Assert.Equal(car.transform.position + car.GetComponent<CarTaker>().offVec, runner.transform.position);
+        Host.Swipe(new Vector2(300, 500), new Vector2(500, 500));
+        Host.StepSeconds(0.5f);
+        Assert.True(runner.transform.position.x > 1, "the car kept its lane");
         float maxStep = 0;
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < 20 && car; i++)
         {
             z = runner.transform.position.z;
             Host.StepSeconds(0.1f);
@@ -415,6 +419,7 @@ public class EncounterJobsTests : TestWorld
         Assert.Null(runner.transform.parent);
         Assert.Same(runner.GetComponent<PlayerControllerHelper>(), Helper);
         Assert.Equal("ROAD(Clone)", Helper.CurrentPlatform.name);
+        Assert.InRange(runner.transform.position.z, 58f, 62f);  // where the tube ends
         Assert.InRange(maxStep, 1f, 3.5f);                      // it runs on with no leap where it stepped off
         Clean();
     }

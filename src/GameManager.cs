@@ -136,7 +136,6 @@ public class GameManager : MonoBehaviour {
 		DeathTrigger.dTrigger = null;
 		TurnTrigger.tTrigger = null;
 		MenuClick.mClick = null;
-		DM_Listener.currentTaskInfo = null;
 		MoneyCountEvent.gameOver = false;
 		FogSwitch.ResetFog();
 		NGUIDelloc.getMyDelloc().GotoLevel(0);

@@ -18,7 +18,7 @@ public class TheDailyTasks : MonoBehaviour
 				yield break;
 			yield return null;
 		}
-		DateTime dt = GetComponent<BaiduTimeGetter>().BaiduTime(delayCallMenu.instance.wwwText);
+		DateTime dt = GetComponent<BaiduTimeGetter>().BaiduTime();
 		//从本地提取出保存的时间
 		string TimeStr = PlayerPrefs.GetString("TaskTimeStr","1970-1-1 0:0:0");
 		DateTime savedTime = Convert.ToDateTime(TimeStr);

@@ -172,7 +172,10 @@ public class ProgressJobsTests : TestWorld
     [Fact]
     public void DailyGoalsMetInTheRunAreRewardedOnceOnTheTaskPanel()
     {
-        TaskScene();
+        PlayerPrefs.SetString("DateTime", DateTime.UtcNow.ToString()); // today's gift taken: the plain menu comes
+        Action level0 = () => { TaskScene(); TaskBoard(new[] { "Run", "Jump" }); };
+        Host.RegisterScene("Main", level0);
+        level0();
         Host.StepSeconds(2.5f);            // boot: the first day's set is chosen from the network time
         Assert.Equal(DailyTask.DM001, DM_Listener.currentTaskInfo.dt);
         DataManager.instance.updateDistance(1200f);
@@ -196,6 +199,20 @@ public class ProgressJobsTests : TestWorld
         Host.StepSeconds(1.5f);
         Assert.Equal(80, DataManager.instance.getTotalCoins());
         Assert.Equal(1f, DoneAlpha(panel, 0), 3);
+
+        // Run again five minutes on (TotalScore's "again" reloads level 0, the time check is not
+        // repeated): the board reads the time page and draws anew; the last goal, met in this run, is marked.
+        string drawnAt = PlayerPrefs.GetString("TaskTimeStr");
+        TimeServer.offset = TimeSpan.FromMinutes(5);
+        GameManager.instance.InitAllStaticMembers();
+        Host.StepSeconds(1f);
+        Assert.NotEqual(drawnAt, PlayerPrefs.GetString("TaskTimeStr"));
+        DataManager.instance.updateDistance(3600f);
+        Host.Step(1);
+        panel = TaskPanel();
+        Host.StepSeconds(1.5f);
+        Assert.Equal(1f, DoneAlpha(panel, 2), 3);
+        Assert.Equal(80 + 30, DataManager.instance.getTotalCoins());
         Assert.Empty(Host.exceptions);
     }
 
@@ -233,6 +250,11 @@ public class ProgressJobsTests : TestWorld
     static void DailyTaskBoard(string[] names)
     {
         MenuScene();
+        TaskBoard(names);
+    }
+
+    static void TaskBoard(string[] names)
+    {
         GameObject board = Make("TaskBoard", typeof(BaiduTimeGetter), typeof(TheDailyTasks), typeof(TaskUI));
         board.GetComponent<TheDailyTasks>().TaskNumber = names.Length;
         var ui = board.GetComponent<TaskUI>();

@@ -53,7 +53,23 @@ public class ThreeLine_CoinPut : AITemplate {
         instance = this;
     }
 
+    /// <summary>
+    /// Starts normal placement on the newest piece: a new award, lane and jump roll every
+    /// stateChangeDur, an award laid every instantiateDur, and a step along the track every physics
+    /// step.
+    /// </summary>
     public void StartAIInvoke() {
+        ResetDisplay();
+        InvokeRepeating("statementChange", 0, stateChangeDur);
+        InvokeRepeating("displayCoin", instantiateDur, instantiateDur);
+        InvokeRepeating("walkAlong", 0, Time.fixedDeltaTime);
+    }
+
+    // Past the end of the linked track, or with its piece removed, the putter goes on from the
+    // newest piece in a lane still free there.
+    void walkAlong() {
+        FectchNext();
+        if (!currentPlatform) ResetDisplay();
     }
 
     public void addCollectingCoins(List<GameObject> targetList) { collectingList.AddRange(targetList); }

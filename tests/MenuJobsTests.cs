@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -487,6 +488,10 @@ public class MenuJobsTests : TestWorld
         run = RunScene.Build();
         run.managers.AddComponent<fadeManager>();
         if (endTrainTime == null) PlayerPrefs.DeleteKey("EndTrainTime"); else PlayerPrefs.SetString("EndTrainTime", endTrainTime);
+        RunScene.Kid(run.road2.gameObject, "Barrels", Vector3.zero, Quaternion.identity).AddComponent<obstaclePointGetter>();
+        run.putter.aInfos[0].canAppearAtObstacleAssembly = false;
+        run.putter.instantiateProb = 1f;
+        run.putter.stateChangeDur = 2f;
         PlatformLink train = RunScene.Piece("TrainRoad", 40);
         train.pLinks = new[] { run.road };
         foreach (var (type, z) in new[] { (typeof(TrainBoxTrigger_Listener), 15), (typeof(TrainExitPlatformListener), 50) })
@@ -543,6 +548,19 @@ public class MenuJobsTests : TestWorld
         Assert.NotNull(Live("640_1136BattleProp(Clone)"));
         Assert.True(InputController.instance.enabled);
         Assert.True(Built<TrainManager>("NextRun", t => t.sourceLink = run.start).hasTrained); // the next start within the day skips it
+
+        // The exit started normal placement: coins laid ahead, none on the pieces holding an
+        // obstacle assembly (the award forbids it), and the runner collects those in its lane.
+        Host.StepSeconds(1f);
+        var coins = (CoinObject[])UnityEngine.Object.FindObjectsOfType(typeof(CoinObject));
+        Assert.NotEmpty(coins);
+        Assert.All(coins, c => Assert.True(c.transform.position.z > run.runner.transform.position.z));
+        Host.StepSeconds(5f);
+        foreach (PlatformLink piece in PlatformLink.linkList)
+            if (piece.GetComponentInChildren<obstaclePointGetter>())
+                Assert.Empty(piece.leftCoinList.Concat(piece.middleCoinList).Concat(piece.rightCoinList));
+        Host.StepSeconds(25f);
+        Assert.True(DataManager.instance.getLevelCoins() > 0);
         Assert.Empty(Host.exceptions);
     }
 

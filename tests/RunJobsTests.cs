@@ -16,6 +16,7 @@ public class RunScene
     public PlayerController pc;
     public PlayerControllerHelper helper;
     public PlatformLink start, road, road2;
+    public ThreeLine_CoinPut putter;
     readonly List<GameObject> made = new List<GameObject>();
 
     GameObject Obj(string name, params Type[] components)
@@ -150,7 +151,12 @@ public class RunScene
         s.helper.hmSettings = new HormoveSettings[0];
 
         s.Obj("Dragon", typeof(DragonAutoMove)).transform.position = new Vector3(0f, 1f, 0.5f);
-        s.Obj("CoinPutter", typeof(ThreeLine_CoinPut)).transform.position = new Vector3(0f, 1f, 1f);
+        s.putter = s.Obj("CoinPutter", typeof(ThreeLine_CoinPut)).GetComponent<ThreeLine_CoinPut>();
+        s.putter.transform.position = new Vector3(0f, 1f, 1f);
+        GameObject coin = Host.NewPrefab("Coin");
+        coin.AddComponent<BoxCollider>().isTrigger = true;
+        coin.AddComponent<CoinObject>();
+        s.putter.aInfos = new[] { new sceneAwardInfo { award = coin } };
         foreach (GameObject go in s.made) go.SetActive(true);
     }
 

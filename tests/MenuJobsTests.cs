@@ -565,6 +565,23 @@ public class MenuJobsTests : TestWorld
     }
 
     [Fact]
+    public void CoinPutterLaysNoMoreOnceTheSceneHoldsMaxInsceneCoin()
+    {
+        run = RunScene.Build();
+        run.putter.instantiateProb = 1f;
+        run.putter.stateChangeDur = 1f;
+        run.putter.maxInsceneCoin = 5;
+        run.Go();
+        run.putter.StartAIInvoke();
+        Host.StepSeconds(1.5f); // the first roll lays until the next one
+        int laid = UnityEngine.Object.FindObjectsOfType(typeof(CoinObject)).Length;
+        Assert.True(laid >= 5, "laid " + laid);
+        Host.StepSeconds(3f); // the next rolls find the cap reached: those coins' pieces are still ahead
+        Assert.Equal(laid, UnityEngine.Object.FindObjectsOfType(typeof(CoinObject)).Length);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void SkipEndsTrainingAndTheRunGoesOnPastTheLessons()
     {
         TrainScene(DateTime.Now.AddHours(-25).ToString()); // ended more than a day ago: shown again

@@ -127,10 +127,7 @@ public class GAMEHUNGLISTENER : MonoBehaviour
 						
 						while (missingTime > 0) {
 								
-								// This subtracts fixedDeltaTime once per rendered frame, not real
-								// time. At 0.02 and 60 fps, 3 units take 150 frames, which is 2.5
-								// seconds.
-								missingTime -= Time.fixedDeltaTime;
+								missingTime -= Time.deltaTime;
 								
 								if (missingTime < 0) {
 										

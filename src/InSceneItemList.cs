@@ -63,7 +63,7 @@ public class InSceneItemList : MonoBehaviour {
         {
             float lerpValue = preTime / time;
             source.position = Vector3.Lerp(source.position, target, lerpValue);
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
             yield return null;
         }
     }

@@ -46,10 +46,9 @@ public class lockTipDepthListener : MonoBehaviour
         //累计延长预定延迟销毁时间。
         float preTime = 0.0f;
 
-        // Adds fixedDeltaTime once per frame, so the wait depends on frame count, not real time.
         while (preTime < totalDelay)
         {
-            preTime += Time.fixedDeltaTime; missingTime = totalDelay - preTime; yield return null;
+            preTime += Time.deltaTime; missingTime = totalDelay - preTime; yield return null;
         }
 
         pfIn.SendMessage("HideUI", SendMessageOptions.DontRequireReceiver);

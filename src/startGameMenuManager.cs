@@ -124,7 +124,7 @@ public class startGameMenuManager : MonoBehaviour
             for (int i = 0; i < hidePanels.Length; i++)
                 hidePanels[i].alpha = Mathf.Lerp(hidePanels[i].alpha, targetAlpha, lerpValue);
 
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
             yield return null;
         }
 

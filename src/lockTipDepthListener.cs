@@ -20,7 +20,7 @@ public class lockTipDepthListener : MonoBehaviour
     void Awake()
     {
         instance = this;
-        totalDelay = delay;
+        totalDelay = missingTime = delay;
     }
 
     IEnumerator Start()

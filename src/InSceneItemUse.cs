@@ -39,7 +39,7 @@ public class InSceneItemUse : PurchaseButton
         // The before hook runs even when use is then blocked.
         if (ebuClick != null) ebuClick();
 
-        InSceneItemTimeList iitList = InSceneItemTimeList.instance; if (!iitList) { yield return null; iitList = InSceneItemTimeList.instance; }
+        InSceneItemTimeList iitList = InSceneItemTimeList.instance; while (!iitList) { yield return null; iitList = InSceneItemTimeList.instance; }
 
         if (!iitList.CanUseItem) yield break;
 

@@ -37,7 +37,7 @@ public class SHMRangeMent : MonoBehaviour {
 		for(int i=0;i<shmInfoList.Count;i++){
 			shmInfo shInfo = shmInfoList[i];
 			if(!shInfo.shmTransform){
-				shmInfoList.RemoveAt(i);
+				shmInfoList.RemoveAt(i--);
 				continue;
 			}
 			switch(shInfo.sType){
@@ -111,7 +111,7 @@ public class SHMRangeMent : MonoBehaviour {
 	public void endSMH(Transform shmTransform){
 		for(int i=0;i<shmInfoList.Count;i++){
 			if(shmInfoList[i].shmTransform==shmTransform||!shmInfoList[i].shmTransform){
-				shmInfoList.RemoveAt(i);
+				shmInfoList.RemoveAt(i--);
 			}
 		}
 	}

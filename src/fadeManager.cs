@@ -60,7 +60,7 @@ public class fadeManager : MonoBehaviour {
 					fdEvent.realTime++;
 				}
 				if((fdEvent.time ==-1&&!fdEvent.loop)||(fdEvent.realTime>=fdEvent.time*2&&fdEvent.time!=-1)){
-					reliveAndRemoveFDEvent(fdEvent);
+					reliveAndRemoveFDEvent(fdEvent); i--;
 				}
 			}
 		}

@@ -70,7 +70,7 @@ public class UIPANELSIZEFIX : MonoBehaviour
                 Vector3 screenMin = camera.WorldToScreenPoint(bColliders[i].bounds.min);
                 if (fType != fixType.Ver)
                 {
-                    while (screenMax.x > Screen.width || screenMin.x < 0)
+                    while ((screenMax.x > Screen.width || screenMin.x < 0) && uiPanel.transform.localScale.x > fixScale)
                     {
                         // Scales all three axes down and re-measures on the next frame. With
                         // fixScale 0.1 the scale goes 1, 0.9, 0.8.
@@ -82,7 +82,7 @@ public class UIPANELSIZEFIX : MonoBehaviour
                 }
                 if (fType != fixType.Hor)
                 {
-                    while (screenMin.y < 0 || screenMax.y > Screen.height)
+                    while ((screenMin.y < 0 || screenMax.y > Screen.height) && uiPanel.transform.localScale.x > fixScale)
                     {
                         uiPanel.transform.localScale -= new Vector3(fixScale, fixScale, fixScale);
                         screenMax = camera.WorldToScreenPoint(bColliders[i].bounds.max);

@@ -29,6 +29,7 @@ public class MainUIFreezer : MonoBehaviour
 			anis[i].Stop();
             string clipName = anis[i].clip.name;
             anis[i][clipName].speed = freeze ? 1 : -1;
+            anis[i][clipName].time = freeze ? 0 : anis[i][clipName].length;
             anis[i].enabled = true;
             anis[i].Play();
         }

@@ -74,9 +74,9 @@ public class DM_Listener : MonoBehaviour
             yield return null;
         }
         PlayerPrefs.SetInt("TaskDay", taskDay);
-        // The reference time resets to now instead of the last block boundary, so any leftover
-        // part of a block is dropped.
-        PlayerPrefs.SetString("FirstPlayTime", dt.ToString());
+        // The reference time moves to the last block boundary, so the part of a block already
+        // passed still counts toward the next day.
+        PlayerPrefs.SetString("FirstPlayTime", savedTime.AddHours(hourNow - updateHour).ToString());
         setTask(taskDay);
         timeLock = false;
     }

@@ -232,6 +232,10 @@ public class ProgressJobsTests : TestWorld
         Host.StepSeconds(2.5f);
         Assert.Equal(DailyTask.DM001, DM_Listener.currentTaskInfo.dt);
 
+        Restart(20);                       // again that day: the day still counts from the first launch
+        TaskScene();
+        Host.StepSeconds(2.5f);
+
         Restart(12 + 25);                  // a day later: the next set
         TaskScene();
         Host.StepSeconds(2.5f);

@@ -51,6 +51,7 @@ public class foreverDataSaver : MonoBehaviour {
 		if(File.Exists(filePath)) {
 			File.Delete(filePath);
 		}
+		dataList.Clear();
 	}
 	
 	public void save(string paramName, string value){

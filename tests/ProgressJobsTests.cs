@@ -421,6 +421,23 @@ public class ProgressJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
+    [Fact]
+    public void SaveFileWipedAtTheFirstLaunchIsNotWrittenBack()
+    {
+        itemManager.characterId = 0;
+        SaveScene();
+        RankAsBoughtSequence.instance.recordPurchase("Sword");   // saved before the first-launch mark
+
+        Restart(0);
+        SaveScene();
+        Make("RunManagers", typeof(GameManager), typeof(GameTime_Listener));
+        Host.Step(1);                                             // the first launch wipes the file
+        Assert.Empty(foreverDataSaver.getMyDataSaver().getDataList("0"));
+        RankAsBoughtSequence.instance.recordPurchase("Shield");
+        Assert.Single(File.ReadAllLines(SaveFile));
+        Assert.Empty(Host.exceptions);
+    }
+
     // ---- job 29: analytics ----
     [Fact]
     public void AnalyticsStartsOnceAndReceivesLevelsPaymentPausesAndQuit()

@@ -3,7 +3,7 @@ using Umeng;
 
 public class UmengManager : MonoBehaviour {
 	/// <summary>
-	/// Starts true, so pause callbacks alternate pause, resume, pause, beginning with pause.
+	/// The pause state the engine gave to the last OnApplicationPause.
 	/// </summary>
 	private bool isPause = true;
 
@@ -12,14 +12,13 @@ public class UmengManager : MonoBehaviour {
 		Analytics.onResume (Analytics.AppKey, Analytics.ChannelId);
 	}
 
-	void OnApplicationPause(){
+	void OnApplicationPause(bool pauseStatus){
+		isPause = pauseStatus;
 		if (isPause) {
 			Analytics.onPause ();
 		} else {
 			Analytics.onResume (Analytics.AppKey, Analytics.ChannelId);
 		}
-		
-		isPause = !isPause;
 	}
 
 	void OnApplicationQuit(){

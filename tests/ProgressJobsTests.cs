@@ -447,7 +447,8 @@ public class ProgressJobsTests : TestWorld
         ex.appKey = "APPKEY"; ex.appStore = "store"; ex.levelName = "Endless";
         umeng.AddComponent<UmengManager>();
         UnityEngine.Object.Instantiate(umeng);
-        Assert.Equal(new[] { "Analytics.StartWithAppKeyAndChannelId(APPKEY, store)", "Analytics.onResume(APPKEY, store)" }, Umeng.UmengLog.sent);
+        Host.ApplicationPause(false);                      // the engine's call as the object starts: running
+        Assert.Equal(new[] { "Analytics.StartWithAppKeyAndChannelId(APPKEY, store)", "Analytics.onResume(APPKEY, store)", "Analytics.onResume(APPKEY, store)" }, Umeng.UmengLog.sent);
 
         Host.RegisterResource("UI/640_1136UI/640_1136GameOver", Host.NewPrefab("640_1136GameOver"));
         GameObject m = Make("Managers", typeof(MenuLoader), typeof(PlayingCameraAdjust), typeof(DataManager), typeof(GameManager), typeof(GamePillingListener));

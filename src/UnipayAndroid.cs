@@ -41,17 +41,18 @@ public class UnipayAndroid  {
 
         AndroidJavaObject curActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
+        // This text follows the current culture, so its length varies. Random digits pad it to
+        // 24 characters: a 19-character timestamp gets 5 digits. If it is already 24 or
+        // longer, nothing is added. Built here, as Random works on the main thread only.
+        string transactionId = DateTime.Now.ToString();
+        int seed = 24 - transactionId.Length;
+        for (int i = 0; i < seed; i++)
+        {
+            transactionId += UnityEngine.Random.Range(0, 9).ToString();
+        }
+
         curActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
         {
-            // This text follows the current culture, so its length varies. Random digits pad it to
-            // 24 characters: a 19-character timestamp gets 5 digits. If it is already 24 or
-            // longer, nothing is added.
-            string transactionId = DateTime.Now.ToString();
-            int seed = 24 - transactionId.Length;
-            for (int i = 0; i < seed; i++)
-            {
-                transactionId += UnityEngine.Random.Range(0, 9).ToString();
-            }
             klass.CallStatic("PayOnline", curActivity, Number, "0", transactionId, gameObjectName, callBack);
         }));
     }
@@ -61,10 +62,7 @@ public class UnipayAndroid  {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject curActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-       return  curActivity.Call<int>("runOnUiThread", new AndroidJavaRunnable(() =>
-        {
-            klass.CallStatic<int>("SimType", curActivity);
-        }));
+       return klass.CallStatic<int>("SimType", curActivity);
        
     }
 }

@@ -21,8 +21,11 @@ public class BaiduTimeGetter : MonoBehaviour
     /// </summary>
     public DateTime BaiduTime()
     {
-        WebClient wc = new WebClient();
-        string wwwText = wc.DownloadString("http://open.baidu.com/special/time/");
+        string wwwText;
+        using (WebClient wc = new WebClient())
+        {
+            wwwText = wc.DownloadString("http://open.baidu.com/special/time/");
+        }
 
         Match ma = Regex.Match(wwwText, @"window.baidu_time\(([0-9]{13})\);");
 

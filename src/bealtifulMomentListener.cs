@@ -26,6 +26,7 @@ public class bealtifulMomentListener : MonoBehaviour {
 			yield return www;
 		}
 		uiTex.mainTexture = www.texture;
+		www.Dispose();
 	}
 	
 	void OnDestroy(){

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : IEnumerator
+    public class WWW : IEnumerator, IDisposable
     {
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
@@ -81,5 +81,8 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return !isDone; }
         public void Reset() { }
+
+        // drops the downloaded data, as Unity frees the request's native buffers
+        public void Dispose() { bytes = new byte[0]; }
     }
 }

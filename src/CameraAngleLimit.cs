@@ -38,12 +38,12 @@ public class CameraAngleLimit : MonoBehaviour
 
         Vector3 targetEulerAngles = cameraPoint.eulerAngles;
 
-        // Folds the angle into one 90-degree band before clamping, for example 100 becomes 10 and
-        // 350 becomes 80.
-        targetEulerAngles.x = targetEulerAngles.x - (int)( targetEulerAngles.x / 90 ) * 90;
+        // Turns the angle into a signed one before clamping, for example 100 stays 100 and 350
+        // becomes -10.
+        targetEulerAngles.x = targetEulerAngles.x - (int)( targetEulerAngles.x / 180 ) * 360;
         targetEulerAngles.x = Mathf.Clamp ( targetEulerAngles.x , LimitAngle_Down.x , LimitAngle_Up.x );
 
-        targetEulerAngles.z = targetEulerAngles.z - (int)( targetEulerAngles.z / 90 ) * 90;
+        targetEulerAngles.z = targetEulerAngles.z - (int)( targetEulerAngles.z / 180 ) * 360;
         targetEulerAngles.z = Mathf.Clamp ( targetEulerAngles.z , LimitAngle_Down.z , LimitAngle_Up.z );
 
         transform.eulerAngles = targetEulerAngles;

@@ -244,6 +244,9 @@ public class EncounterJobsTests : TestWorld
         c1.transform.position = new Vector3(0, 4, 0);
         c1.transform.LookAt(son.position);
         c1.AddComponent<Camera001Listener>();
+        CameraAngleLimit limit = Add<CameraAngleLimit>("AngleLimit");
+        limit.LimitAngle_Down = new Vector3(-10, 0, -10);
+        limit.LimitAngle_Up = new Vector3(30, 0, 10);
         StartRun();
         // Camera003 sits at the runner's camera point and marks where its view meets the runner's plane.
         Assert.True(Vector3.Distance(c3.transform.position, point.position) < 0.5f);
@@ -253,6 +256,10 @@ public class EncounterJobsTests : TestWorld
         c1.transform.RotateAround(son.position, c1.transform.right, 15);
         Host.Step(1);
         Assert.InRange(Mathf.Abs(c1.transform.eulerAngles.x - pitch), 0f, 0.5f);   // Camera001 keeps its pitch
+        Assert.Equal(20f, limit.transform.eulerAngles.x, 2);
+        point.localRotation = Quaternion.Euler(-5, 0, 0);       // the camera point looks a little up
+        Host.Step(1);
+        Assert.Equal(355f, limit.transform.eulerAngles.x, 2);   // within the limits: kept, not folded to 85 and clamped
 
         Host.SetAcceleration(new Vector3(0.5f, 0, 0));          // tilted right: Camera004 leans against the lane change
         Host.StepSeconds(0.5f);

@@ -129,7 +129,7 @@ public class CameraHorShake : MonoBehaviour
         isShaking = true;
         float step = 0;
 
-        fromLocalPosition = transform.localPosition;
+        fromLocalPosition = transform.localPosition - new Vector3 ( offX , offY , 0 );
 
         while ( step < time * 2 )
         {

@@ -270,6 +270,16 @@ public class EncounterJobsTests : TestWorld
         PlayerPowerUpListener.instance.Trip();                  // a trip shakes the rig sideways
         for (int i = 0; i < 20; i++) { Host.Step(1); maxOff = Mathf.Max(maxOff, Mathf.Abs(rig.position.x - 2)); }
         Assert.True(maxOff > 0.05f, "no shake " + maxOff);
+        CameraHorShake shaker = CameraHorShake.getMyHorShake();
+        Assert.True(Until(() => !shaker.IsShaking, 2f));        // the dragon's bite shake is over
+        Assert.Equal(Vector3.zero, shaker.transform.localPosition);
+        DragonShake02 roar = Add<DragonShake02>("Roar");         // two shakes 0.1 s apart, each lasting 0.14 s
+        roar.dsInfo = new dragonShakeInfo { maxRangeX = 1, amplitude = 0.3f, time = 1, srInfos = new shakeResInfo[0] };
+        roar.firstShakeDur = 0.1f; roar.secondShakeDur = 0.2f; roar.totalTime = 1;
+        Host.StepSeconds(0.25f);
+        Assert.True(shaker.IsShaking);
+        Host.StepSeconds(0.25f);
+        Assert.Equal(Vector3.zero, shaker.transform.localPosition);   // the second shake ends at the rest the first left
 
         Clean();
     }

@@ -258,8 +258,9 @@ public class CharacterSelectionSceneryListener : MonoBehaviour {
     }
     
     protected void OnDestroy() {
-        // If the main camera is already gone during teardown, nothing is restored.
-        if(!Camera.main) return;
+        // Only play mode saved the camera state; if the main camera is already gone during
+        // teardown, nothing is restored either.
+        if(!Application.isPlaying || !Camera.main) return;
         Camera.main.transform.position = preCameraPos;
         Camera.main.transform.rotation = preCameraRot;
         Camera.main.fieldOfView = preFieldOfView;

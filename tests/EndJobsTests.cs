@@ -567,4 +567,24 @@ public class EndJobsTests : TestWorld
         Assert.Empty(helper.childrenGameObjectList);
         Assert.All(ranked, g => Assert.True(g.activeSelf));
     }
+
+    [Fact]
+    public void CharacterPreviewLeavesTheEditorCameraWhereItShowedWhenTheSceneryGoes()
+    {
+        Host.editMode = true;
+        Camera cam = Make("Main Camera", typeof(Camera)).GetComponent<Camera>();
+        cam.tag = "MainCamera";
+        CharacterSelectionSceneryListener scenery = Built<CharacterSelectionSceneryListener>("Scenery", c =>
+        {
+            c.cameraTransform = Make("CameraPoint").transform; c.playerTransform = Make("PlayerPoint").transform;
+            c.cameraTransform.position = new Vector3(0f, 1f, -4f);
+            c.defaultPreviewPlayer = Host.NewPrefab("Hero"); c.fieldOfView = 40f;
+        });
+        Host.Step();                           // Start copies the scene's points into the fields
+        scenery.PreviewCharacter();
+        Host.Step();                           // the preview shows through the main camera
+        UnityEngine.Object.DestroyImmediate(scenery.gameObject);
+        Assert.Equal(new Vector3(0f, 1f, -4f), cam.transform.position);
+        Assert.Equal(40f, cam.fieldOfView);    // not the origin and a zero view of a camera state never saved
+    }
 }

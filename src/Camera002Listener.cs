@@ -59,20 +59,22 @@ public class Camera002Listener : MonoBehaviour
 		
 		while (currentTime < transitionTime)
 		{
-			// Lerps from the moving current pose with a growing factor, so it eases and ends near
-			// the start pose.
+			// Lerps from the moving current pose with a growing factor, so it eases toward the start
+			// pose, which is set exactly after the loop.
 			transform.localPosition = Vector3.Slerp (transform.localPosition, startLocalPosition, currentTime / transitionTime);
 			
 			transform.localRotation = Quaternion.Slerp (transform.localRotation, startLocalRotation, currentTime / transitionTime);
 			
 			Camera.main.fieldOfView = Mathf.Lerp (currentFieldOfView, targetFieldOfView, currentTime / transitionTime);
 			
-			// Advances by the fixed step each rendered frame, so the real duration depends on
-			// frame rate.
-			currentTime += Time.fixedDeltaTime;
+			currentTime += Time.deltaTime;
 			
 			yield return null;
 		}
+		
+		transform.localPosition = startLocalPosition;
+		transform.localRotation = startLocalRotation;
+		Camera.main.fieldOfView = targetFieldOfView;
 		
 		needWait = false;
 	}
@@ -107,10 +109,14 @@ public class Camera002Listener : MonoBehaviour
 			
 			Camera.main.fieldOfView = Mathf.Lerp (currentFieldOfView, targetFieldOfView, currentTime / transitionTime);
 			
-			currentTime += Time.fixedDeltaTime;
+			currentTime += Time.deltaTime;
 			
 			yield return null;
 		}
+		
+		transform.localPosition = cameraPoint.localPosition;
+		transform.localRotation = cameraPoint.localRotation;
+		Camera.main.fieldOfView = targetFieldOfView;
 		
 		needWait = false;
 	}

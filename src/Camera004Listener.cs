@@ -89,9 +89,7 @@ public class Camera004Listener : Camera002Listener
             transform.localRotation = Quaternion.Slerp ( transform.localRotation , targetLocalRotation , lerpValue );
             Camera.main.fieldOfView = Mathf.Lerp ( Camera.main.fieldOfView , targetFieldOfView , lerpValue );
 
-            // Each frame adds fixedDeltaTime rather than the frame time, so the real duration
-            // depends on the frame rate.
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
 
             yield return null;
         }
@@ -127,7 +125,7 @@ public class Camera004Listener : Camera002Listener
             transform.rotation = Quaternion.Slerp ( transform.rotation , targetRotation , lerpValue );
             Camera.main.fieldOfView = Mathf.Lerp ( Camera.main.fieldOfView , targetFieldOfView , lerpValue );
 
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
 
             yield return null;
         }
@@ -166,7 +164,7 @@ public class Camera004Listener : Camera002Listener
             transform.localRotation = Quaternion.Slerp ( transform.localRotation , startLocalRotation , lerpValue );
             Camera.main.fieldOfView = Mathf.Lerp ( Camera.main.fieldOfView , preFieldOfView , lerpValue );
 
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
 
             yield return null;
         }

@@ -30,8 +30,10 @@ public class Camera001Listener : Camera002Listener
 		
 		vecForward.y = 0;
 		
-		// Reference angle captured at start; Update corrects back toward it.
+		// Reference angle captured at start, signed as Update signs it; Update corrects back toward it.
 		baseAngle = Vector3.Angle (transform.forward, vecForward);
+		if (Vector3.Dot (transform.forward, Vector3.down) < 0)
+			baseAngle *= -1;
 
 		base.Start ();
 	}

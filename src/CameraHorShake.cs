@@ -87,7 +87,7 @@ public class CameraHorShake : MonoBehaviour
 
                 transform.localPosition = fromLocalPosition + new Vector3 ( offX , offY , 0 );
 
-                preOneShock += Time.fixedDeltaTime;
+                preOneShock += Time.deltaTime;
 
                 yield return null;
             }

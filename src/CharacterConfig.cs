@@ -70,8 +70,8 @@ public class CharacterConfig : MonoBehaviour
         {
             return;
         }
-        // The camera's pose is saved once in a marker object before the first takeover, so
-        // OnDestroy can restore it.
+        // The camera's pose is saved in a marker object before the takeover, so OnDestroy can
+        // restore it and remove the marker.
         if (GameObject.Find("MainCam_StartPoint") == null)
         {
             GameObject startPoint = new GameObject("MainCam_StartPoint");
@@ -149,6 +149,7 @@ public class CharacterConfig : MonoBehaviour
             Camera.main.fieldOfView = defaultFieldOfView;
             Camera.main.transform.position = GameObject.Find("MainCam_StartPoint").transform.position;
             Camera.main.transform.rotation = GameObject.Find("MainCam_StartPoint").transform.rotation;
+            DestroyImmediate(GameObject.Find("MainCam_StartPoint"));
             focusingTransform = null;
         }
     }

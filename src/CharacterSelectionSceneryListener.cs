@@ -141,7 +141,7 @@ public class CharacterSelectionSceneryListener : MonoBehaviour {
         return touchRect.Contains(mousePos);
     }
 
-    void FixedUpdate() {
+    void LateUpdate() {
         if(!Application.isPlaying) {
             return;
         }

@@ -66,7 +66,7 @@ public class SceneRotate : CharacterSelectionSceneryListener {
 		transform.Rotate (rotateSpeed, 0f, 0f);
 	}
 
-	void FixedUpdate() {
+	void LateUpdate() {
 	}
 
 	void OnDestroy() {

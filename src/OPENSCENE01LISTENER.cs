@@ -97,7 +97,7 @@ public class OPENSCENE01LISTENER : MonoBehaviour {
 		// passed.
 		while (preTime < length) {
 			thisCharacter.transform.eulerAngles = preAngles + new Vector3(0f, preTime / length * 180f, 0f);
-			preTime += Time.fixedDeltaTime;
+			preTime += Time.deltaTime;
 			yield return null;
 		}
 		// Sets the exact final angle, because the stepped loop can stop short of 180.

@@ -100,7 +100,7 @@ public class flyOverTriggerListener : MonoBehaviour {
             BoounceRollListener.instance.updateForwardRot(lerpValue, (rotValue/Mathf.Abs(rotValue)) * targetValue);
             float slot = Mathf.Lerp(currentSlot, targetSlot, lerpValue);
 
-            pcHelper.changeSlot(targetSlot);
+            pcHelper.changeSlot(slot);
 			yield return null;
 		}
 
@@ -108,7 +108,8 @@ public class flyOverTriggerListener : MonoBehaviour {
         pcHelper.FixSpeed();
         // After a single turn the forward speed is reduced to 80 percent.
         pcHelper.maxForwardSpeed *= slotMulty == 0 ? 1 : 0.8f;
-        BoounceRollListener.instance.updateForwardRot(1, targetValue);
+        pcHelper.changeSlot(targetSlot);
+        BoounceRollListener.instance.updateForwardRot(1, (rotValue/Mathf.Abs(rotValue)) * targetValue);
         enterFlyOverSlot = true;
 
         forSpell.AddIndex();

@@ -472,16 +472,28 @@ public class EncounterJobsTests : TestWorld
         fly.transform.localScale = new Vector3(1, 1, 6);
         fly.brl_01 = broken; fly.forSpell = spell;
         broken.fotListener = fly;
+        Zone<flyOverTriggerListener_02>(track, 52).fotListener = fly;
         StartRun();
+        managers.GetComponent<InputController>().swipeToMoveHorizontally = true;
+        PlayerController.instance.changeSlots(true);            // from the right lane
         Assert.True(Until(() => runner.transform.position.z > 34, 3f));
         Assert.True(PlayerController.instance.jump(false));     // a jump in the fly-over box at the broken road's end
-        Host.StepSeconds(0.7f);
-        Assert.True(flyOverTriggerListener.enterFlyOver);
-        Host.StepSeconds(0.5f);                                 // carried onto the right wall, running along it
+        bool easing = false;                                    // the lane eases to the wall's middle as the climb goes
+        for (int i = 0; i < 60; i++) { Host.Step(); easing |= Helper.HorMove > 0.1f && Helper.HorMove < 1.9f; }
+        Assert.True(flyOverTriggerListener.enterFlyOver);       // carried onto the right wall, running along it
+        Assert.True(easing);
+        Assert.Equal(0f, Helper.HorMove);                       // and ends in its middle
         Assert.True(flyOverTriggerListener.enterFlyOverSlot);
         Assert.InRange(runner.transform.position.x, 2.9f, 3.1f);
         Assert.Equal(Helper.maxSpeed, Helper.maxForwardSpeed);
         Assert.NotEqual(Quaternion.identity, BodyPartTransforms.instance.Hips.localRotation);   // rolled onto it
+
+        // A lane change to the left on the wall takes the runner back down to the road, the roll ending as it ran.
+        Assert.True(Until(() => flyOverTriggerListener.fotListener == fly, 1f));
+        PlayerController.instance.changeSlots(false);
+        Assert.True(Until(() => flyOverTriggerListener.fotListener == null, 2f));
+        Assert.InRange(runner.transform.position.x, -0.1f, 0.1f);
+        Assert.True(Mathf.Abs(Quaternion.Dot(BodyPartTransforms.instance.Hips.localRotation, Quaternion.AngleAxis(330f, Vector3.forward))) > 0.9999f);
         Clean();
     }
 

@@ -106,7 +106,7 @@ public class flyOverTriggerListener : MonoBehaviour {
 
         //停止转弯
         pcHelper.FixSpeed();
-        // After a single turn the forward speed is reduced to 80 percent.
+        // After a double turn the forward speed is reduced to 80 percent.
         pcHelper.maxForwardSpeed *= slotMulty == 0 ? 1 : 0.8f;
         pcHelper.changeSlot(targetSlot);
         BoounceRollListener.instance.updateForwardRot(1, (rotValue/Mathf.Abs(rotValue)) * targetValue);

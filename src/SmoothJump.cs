@@ -88,7 +88,7 @@ public class SmoothJump : MonoBehaviour {
 		float baseHeight = transform.position.y;
 		float preTime = Time.time;
 		float currentTime = Time.time;
-		while(continueJump(layerName) || Time.time-currentTime<timeMaxHeight ){	
+		while(continueJump(layerName) || currentTime-preTime<timeMaxHeight ){	
 			Vector3 position = transform.position;
 			float t0 = currentTime - preTime;
 			if(drop){

@@ -330,6 +330,21 @@ public class HazardJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
+    // A cable missed where its piece's ground goes on to the end: the runner hops, lands back on
+    // the ground and stays there until the run ends.
+    [Fact]
+    public void Job18_ACableMissedOverGroundHopsOntoItAndTheRunEnds()
+    {
+        PlatformLink road = Track(30);
+        road.autoLinkNext = false;
+        road.gameObject.AddComponent<CablePlatformListener>().holdTransform = road.walkGuidarPoints[29];
+        Scene(road, Hud());
+        Host.StepSeconds(4f);
+        Assert.InRange(player.transform.position.y, -0.05f, 0.3f);
+        Assert.False(GameManager.instance.isGameActive());
+        Assert.Empty(Host.exceptions);
+    }
+
     // A cliff passed without a jump, a broken road with no ground, a cable reached without a jump
     // over a pit, a broken tube run on its wrong side: the runner falls and the run ends.
     [Theory]

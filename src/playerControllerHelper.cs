@@ -484,7 +484,7 @@ public class PlayerControllerHelper : MonoBehaviour {
         {
 			tappingPlat = PlatformLink.currentPrePlatform;
 			if(CurrentPlatform)
-				subDistance += CurrentPlatform.pointStep * CurrentPlatform.walkGuidarPoints.Count;
+				subDistance += CurrentPlatform.pointStep * (CurrentPlatform.walkGuidarPoints.Count - 1);
 			else
 				return;
 		}

@@ -336,6 +336,25 @@ public class EndJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
+    // Died just past a seam, the runner is walked back the turn-back distance onto the piece
+    // before it, to where that piece's track really is.
+    [Fact]
+    public void ReliveWalksTheRunnerBackOverASeamByTheTurnBackDistance()
+    {
+        PlayerPrefs.SetInt("TotalDiamond", 5);
+        RunScene s = ReliveRun(64.5f);   // the start piece ends at 58.5
+        s.managers.GetComponent<ValidDatas>().platRemoveDelay = 1f;   // the start is marked the piece before by the relive
+        GameObject mark = RunScene.Kid(s.start.gameObject, "ReliveMark", new Vector3(0f, 1f, 30f), Quaternion.identity);
+        mark.AddComponent<BoxCollider>().isTrigger = true;
+        mark.AddComponent<RelivePointGetter>();
+        StepUntil(() => MonitorBtn.instance);
+        float deathZ = runner.transform.position.z;
+        Host.Click(MonitorBtn.instance.Use);
+        Host.StepSeconds(1f);
+        Assert.InRange(deathZ - runner.transform.position.z, ValidDatas.instance.turnBackDistance - 0.1f, ValidDatas.instance.turnBackDistance + 0.7f);
+        Assert.Empty(Host.exceptions);
+    }
+
     [Fact]
     public void ReliveShortOfDiamondsIsRefusedAndCloseResetsTheCost()
     {

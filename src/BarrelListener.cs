@@ -226,7 +226,7 @@ public class BarrelListener : hurtListener
             // height drop faster near the end.
             pcHelper.moveOffHeight = Mathf.Lerp(pcHelper.moveOffHeight, targetOffHeight, preTime / totalTime);
             pcHelper.baseJumpValue = pcHelper.moveOffHeight;
-            preTime += Time.fixedDeltaTime;
+            preTime += Time.deltaTime;
             yield return null;
         }
         pcHelper.moveOffHeight = targetOffHeight;

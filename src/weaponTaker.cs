@@ -55,6 +55,7 @@ public class weaponTaker : MonoBehaviour {
         if (Application.isPlaying)
             takeWeapon();
         effectPoint = new GameObject("EffectPnt");
+        effectPoint.hideFlags = HideFlags.DontSave;
         effectPoint.transform.parent = bpTransforms.WingPoint;
         effectPoint.transform.localPosition = fixLocalPosition;
         if (Application.isPlaying)

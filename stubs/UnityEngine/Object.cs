@@ -12,6 +12,7 @@ namespace UnityEngine
         int id = ++lastId;
         string objName = "";
         internal bool destroyed;
+        public HideFlags hideFlags;
 
         public string name
         {

@@ -214,6 +214,10 @@ public class PlatformLink : MonoBehaviour {
 						linkId = Random.Range(0,pLinks.Length);
 						yield return null;
 					}
+					// The piece may have been cleared while it waited.
+					if( !canLink ){
+						yield break;
+					}
 					linkId = getLinkId(linkId);
 					targetLink = pLinks[linkId];
 				}
@@ -485,7 +489,7 @@ public class PlatformLink : MonoBehaviour {
 		for( int i = 0 ; i < rpGetters.Count ; ++i ){
 			RelivePointGetter rpGetter = rpGetters[i];
 			while( rpGetter && 
-			       rpGetter.pLinkList.Contains(this) ){
+			       rpGetter.pLinkList.Contains(fromLink) ){
 				yield return null;
 			}
 			yield return null;

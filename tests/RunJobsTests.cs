@@ -265,6 +265,29 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
+    public void Job16_ABranchLeftAtAForkLaysNoPieceAndGoesAfterTheRemoveDelay()
+    {
+        RunScene s = RunScene.Build(20);
+        // The start forks (its second exit heads right) into two Roads, which wait to lay a Road2
+        // until the start road is gone; each Road marks a relive point on the piece behind it.
+        s.start.exits = new[] { s.start.exits[0], RunScene.Kid(s.start.gameObject, "exit1", new Vector3(0f, 0f, 28.5f), Quaternion.LookRotation(Vector3.right, Vector3.down)).transform };
+        s.road.pLinks = new[] { s.road2 };
+        s.road2.refferName = "StartRoad";
+        s.road2.InSceneMaxQuality = 1;
+        RunScene.Kid(s.road.gameObject, "relive", new Vector3(0f, 0f, 4.5f), Quaternion.identity).AddComponent<RelivePointGetter>();
+        Host.Step(2);
+        PlatformLink branch = s.start.exitLinks[1];
+        for (int i = 0; i < 500 && s.helper.CurrentPlatform == s.start; i++) Host.Step();
+        Host.Step(5);
+        // The branch left behind lays no piece, and goes after platRemoveDelay.
+        Assert.NotNull(s.helper.CurrentPlatform.exitLinks[0]);
+        Assert.Null(branch.exitLinks[0]);
+        Host.StepSeconds(ValidDatas.instance.platRemoveDelay + 0.5f);
+        Assert.False(branch);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void Job16_ATeamPieceStreamsTheLevelTeamsPiecesInOrder()
     {
         foreach (string n in new[] { "PieceA", "PieceB" })

@@ -74,8 +74,9 @@ public class DragonAutoMove : AITemplate {
 		offHeight=0;
 		canAIStart=true;
 
-		// Subscribes on every pass through awakeProc. awakeProc runs again after a lost platform,
-		// a reset or a relive, so the handler can be added more than once.
+		// awakeProc runs again after a lost platform, a reset or a relive, so the handler is taken
+		// off before it is added, and stays subscribed once.
+		CharacterReliveListener.instance.rEvent-=OnDragonRelive;
 		CharacterReliveListener.instance.rEvent+=OnDragonRelive;
 	}
 

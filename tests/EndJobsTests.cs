@@ -303,7 +303,7 @@ public class EndJobsTests : TestWorld
     public void ReliveSpendsDoublingDiamondsAndTheRunnerRunsOn()
     {
         PlayerPrefs.SetInt("TotalDiamond", 5);
-        ReliveRun(25f, 55f);
+        ReliveRun(25f, 55f).runner.transform.position = new Vector3(0f, 0f, 6f);   // the dragon starts on the road behind
         GameObject propButton = Make("ReliveProp", typeof(resurrectionPropListener), typeof(RELIVEBUTTONLISTENER));
 
         StepUntil(() => MonitorBtn.instance);
@@ -333,6 +333,9 @@ public class EndJobsTests : TestWorld
         Assert.Equal(2, PlayerPrefs.GetInt("TotalDiamond"));
         Assert.True(runner.transform.position.z > deathZ + 5f);
         Assert.Null(Live<GAME_OVER_LISTENER>());
+        // The dragon hears each relive once, however often it was put back behind the runner.
+        var heard = (Delegate)typeof(CharacterReliveListener).GetField("rEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CharacterReliveListener.instance);
+        Assert.Single(heard.GetInvocationList(), d => d.Method.Name == "OnDragonRelive");
         Assert.Empty(Host.exceptions);
     }
 

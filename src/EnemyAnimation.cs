@@ -48,7 +48,7 @@ public class EnemyAnimation : MonoBehaviour {
 	}
 
 	public void RemoveEnemy(){
-		deathRenderer.enabled = true;
+		if(deathRenderer!=null) deathRenderer.enabled = true;
 		// randomRotOut is a coroutine on RotateOut, and SendMessage can start a coroutine by name.
 		// rootObject is set in RotateOut.Start.
 		rootObject.SendMessage("randomRotOut", SendMessageOptions.DontRequireReceiver);

@@ -508,6 +508,7 @@ public class HazardJobsTests : TestWorld
     {
         Scene(Track(400), Hud());
         GameObject first = Enemy(20f), second = Enemy(24f);
+        second.transform.Find("body").GetComponent<EnemyAnimation>().deathRenderer = null;   // one drawn without a death frame
         Host.StepSeconds(1.8f);
         Assert.Equal(2, DataManager.instance.KillCount);
         Assert.Equal("2", GameObject.Find("KillCount").GetComponent<UILabel>().text);

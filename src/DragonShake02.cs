@@ -30,13 +30,13 @@ public class DragonShake02 : MonoBehaviour {
 			yield return null;
 		}
 		// Each cycle shakes at firstShakeDur and at secondShakeDur, then waits out the rest;
-		// totalTime must be at least their sum or the final wait goes negative.
+		// totalTime must be at least secondShakeDur or the final wait goes negative.
 		while(true) {
 			yield return new WaitForSeconds(firstShakeDur);
 			CameraHorShake.getMyHorShake().Shake (maxRangeX, maxRangeY, amplitude, shakeDur);
 			yield return new WaitForSeconds(secondShakeDur - firstShakeDur);
 			CameraHorShake.getMyHorShake().Shake (maxRangeX, maxRangeY, amplitude, shakeDur);
-			yield return new WaitForSeconds(totalTime - firstShakeDur - secondShakeDur);
+			yield return new WaitForSeconds(totalTime - secondShakeDur);
 		}
 	}
 

@@ -318,6 +318,21 @@ public class EncounterJobsTests : TestWorld
         Clean();
     }
 
+    [Fact]
+    public void DragonShakeShakesTheCameraTwiceInEachTotalTime()
+    {
+        CameraHorShake shaker = Add<CameraHorShake>("Shaker");
+        Built<DragonShake02>("DragonShake", d =>
+        {
+            d.dsInfo = new dragonShakeInfo { amplitude = 1, time = 1, srInfos = new shakeResInfo[0] };
+            d.firstShakeDur = 0.5f; d.secondShakeDur = 1f; d.totalTime = 3f;
+        });
+        var starts = new List<float>();
+        for (int i = 0; i < 225; i++) { bool was = shaker.IsShaking; Host.Step(1); if (!was && shaker.IsShaking) starts.Add(Mathf.Round(Time.time * 10) / 10); }
+        Assert.Equal(new[] { 0.5f, 1f, 3.5f, 4f }, starts);
+        Clean();
+    }
+
     // ---- job 23: vehicles and wall ride ----
     /// <summary>The run with a boat to board at z 18 (moving off at 28) and an exit box at z 60.</summary>
     PlaneListener BuildBoatRide()

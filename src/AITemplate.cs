@@ -199,9 +199,9 @@ public class AITemplate : MonoBehaviour {
 
 	public bool InRange(PlatformLink pLink, int fromIndex, int toIndex) {
 		bool isSame = pLink == currentPlatform;
-		// True when walkingIndex is outside the range from fromIndex to toIndex.
-		bool isOut = fromIndex < walkingIndex || toIndex > walkingIndex;
-		return isSame && isOut;
+		// True when walkingIndex lies from fromIndex to toIndex.
+		bool isIn = fromIndex <= walkingIndex && toIndex >= walkingIndex;
+		return isSame && isIn;
 	}
 
     protected float stepOnValue;

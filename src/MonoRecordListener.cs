@@ -78,7 +78,7 @@ public class MonoRecordListener : MonoBehaviour {
 
 	public void RemoveGameObject(GameObject source){
 		for(int i = 0; i < savedKeyList.Count; i++){
-			if(savedKeyList[i].Contains(UserName + source.name)){
+			if(savedKeyList[i].StartsWith(UserName + source.name)){
 				PlayerPrefs.DeleteKey(savedKeyList[i]);
 				savedKeyList.RemoveAt(i);
 				i--;

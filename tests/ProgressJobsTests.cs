@@ -397,8 +397,12 @@ public class ProgressJobsTests : TestWorld
         Assert.Equal("Shield", saver.getPureValue(1, "0"));
         textureChange tc = brow.GetComponent<textureChange>();
         Assert.Same(tc.selectedTextures[2], brow.renderer.material.mainTexture);
+        Make("EyeBrow", typeof(MeshRenderer), typeof(textureChange));
+        Host.Step(1);
+        GameObject.Find("EyeBrow").GetComponent<textureChange>().Save();
         MonoRecordListener.getMyListener().RemoveGameObject(brow);  // the key list came back from the quit save
         Assert.False(PlayerPrefs.HasKey("BrowTexture"));
+        Assert.True(PlayerPrefs.HasKey("EyeBrowTexture"));          // another object's name holding "Brow" keeps its own
         Assert.Empty(Host.exceptions);
     }
 

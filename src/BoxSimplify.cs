@@ -19,7 +19,7 @@ public class BoxSimplify : MonoBehaviour {
             Vector3 max = mCollider.bounds.max;
             Vector3 min = mCollider.bounds.min;
 
-            Destroy(mCollider);
+            DestroyImmediate(mCollider);
         }
     }
 

@@ -521,6 +521,7 @@ public class EndJobsTests : TestWorld
         spell.connectListeners = new[] { connect.GetComponent<platformPathListener>() };
         BoxSimplify simplify = Add<BoxSimplify>("Simplify");
         simplify.forSpell = spell;
+        Host.editMode = true;                  // the editor outside play mode
         simplify.collisionOptimization();
         Host.Step();
         Assert.True(!connect.transform.Find("JBOX").collider);

@@ -33,7 +33,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, Vector3.zero, Quaternion.identity); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { if (!Dead(obj)) Host.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + Math.Max(0f, t))); }
+        // As in Unity, Destroy is refused with an error in the editor outside play mode.
+        public static void Destroy(Object obj, float t) { if (Host.editMode) { Debug.LogError("Destroy may not be called from edit mode! Use DestroyImmediate instead."); return; } if (!Dead(obj)) Host.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + Math.Max(0f, t))); }
         public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {

@@ -70,8 +70,8 @@ public class TubeForkListener : MonoBehaviour
     /// <summary>
     /// Right-side probe callback. Where the left branch's oldest point has nearly the same up
     /// direction (&lt;1°), the branches still run together. That left point is destroyed and the
-    /// right one becomes a shared walk point. After that, the right points belong to the right
-    /// branch.
+    /// right one becomes a shared walk point. Once a right point has gone to the right branch, the
+    /// rest belong to it too.
     /// </summary>
     public void rightPointDelloc(GameObject point)
     {
@@ -80,7 +80,7 @@ public class TubeForkListener : MonoBehaviour
             pLink.rightTurnPoints.Add(point.transform);
             return;
         }
-        if (Vector3.Angle(leftPointList[0].up, point.transform.up) < 1)
+        if (pLink.rightTurnPoints.Count == 0 && Vector3.Angle(leftPointList[0].up, point.transform.up) < 1)
         {
             DestroyImmediate(leftPointList[0].gameObject);
             leftPointList.RemoveAt(0);

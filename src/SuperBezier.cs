@@ -22,13 +22,14 @@ public class SuperBezier
     public Vector3 getPoint(float t)
     {
         Vector3 sum = Vector3.zero;
-        // An empty list returns zero. For three points at t = 0.5 the weights are 0.25, 0.75,
+        // An empty list returns zero. For three points at t = 0.5 the weights are 0.25, 0.5,
         // 0.25.
+        float t_value = 1;
         for (int i = 1; i <= pList.Count; i++)
         {
-            // The end terms are weighted 1 and every middle term is weighted by the point count.
-            float t_value = i == 1 || i == pList.Count ? 1 : pList.Count;
+            // Each term is weighted by its binomial coefficient, so the weights sum to one.
             sum += pList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, pList.Count - i) * t_value;
+            t_value = t_value * (pList.Count - i) / i;
         }
         return sum;
     }
@@ -36,10 +37,11 @@ public class SuperBezier
     public float getFloat(float t)
     {
         float sum = 0f;
+        float t_value = 1;
         for (int i = 1; i <= fList.Count; i++)
         {
-            float t_value = i == 1 || i == fList.Count ? 1 : fList.Count;
             sum += fList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, fList.Count - i) * t_value;
+            t_value = t_value * (fList.Count - i) / i;
         }
         return sum;
     }

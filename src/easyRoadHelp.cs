@@ -78,26 +78,27 @@ public class easyRoadHelp
 		{
 			if (index > indexList[x] && index < indexList[x + 1])
 			{
-				// The window spans four keys, e.g. keys 0, 10, 20, 30 and index 5 give t = 5 / 30.
+				// The curve runs between the two keys around index, with the key before and the key
+				// after as its neighbours, e.g. keys 0, 10, 20, 30 and index 15 give t = 5 / 10.
 				if(index < indexList[indexList.Count - 4])
 				{
-					_pTArray[0] = pLink.walkGuidarPoints[indexList[x]];
-					_pTArray[1] = pLink.walkGuidarPoints[indexList[x+1]];
-					_pTArray[2] = pLink.walkGuidarPoints[indexList[x+2]];
-					_pTArray[3] = pLink.walkGuidarPoints[indexList[x+3]];
+					_pTArray[0] = pLink.walkGuidarPoints[indexList[Mathf.Max(x-1, 0)]];
+					_pTArray[1] = pLink.walkGuidarPoints[indexList[x]];
+					_pTArray[2] = pLink.walkGuidarPoints[indexList[x+1]];
+					_pTArray[3] = pLink.walkGuidarPoints[indexList[x+2]];
 	
-					t = (index - indexList[x]) * 1.0f / (indexList[x+3] - indexList[x]);
+					t = (index - indexList[x]) * 1.0f / (indexList[x+1] - indexList[x]);
 					return _pTArray;
 				}
 				else
 				{
-					// Near the end, the window stays on the last four keys.
-					_pTArray[0] = pLink.walkGuidarPoints[indexList[indexList.Count - 4]];
-					_pTArray[1] = pLink.walkGuidarPoints[indexList[indexList.Count - 3]];
-					_pTArray[2] = pLink.walkGuidarPoints[indexList[indexList.Count - 2]];
-					_pTArray[3] = pLink.walkGuidarPoints[indexList[indexList.Count - 1]];
+					// Near the end, the key after stays on the last key.
+					_pTArray[0] = pLink.walkGuidarPoints[indexList[Mathf.Max(x-1, 0)]];
+					_pTArray[1] = pLink.walkGuidarPoints[indexList[x]];
+					_pTArray[2] = pLink.walkGuidarPoints[indexList[x+1]];
+					_pTArray[3] = pLink.walkGuidarPoints[indexList[Mathf.Min(x+2, indexList.Count - 1)]];
 					
-					t = (index - indexList[indexList.Count - 4]) * 1.0f / (indexList[indexList.Count - 1] - indexList[indexList.Count - 4]);
+					t = (index - indexList[x]) * 1.0f / (indexList[x+1] - indexList[x]);
 					return _pTArray;
 				}
 

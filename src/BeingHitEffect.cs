@@ -141,7 +141,7 @@ public class BeingHitEffect : MonoBehaviour {
             while (isPausing)
                 yield return null;
 
-			preTime += Time.fixedDeltaTime;
+			preTime += Time.deltaTime;
 			yield return null;
 		}
 

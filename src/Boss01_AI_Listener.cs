@@ -484,7 +484,7 @@ public class Boss01_AI_Listener : AITemplate
 			// ends on the target.
 			this.horizontalMove = Mathf.Lerp (this.horizontalMove, targetHorMove, lerpValue);
 				
-			preTime += Time.fixedDeltaTime;
+			preTime += Time.deltaTime;
 			
 			yield return null;
 		}

@@ -44,9 +44,7 @@ public class RotateOut : MonoBehaviour {
 			screenPoint.y=Mathf.Lerp(screenPoint.y, screenY, preTime/duration);
 			
 			transform.position=Camera.main.ScreenToWorldPoint(screenPoint);
-			// Time advances by the fixed step on every rendered frame, so the real duration
-			// depends on the frame rate.
-			preTime+=Time.fixedDeltaTime;
+			preTime+=Time.deltaTime;
 			yield return null;
 		}
 		Destroy(gameObject);

@@ -53,7 +53,7 @@ public class BloodListener : MonoBehaviour {
 		bloodSprite.spriteName = bloodState_01;
 		mtConfig.viewAsStartStatement();
 
-		// With fadeInValue 0.1 this takes about ten frames; the fade-out always steps 0.1.
+		// With fadeInValue 0.1 this takes about ten frames.
 		while(thisPanel.alpha < 1)
 		{
 			thisPanel.alpha += fadeInValue;
@@ -67,7 +67,7 @@ public class BloodListener : MonoBehaviour {
 
 		while(thisPanel.alpha > 0)
 		{
-			thisPanel.alpha -= 0.1f;
+			thisPanel.alpha -= fadeOutValue;
 			yield return null;
 		}
 

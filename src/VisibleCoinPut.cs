@@ -94,6 +94,11 @@ public class VisibleCoinPut : AITemplate
             Debug.LogError("请先指定地形组件和要放置的物体");
             return;
         }
+        if (!this_Sampler)
+        {
+            Debug.LogError("请先初始化");
+            return;
+        }
         selectPosition = false;
         this_Sampler.transform.parent = coinLink.transform;
         this_Sampler = null;

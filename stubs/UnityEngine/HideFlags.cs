@@ -2,5 +2,5 @@
 namespace UnityEngine
 {
     [System.Flags]
-    public enum HideFlags { None = 0, DontSave = 4 }
+    public enum HideFlags { None = 0, DontSave = 52 }
 }

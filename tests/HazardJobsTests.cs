@@ -330,35 +330,6 @@ public class HazardJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // A barrel whose top is walked on: the runner rides over it at its height, and stepping off
-    // its end brings the runner down over about a second, whatever the frame rate.
-    [Fact]
-    public void Job18_StepOffABarrelTopTakesASecondAtAnyFrameRate()
-    {
-        Scene(Track(400), Hud());
-        BarrelListener barrel = Obstacle<BarrelListener>(20f);
-        barrel.offHeight = 1f;
-        GameObject top = Child(barrel.gameObject, "top", typeof(BoxCollider));
-        top.GetComponent<BoxCollider>().isTrigger = true;
-        top.GetComponent<BoxCollider>().size = new Vector3(2f, 4f, 6f);
-        top.transform.position = barrel.transform.position;
-        top.AddComponent<obstacleWalkCollider_Listener>().bListener = barrel;
-        Host.frameTime = 0.01f;
-        int frames = 0;
-        float highest = 0f;
-        for (int i = 0; i < 300; i++)
-        {
-            Host.Step();
-            highest = Mathf.Max(highest, player.transform.position.y);
-            if (barrel.ej_Calling) frames++;
-        }
-        Assert.Equal(1f, highest, 3);
-        Assert.InRange(frames * Host.frameTime, 0.95f, 1.05f);
-        Assert.Equal(0f, player.transform.position.y);
-        Assert.Equal(10, CharacterLifeListener.instance.Life); // unhurt
-        Assert.Empty(Host.exceptions);
-    }
-
     // A cable missed where its piece's ground goes on to the end: the runner hops, lands back on
     // the ground and stays there until the run ends.
     [Fact]

@@ -33,7 +33,7 @@ public class GAMEMENUBUTTONLISTENER : MonoBehaviour
         //非法锁定。
         if (MenuClick.mClick && MenuClick.mClick.gameObject != gameObject) yield break;
 
-        while (MenuClick.mClick.gameObject != gameObject) yield return null;
+        while (!MenuClick.mClick || MenuClick.mClick.gameObject != gameObject) yield return null;
 
         UIFadeManager uifManager; //更早接受过度信息。
 

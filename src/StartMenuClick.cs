@@ -28,7 +28,7 @@ public class StartMenuClick : MonoBehaviour {
 	IEnumerator OnClick()
 	{
 		// Waits until this object is the clicked menu and the start panel is fully faded.
-		while(MenuClick.mClick.gameObject != this.gameObject)
+		while(!MenuClick.mClick || MenuClick.mClick.gameObject != this.gameObject)
 		{
 			yield return null;
 		}

@@ -403,6 +403,11 @@ public class MenuJobsTests : TestWorld
         Assert.Equal(1, DataManager.instance.getSelectedCharacter());
 
         Host.Click(Live(Select + "BtnBack"));
+        Host.Step(2);
+        Host.Click(Live(Select + "BtnNext")); // a switch while Back fades clears the click lock;
+        Host.Click(Live(Select + "BtnPre"));
+        Host.Step(2);
+        Host.Click(Live(Select + "BtnBack")); // a second tap then waits for its own click
         Host.StepSeconds(1.5f);
         Assert.Equal(new[] { "Main" }, Host.loadedLevels);
         Assert.Null(Live(Select + "BtnBack"));

@@ -26,7 +26,7 @@ public class itemManager : MonoBehaviour {
 
 	public void RenderItem(LevelInfo lInfo){
 		InfoName = lInfo.itemName ;
-		if(item.icon) { StartCoroutine(playAnimation(lInfo));}
+		if(item.icon) { StopAllCoroutines(); StartCoroutine(playAnimation(lInfo));}
 		level = PlayerPrefs.GetInt(InfoName+refferKey+characterId,0);
 		if(item.levelIcons.Length>0){
             // Icons with index below level are lit; level 2 lights icons 0 and 1.
@@ -48,7 +48,7 @@ public class itemManager : MonoBehaviour {
 	/// </summary>
 	public void RenderItem(LevelInfo lInfo,int level,itemInfo item){
 		InfoName = lInfo.itemName ;
-		if(item.icon) { StartCoroutine(playAnimation(lInfo));}
+		if(item.icon) { StopAllCoroutines(); StartCoroutine(playAnimation(lInfo));}
 		if(item.levelIcons.Length>0){
             for(int i= item.levelIcons.Length-1 ;i>=0 ;i--){ item.levelIcons[i].alpha = i>=level?0:1 ;}
         }

@@ -73,14 +73,15 @@ public class ShopJobsTests : TestWorld
         return p;
     }
 
-    /// <summary>The LEVELUP menu's character row: "Blood" level 0-5, five coin costs, a full-level button.</summary>
+    /// <summary>The LEVELUP menu's character row: "Blood" level 0-5, five coin costs, an icon of two frames, a full-level button.</summary>
     static void LevelUpMenu()
     {
         GameObject row = Child(ShopMenu("LEVELUP"), "BloodRow");
         Child(row, "TipPoint").transform.position = new Vector3(1, 2, 0);
         CharacterLevelUpManager m = row.AddComponent<CharacterLevelUpManager>();
-        m.lInfo = new LevelInfo { itemName = "Blood", iconSeriaze = new string[0], coinCost = new[] { 100, 200, 300, 400, 500 } };
+        m.lInfo = new LevelInfo { itemName = "Blood", iconSeriaze = new[] { "a", "b" }, coinCost = new[] { 100, 200, 300, 400, 500 } };
         m.item = Row(row, "Cur");
+        m.item.icon = Child(row, "Icon", typeof(UITexture)).GetComponent<UITexture>();
         m.nextItemInfo = Row(row, "Next");
         m.BuyBtn = Button(row, "Buy");
         m.btnFullLevel = Button(row, "FullLevel");
@@ -148,11 +149,14 @@ public class ShopJobsTests : TestWorld
     {
         MenuScene(coins: 350);
         LevelUpMenu();
+        Texture2D first = new Texture2D(2, 2);
+        Host.RegisterResource("icon/a", first);
         Host.Step(1);
         CharacterLevelUpManager row = Open("LEVELUP").GetComponentInChildren<CharacterLevelUpManager>();
         Assert.Equal("100金币", row.item.MoneyIcons.text);
         Assert.Equal("0%", row.item.DiscriptionLabel.text);
 
+        Host.StepSeconds(1f);
         Press(row.BuyBtn);
         Assert.Equal(1, PlayerPrefs.GetInt("BloodCharacter0"));
         Assert.Equal(250, Coins);
@@ -163,6 +167,7 @@ public class ShopJobsTests : TestWorld
         Assert.Equal(1f, row.item.levelIcons[0].alpha);
         Assert.Equal("250", LevelUpMenuListener.instance.coinCountLabel.text);
         Assert.True(TipShown);
+        for (int i = 0; i < 80; i++, Host.Step()) Assert.Same(first, row.item.icon.mainTexture); // the icon starts over, holding its first frame 2 s
         Assert.Empty(Host.exceptions);
     }
 

@@ -129,7 +129,7 @@ public class originalUIHint : MonoBehaviour{
 			sourceTexture[i]= Resources.Load(resourcePath+ source[i]) as Texture2D;
 			// Width adds up the overlapped widths; edge is the share cut from each side, so edge
 			// 0.3 keeps 40% of each image's width as spacing.
-			tWidth+= sourceTexture[i].width* scale[i]* (1f- edge[i]* 2);
+			tWidth+= sourceTexture[i].width* scale[i]* MenuLoader.currentRate* (1f- edge[i]* 2);
 		}
 		//定位texture2d总长度的左边界
 		float swidth= screenPoint.x- tWidth;
@@ -180,7 +180,7 @@ public class originalUIHint : MonoBehaviour{
 		//获取texture2d，和其总长度
 		for(int i= 0 ; i< source.Length; ++i){
 			sourceTexture[i]= Resources.Load(resourcePath+ source[i]) as Texture2D;
-			tWidth+= sourceTexture[i].width* scale[i]* (1f- edge[i]* 2);
+			tWidth+= sourceTexture[i].width* scale[i]* MenuLoader.currentRate* (1f- edge[i]* 2);
 		}
 		//定位texture2d总长度的左边界
 		float swidth= screenPoint.x- tWidth/ 2f;

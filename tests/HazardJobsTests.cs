@@ -492,6 +492,25 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
+    public void Job20_OnADoubleSizeScreenTheComboEndsAtItsPoint()
+    {
+        Host.SetScreen(1280, 2272);
+        GameObject hud = Hud();
+        hud.transform.Find("Camera").GetComponent<Camera>().orthographic = true;
+        Host.RegisterResource("UI/640_1136UI/640_1136Mask", Host.NewPrefab("640_1136Mask"));
+        Scene(Track(400), hud);
+        Make("MajorUI", typeof(UIPanel), typeof(startGameMenuManager)).GetComponent<startGameMenuManager>().hidePanels = new UIPanel[0];
+        Enemy(20f); Enemy(24f);
+        Host.StepSeconds(1.8f);
+        Assert.Equal(2, MenuLoader.currentRate); // the mask came from the half-size set
+        hitChainListener chain = hitChainListener.getMyChainListener();
+        var digits = (System.Collections.IList)typeof(originalUIHint).GetField("ouInfoList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(originalUIHint.getMyUIHint());
+        Rect last = ((originalUIInfo)digits[digits.Count - 1]).rect;
+        Assert.Equal(chain.uiCam.WorldToScreenPoint(chain.chainCountTransform.position).x, last.x + last.width * (1f - chain.edge), 3);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void Job20_WaveButtonSendsABladeThroughEnemiesUpToItsLimit()
     {
         Scene(Track(400), Hud());

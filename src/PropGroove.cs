@@ -50,9 +50,9 @@ public class PropGroove : MonoBehaviour {
 	protected event ClampStartIndex csIndex ;
 
     public void indexClamp(){
-        // startIndex ranges 0 to lInfos minus itManagers minus 1; with 10 infos and 4 managers
-        // that is 0 to 5.
-        startIndex = lInfos.Length>itManagers.Length? Mathf.Clamp(startIndex,0,lInfos.Length-itManagers.Length-1) : 0;
+        // startIndex ranges 0 to lInfos minus itManagers; with 10 infos and 4 managers that is
+        // 0 to 6.
+        startIndex = lInfos.Length>itManagers.Length? Mathf.Clamp(startIndex,0,lInfos.Length-itManagers.Length) : 0;
     }
 
     protected delegate bool pageUpEnable ();
@@ -62,7 +62,7 @@ public class PropGroove : MonoBehaviour {
     protected event pageDownEnable pdEnable;
 
     public bool isPageUpEnable(){
-        return lInfos.Length>itManagers.Length && startIndex < lInfos.Length-itManagers.Length-1;
+        return lInfos.Length>itManagers.Length && startIndex < lInfos.Length-itManagers.Length;
     }
     public bool isPageDownEnable(){
         return lInfos.Length>itManagers.Length && startIndex > 0;

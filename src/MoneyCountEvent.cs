@@ -33,7 +33,7 @@ public class MoneyCountEvent : MonoBehaviour {
             // loads "4" then "2".
             Texture2D letter = (Texture2D)Resources.Load(sumLetter[i].ToString());
             GUI.DrawTexture(letterTransForm, letter);
-            tmPoint.x += letterTransForm.width;
+            tmPoint.x = letterTransForm.x + letterTransForm.width;
         }
 
         // A zero point means no coin animation is pending.

@@ -42,6 +42,7 @@ public class TaskLevelCS : MonoBehaviour
 	{
 		//下一个任务从表中读取
 		int TaskReceiveCount = PlayerPrefs.GetInt("Receivetask",3);
+		if(TaskReceiveCount + 1 >= taskInfo.Length) return;
 		taskLevel[TaskReceiveCount + 1] = taskInfo[TaskReceiveCount + 1].TaskXode;
 
 		TaskReceiveCount += 1;

@@ -178,13 +178,14 @@ public class PlayerPowerUpListener : MonoBehaviour {
     public void activatePowerUp(PowerUpTypes pTypes,float lTime) {
         PlayerController.instance.activatePowerUp(pTypes);
 
+        // These stop an earlier run of their own but leave a running full boost on.
         if(pTypes == PowerUpTypes.SpeedUpStateOnly) {
-            stopPowerUp(PowerUpTypes.SpeedIncrease);
+            if(!isSpeedIncreasing) stopPowerUp(PowerUpTypes.SpeedIncrease);
             StartCoroutine(speedInCrease(lTime,speedUpType.StateOnly));
         }
 
         if(pTypes == PowerUpTypes.SpeedUpValueOnly) {
-            stopPowerUp(PowerUpTypes.SpeedIncrease);
+            if(!isSpeedIncreasing) stopPowerUp(PowerUpTypes.SpeedIncrease);
             isSpeedValueUp = true;
             StartCoroutine(speedInCrease(lTime,speedUpType.ValueOnly));
         }
@@ -208,9 +209,11 @@ public class PlayerPowerUpListener : MonoBehaviour {
                 }
             }else {
                 // Re-activating stops the current run and then adds lTime to the remaining total,
-                // because the stop doesn't reset the timers.
+                // because the stop doesn't reset the timers; the flag and the controller effect
+                // that the stop turned off are put back.
                 stopPowerUp(pTypes);
                 isSpeedIncreasing = true;
+                PlayerController.instance.activatePowerUp(pTypes);
                 StartCoroutine(speedInCrease(lTime));
             }
         }
@@ -225,7 +228,14 @@ public class PlayerPowerUpListener : MonoBehaviour {
                     StartCoroutine(lateActivePowerUp(pTypes,lTime));
                 }
             }else {
+                // This stop also zeroes the timers, and the define already running would then end
+                // the shield early; they are put back so lTime is added to the remaining total.
+                float passedTime = define_Passed_Time, totalTime = define_Total_Time;
                 stopPowerUp(pTypes);
+                define_Passed_Time = passedTime;
+                define_Total_Time = totalTime;
+                isDefining = true;
+                PlayerController.instance.activatePowerUp(pTypes);
                 StartCoroutine(define(lTime));
             }
         }
@@ -241,6 +251,8 @@ public class PlayerPowerUpListener : MonoBehaviour {
                 }
             }else {
                 stopPowerUp(pTypes);
+                isMagneting = true;
+                PlayerController.instance.activatePowerUp(pTypes);
                 StartCoroutine(magnet(lTime));
             }
         }
@@ -425,8 +437,9 @@ public class PlayerPowerUpListener : MonoBehaviour {
         }
 
         if(isDefining && pType == PowerUpTypes.Invincibility) {
-            // Invincibility is kept while a speed boost is running.
-            if(isSpeedingUp) return;
+            // A stop while a speed boost is running keeps invincibility, unless its time has run
+            // out (define zeroes the total before it stops).
+            if(isSpeedingUp && define_Total_Time != 0) return;
 
             define_Passed_Time = 0;
             define_Total_Time = 0;

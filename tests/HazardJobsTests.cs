@@ -461,6 +461,37 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
+    public void Job19_APowerUpTakenAgainRunsOnForTheAddedTime_AShieldOrBoostEndsOnTime()
+    {
+        Scene(Track(900), Hud());
+        PlayerPowerUpListener ppu = PlayerPowerUpListener.instance;
+        GameObject shield = PlayerController.instance.invincibleEffect = new GameObject("Shield");
+        GameObject boost = PlayerController.instance.speedUpEffect = new GameObject("Boost");
+        GameObject field = PlayerController.instance.coinMagnetTrigger;
+        ppu.defineTime = ppu.magnetTime = ppu.speedUpTime = 2f;
+        PowerUpTypes[] both = { PowerUpTypes.Invincibility, PowerUpTypes.CoinMagnet };
+        foreach (PowerUpTypes t in both) GameManager.instance.activatePowerUp(t, true);
+        Host.StepSeconds(1f);
+        foreach (PowerUpTypes t in both) GameManager.instance.activatePowerUp(t, true); // 2 s more each
+        Host.StepSeconds(2.5f);
+        Assert.True(ppu.isInvincible && shield.activeSelf && ppu.IsMagneting && field.activeSelf);
+        Host.StepSeconds(1f);
+        Assert.False(ppu.isInvincible || shield.activeSelf || ppu.IsMagneting || field.activeSelf);
+
+        GameManager.instance.activatePowerUp(PowerUpTypes.SpeedIncrease, true);
+        Host.StepSeconds(1f);
+        GameManager.instance.activatePowerUp(PowerUpTypes.SpeedIncrease, true);
+        GameManager.instance.activatePowerUp(PowerUpTypes.Invincibility, true);
+        ppu.activatePowerUp(PowerUpTypes.SpeedUpValueOnly, 1f); // a sprint ramp: its second joins the boost
+        Host.StepSeconds(2.5f);
+        Assert.True(ppu.isSpeedingUp && boost.activeSelf);
+        Assert.False(ppu.isInvincible || shield.activeSelf); // its 2 s are over, though the boost runs
+        Host.StepSeconds(2f);
+        Assert.False(ppu.isSpeedingUp || boost.activeSelf || PlayerControllerHelper.instance.autoAction);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void Job19_APropClickedBeforeTheTimerListWakesIsUsedOnTheNextFrame()
     {
         PlayerPrefs.SetInt("prop_magnetCharacter0", 2);

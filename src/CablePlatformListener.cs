@@ -193,6 +193,7 @@ public class CablePlatformListener : MonoBehaviour {
 	}
 
     private void Relive() {
+        CharacterReliveListener.instance.rEvent -= new CharacterReliveListener.ReliveEvent(Relive);
         isBusyingNow = false;
 
         InputController.instance.enabled = true;

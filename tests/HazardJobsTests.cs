@@ -331,9 +331,9 @@ public class HazardJobsTests : TestWorld
     }
 
     // A cable missed where its piece's ground goes on to the end: the runner hops, lands back on
-    // the ground and stays there until the run ends.
+    // the ground and stays there until the run ends; the cable's relive undoes its slowing once.
     [Fact]
-    public void Job18_ACableMissedOverGroundHopsOntoItAndTheRunEnds()
+    public void Job18_ACableMissedOverGroundHopsOntoItEndsTheRunAndIsUndoneOnlyAtItsOwnRelive()
     {
         PlatformLink road = Track(30);
         road.autoLinkNext = false;
@@ -342,6 +342,14 @@ public class HazardJobsTests : TestWorld
         Host.StepSeconds(4f);
         Assert.InRange(player.transform.position.y, -0.05f, 0.3f);
         Assert.False(GameManager.instance.isGameActive());
+        Assert.True(GameManager.instance.restartCalled);
+        float speed = PlayerControllerHelper.instance.maxForwardSpeed / 0.8f;
+        GameManager.instance.gameRelive(true);
+        Assert.Equal(speed, PlayerControllerHelper.instance.maxForwardSpeed, 4);
+        GameManager.instance.gameOver(GameOverType.Pit, false); // then a death elsewhere
+        Host.Step(2);
+        GameManager.instance.gameRelive(true);
+        Assert.Equal(speed, PlayerControllerHelper.instance.maxForwardSpeed, 4);
         Assert.Empty(Host.exceptions);
     }
 

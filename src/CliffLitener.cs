@@ -109,6 +109,7 @@ public class CliffLitener : MonoBehaviour
 
 	void Relive ()
 	{
+		CharacterReliveListener.instance.rEvent -= new CharacterReliveListener.ReliveEvent (Relive);
 		pLink.startIndex = pLink.getIndex (pLink.startJumpTrigger);
 		PlayerControllerHelper.instance.enabled = true;
 		CameraController.instance.enabled = true;

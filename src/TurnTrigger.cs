@@ -147,7 +147,8 @@ public class TurnTrigger : MonoBehaviour {
 		// Disabling stops Update from appending a late turn during the fail sequence.
 		enabled = false;
 		
-		// Removed again in OnDestroy; without that the listener would keep a destroyed object.
+		// Removed again in Relive, or in OnDestroy if no relive comes; without that the listener
+		// would keep a destroyed object.
 		CharacterReliveListener.instance.rEvent += Relive;
 		
 		InputController.instance.enabled = false;
@@ -231,6 +232,8 @@ public class TurnTrigger : MonoBehaviour {
 	// 复活方式
 	public void Relive()
 	{
+		CharacterReliveListener.instance.rEvent -= Relive;
+
 		// 玩家操作恢复
 		InputController.instance.enabled = true;
 		

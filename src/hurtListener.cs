@@ -134,6 +134,7 @@ public class hurtListener : MonoBehaviour {
     /// Runs the run animation with no parent and idle when parented.
     /// </summary>
     private void Relive() {
+        CharacterReliveListener.instance.rEvent -= Relive;
         InputController.instance.enabled = true;
         InputManager.instance.enabled = true;
         CameraController.instance.enabled = true;
@@ -147,7 +148,7 @@ public class hurtListener : MonoBehaviour {
             ppuListener.GetComponent<PlayerAnimation>().idle();
     }
 
-    private void Destroy() {
+    private void OnDestroy() {
         CharacterReliveListener.instance.rEvent -= Relive;
     }
 }

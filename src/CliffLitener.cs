@@ -92,7 +92,7 @@ public class CliffLitener : MonoBehaviour
 
 			playerTransform.position += .5f * PlayerController.instance.gravity * preTime * preTime * Vector3.up;
 			cpGetter.examColliderInsert ();
-			preTime += Time.fixedDeltaTime;
+			preTime += Time.deltaTime;
 			yield return null;
 		}
 

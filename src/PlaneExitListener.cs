@@ -33,6 +33,11 @@ public class PlaneExitListener : MonoBehaviour
         isPausing = pause;
     }
 
+    void OnDestroy()
+    {
+        GameManager.instance.onPauseGame -= new GameManager.PauseHandler(OnGamePause);
+    }
+
     /// <summary>
     /// Returns the guide point nearest to sourceTransform. With an empty list it returns 0.
     /// </summary>

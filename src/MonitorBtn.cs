@@ -59,7 +59,7 @@ public class MonitorBtn : MonoBehaviour {
 	void CloseBtn(GameObject Close){
 		UIFadeManager uifManager = Close.GetComponent<UIFadeManager>();
 		if(uifManager && uifManager.isFading){return ;}
-        uifManager.btnClicked();
+        if(uifManager) uifManager.btnClicked();
 		if(mtConfig.needWait){return ;}
 		
 		UITag = 0;

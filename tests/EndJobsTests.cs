@@ -376,6 +376,7 @@ public class EndJobsTests : TestWorld
         Assert.Equal(3, DataManager.instance.getTotalDiamond());
         Assert.Equal(3, PlayerPrefs.GetInt("ResurrectionNumber"));
         Assert.True(GameManager.instance.restartCalled);
+        UnityEngine.Object.DestroyImmediate(frame.Close.GetComponent<UIFadeManager>()); // a Close drawn without the click fade
         Host.Click(frame.Close);
         Host.Step(3);
         Assert.Equal(1, PlayerPrefs.GetInt("ResurrectionNumber"));

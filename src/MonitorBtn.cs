@@ -68,7 +68,6 @@ public class MonitorBtn : MonoBehaviour {
 		PlayerPrefs.SetInt("ResurrectionNumber", ResurrectionNumber);
 		startGameMenuManager.instance.linkMenu = "Score";
 		startGameMenuManager.instance.transitionInAll(1f);
-		NGUIDelloc.getMyDelloc().ReleasePanel(transform.root.gameObject);
 		StartCoroutine(lateReleasePanel());
 	}
 	/// <summary>

@@ -9,6 +9,9 @@ public class RankBack : MonoBehaviour
     {
         UIFadeManager uifManager = GetComponent<UIFadeManager>();
 
+        // A click while the fade of the first one runs is ignored; the collider goes only after it.
+        if (uifManager.isFading) yield break;
+
         uifManager.btnClicked();
 
         while (uifManager.isFading) yield return null;

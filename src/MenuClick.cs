@@ -30,7 +30,7 @@ public class MenuClick : MonoBehaviour {
 		needWait = true;
 		mClick = this;
 		UIFadeManager uifManager = this.GetComponent<UIFadeManager>();
-		if(!uifManager) {needWait = false ; yield break ;}
+		if(!uifManager) {needWait = false ; mClick = null ; yield break ;}
 		uifManager.btnClicked();
 		while(uifManager.isFading){yield return null;}
 		needWait = false;

@@ -53,7 +53,7 @@ public class PurchaseButton : MonoBehaviour
         {
             uifManager.btnClicked();
         
-            while (!uifManager.isFading) yield return null;
+            while (uifManager.isFading) yield return null;
         }
 
         AudioManager.instance.playSoundEffect(SoundEffects.BUYSOUNDEFFECT, false);

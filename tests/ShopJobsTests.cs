@@ -290,8 +290,7 @@ public class ShopJobsTests : TestWorld
         Host.Step(1);
         GameObject pack = Find(Open("IAP"), "Pack001");
         PayStandIn.payNextOrder = true;
-        Host.Click(pack);
-        Host.Step(1);
+        Press(pack);  // the order goes out once the button's fade has played
         Assert.Contains("net.SOLTARIX.mm.UnityEntry.Pay(JavaStandIns.UnityPlayerActivity, MM_PAYCODE_PREFIX01, Managers, OnPurchaseSuccess)", JavaLog.calls);
         Assert.Equal(61, Diamonds);
         Assert.Equal(61, DataManager.instance.getTotalDiamond());

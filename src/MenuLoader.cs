@@ -93,6 +93,11 @@ public class MenuLoader : MonoBehaviour {
 	}
 
 	public GameObject getResourceByResolution(Resolution res, string menuName, int rate){
+		Resolution rateRes = new Resolution();
+		rateRes.width = res.width / rate;
+		rateRes.height = res.height / rate;
+		GET_ALL_UIS(rateRes);
+
 		string heightAndWidth = (int)(res.width / rate) + "_" + (int)(res.height / rate);
 		
 		return getUI(heightAndWidth + menuName);

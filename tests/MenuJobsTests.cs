@@ -298,6 +298,23 @@ public class MenuJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
+    [Fact]
+    public void OnAScreenWithASetOfItsOwnTheFirstMenuLoadsFromThatSet()
+    {
+        Host.SetScreen(720, 1280);
+        MajorUIPrefab();
+        foreach (string m in new[] { "MajorUI", "LOADING", "Mask", "Setting" })
+        {
+            GameObject p = Resources.Load<GameObject>("UI/640_1136UI/640_1136" + m);
+            p.name = "720_1280" + m;
+            Host.RegisterResource("UI/720_1280UI/720_1280" + m, p);
+        }
+        MenuScene();
+        Host.StepSeconds(1f);
+        Assert.NotNull(Live("720_1280MajorUI(Clone)"));
+        Assert.Empty(Host.exceptions);
+    }
+
     // ---- job 2: the opening and its skip ----
     [Fact]
     public void IntroPlaysAndSkipStartsTheRun()

@@ -391,6 +391,7 @@ public class EncounterJobsTests : TestWorld
         Assert.True(Until(() => PlaneListener.instance && PlaneListener.instance.isSprinting, 4f));
         PlaneListener ride = PlaneListener.instance;
         Assert.Equal(ride.powerUpSpeed, Helper.maxForwardSpeed);
+        Assert.True(PlayerPowerUpListener.instance.isSpeedingValueUp);
         Assert.True(CameraController.instance.rotFreezing);
         Host.Step(2);
         Assert.InRange(Helper.moveOffHeight, 1.4f, 1.6f);       // the ride rises onto the ramp

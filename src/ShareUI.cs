@@ -21,11 +21,11 @@ public class ShareUI : MonoBehaviour {
 	public GameObject WEICOBtn;
 	
 	void Start () {
-		UIEventListener.Get(CloseBtn).onClick = paessClose;
+		UIEventListener.Get(CloseBtn).onClick = pressClose;
 		
-		UIEventListener.Get(WXBtn).onClick = paessWX;
+		UIEventListener.Get(WXBtn).onClick = pressWX;
 		
-		UIEventListener.Get(WEICOBtn).onClick = paessWEICO;
+		UIEventListener.Get(WEICOBtn).onClick = pressWEICO;
 	}
 	
 	void Update () {
@@ -35,7 +35,7 @@ public class ShareUI : MonoBehaviour {
 		}
 	}
 	
-	void paessClose(GameObject btn)
+	void pressClose(GameObject btn)
 	{
 		// Forces a collection before going back to the score screen.
 		GC.Collect ();
@@ -43,12 +43,12 @@ public class ShareUI : MonoBehaviour {
    		startGameMenuManager.instance.transitionInAll(1.0f);		
 	}
 	
-	void paessWX(GameObject btn)
+	void pressWX(GameObject btn)
 	{
 		
 	}
 	
-	void paessWEICO(GameObject btn)
+	void pressWEICO(GameObject btn)
 	{
 		
 	}

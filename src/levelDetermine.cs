@@ -34,10 +34,10 @@ public class levelDetermine : MonoBehaviour
         for (int i = 0; i < bloodElements.Length; i++)
         { bloodElements[i].alpha = (i < characterLevel + 1) ? 1 : 0; }
 
-        var IV = foreverDataSaver.getMyDataSaver();if (!IV) return;
+        var dataSaver = foreverDataSaver.getMyDataSaver();if (!dataSaver) return;
         
         //这里还是要处理不可能出现的情况。
-        var list = IV.getDataList(currentIndex.ToString());
+        var list = dataSaver.getDataList(currentIndex.ToString());
         
         //addButtonLisenter动画的显示。
         for (int i = 0; i < adbListeners.Length; i++)
@@ -45,7 +45,7 @@ public class levelDetermine : MonoBehaviour
             // Slots beyond the stored list get an empty name, which shows them as empty.
             if (i < list.Count)
             {
-                string animName = IV.getPureValue(i, currentIndex.ToString());
+                string animName = dataSaver.getPureValue(i, currentIndex.ToString());
 
                 adbListeners[i].setAnimInfo(animName,currentIndex);
             }

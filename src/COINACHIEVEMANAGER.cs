@@ -79,9 +79,9 @@ public class COINACHIEVEMANAGER : MonoBehaviour
 				// count is added onto whatever value it already holds.
 				for (int i = 0; i < caSetments.Length; i++) {
 						
-						coinAchieveSetment achieveName = caSetments [i];
+						coinAchieveSetment setment = caSetments [i];
 						
-						if (PlayerPrefs.HasKey (achieveName.achieveName)) {
+						if (PlayerPrefs.HasKey (setment.achieveName)) {
 								
 								// set the achieve ment count
 								

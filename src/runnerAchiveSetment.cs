@@ -27,12 +27,12 @@ public class runnerAchiveSetment
             CoinCreater.unlockCoinList.Add(UnlockItem);
         }
 
-		string n = PlayerPrefs.GetString(achieveName);
-		if(achieveName != n)//没有
+		string preAchieveName = PlayerPrefs.GetString(achieveName);
+		if(achieveName != preAchieveName)//没有
 		{
 			PlayerPrefs.SetString(achieveName,achieveName);
 		}
-		else if(achieveName == n)//有了
+		else if(achieveName == preAchieveName)//有了
 		{
 			achieved = true;
 		}

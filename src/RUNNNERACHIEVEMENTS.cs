@@ -99,8 +99,8 @@ public class RUNNNERACHIEVEMENTS : MonoBehaviour
 		
 	    // Only the sign is used. Moving against the facing subtracts distance, so 3 forward then
 	    // 0.5 back gives 2.5.
-	    float angle = Vector3.Dot(pController.transform.forward,increment);
-		if(angle < 0)
+	    float forwardDot = Vector3.Dot(pController.transform.forward,increment);
+		if(forwardDot < 0)
 		{
 			jurney *= -1;
 		}

@@ -37,12 +37,12 @@ public class LoginAwardList : MonoBehaviour
             // the panel with no reward.
             dt = GetComponent<BaiduTimeGetter>().BaiduTime(delayCallMenu.instance.wwwText);
             string mDt = PlayerPrefs.GetString("DateTime", "1970-1-1 0:0:0");
-            DateTime ct = Convert.ToDateTime(mDt);
+            DateTime savedTime = Convert.ToDateTime(mDt);
             // If the last claim is more than 48 hours before the fetched time, the streak restarts
             // at the first reward.
-            DateTime mt = ct.AddHours(48);
+            DateTime limitTime = savedTime.AddHours(48);
 
-            if (OverTime(dt, mt))
+            if (OverTime(dt, limitTime))
             {
                 day = 0;
             }

@@ -12,11 +12,11 @@ public class taskInfo
     public task_awardInfo[] aInfos;
 
 
-    public void Achieve(DM_Listener DM_Listener)
+    public void Achieve(DM_Listener dListener)
     {
         for (int i = 0; i < aInfos.Length; i++)
         {
-            aInfos[i].Achieve(DM_Listener, dt, i);
+            aInfos[i].Achieve(dListener, dt, i);
         }
     }
 

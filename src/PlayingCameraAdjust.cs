@@ -45,11 +45,11 @@ public class PlayingCameraAdjust : MonoBehaviour {
 		if(viewWidthReflect != 1){
 			return;
 		}
-		Camera[] caffs = (Camera[])FindObjectsOfType(typeof(Camera));
+		Camera[] cameras = (Camera[])FindObjectsOfType(typeof(Camera));
 		if(Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer){
-			for(int i = 0; i < caffs.Length; i++){
-				if(caffs[i].GetComponent<UICamera>()){
-					uiCameraList.Add(caffs[i]);
+			for(int i = 0; i < cameras.Length; i++){
+				if(cameras[i].GetComponent<UICamera>()){
+					uiCameraList.Add(cameras[i]);
 				}
 			}
 			return;
@@ -61,10 +61,10 @@ public class PlayingCameraAdjust : MonoBehaviour {
 		float rateHeight = currentRes.height * 1f / baseResHeight;
 		viewWidthReflect = rateWidth / rateHeight;
 		
-		for(int i = 0; i < caffs.Length; i++){
+		for(int i = 0; i < cameras.Length; i++){
 			bool isException = false;
 			for(int j = 0; j < exceptionCameras.Length; j++){
-				if(exceptionCameras[j] == caffs[i]){
+				if(exceptionCameras[j] == cameras[i]){
 					isException = true;
 					break;
 				}
@@ -74,16 +74,16 @@ public class PlayingCameraAdjust : MonoBehaviour {
 				continue;
 			}
 			
-			if(caffs[i].GetComponent<UICamera>()){
-				uiCameraList.Add(caffs[i]);
+			if(cameras[i].GetComponent<UICamera>()){
+				uiCameraList.Add(cameras[i]);
 			}
 
-			Rect pRect = caffs[i].pixelRect;
+			Rect pRect = cameras[i].pixelRect;
 			Vector2 mCenter = pRect.center;
 			pRect.width = pRect.width / viewWidthReflect;
 
 			pRect.center = mCenter;
-			caffs[i].pixelRect = pRect;
+			cameras[i].pixelRect = pRect;
 		}
 	}
 
@@ -98,26 +98,26 @@ public class PlayingCameraAdjust : MonoBehaviour {
 	}
 
 	public void AddCamera(GameObject rootObject){
-		Camera[] caffs = rootObject.GetComponentsInChildren<Camera>();
-		for(int i = 0; i < caffs.Length; i++){
-			if(!caffs[i].orthographic){
+		Camera[] cameras = rootObject.GetComponentsInChildren<Camera>();
+		for(int i = 0; i < cameras.Length; i++){
+			if(!cameras[i].orthographic){
 				continue;
 			}
 			
-			Rect pRect = caffs[i].pixelRect;
+			Rect pRect = cameras[i].pixelRect;
 			Vector2 mCenter = pRect.center;
 			pRect.width = pRect.width / viewWidthReflect;
 			
 			pRect.center = mCenter;
-			caffs[i].pixelRect = pRect;
+			cameras[i].pixelRect = pRect;
 		}
 	}
 
 	public void ResetCameras(){
 		uiCameraList.Clear();
-		UICamera[] caffs = (UICamera[])FindObjectsOfType(typeof(UICamera));
-		foreach(UICamera caff in caffs){
-			uiCameraList.Add(caff.camera);
+		UICamera[] uiCameras = (UICamera[])FindObjectsOfType(typeof(UICamera));
+		foreach(UICamera uiCamera in uiCameras){
+			uiCameraList.Add(uiCamera.camera);
 		}
 	}
 
@@ -173,11 +173,11 @@ public class PlayingCameraAdjust : MonoBehaviour {
 		
 		Color[] colors = new Color[cTex.width * cTex.height];
 		
-		Color[] prexColors = captureTex.GetPixels();
+		Color[] sourceColors = captureTex.GetPixels();
 		
 		for(int i = 0; i < cTex.height; i++){
 			for(int j = 0; j < cTex.width; j++){
-				colors[i * cTex.width + j] = prexColors[i * MenuLoader.currentRate * captureTex.width + j * MenuLoader.currentRate];
+				colors[i * cTex.width + j] = sourceColors[i * MenuLoader.currentRate * captureTex.width + j * MenuLoader.currentRate];
 			}
 		}
 		
@@ -199,7 +199,7 @@ public class PlayingCameraAdjust : MonoBehaviour {
 	public void SaveCapture(){
 		if(!captureTex) return;
 		byte[] bytes = captureTex.EncodeToPNG();
-		byte[] bytes2 = compressTex.EncodeToPNG();
+		byte[] compressBytes = compressTex.EncodeToPNG();
 		for(int i = 49; i > 0; i --){
 			if(i == 49){
 				System.IO.File.Delete(fileName(i));
@@ -213,7 +213,7 @@ public class PlayingCameraAdjust : MonoBehaviour {
 		}
 
 		System.IO.File.WriteAllBytes(fileName(0), bytes);
-		System.IO.File.WriteAllBytes(compressFileName(0), bytes2);
+		System.IO.File.WriteAllBytes(compressFileName(0), compressBytes);
 
 		ResetCapture();
 	}

@@ -47,18 +47,18 @@ public class ShareUIListener : MonoBehaviour {
 	
 	public void cancelClick(GameObject btn)
 	{
-		UIFadeManager	sc = this.btnCancel.GetComponent<UIFadeManager>();
-		if(sc)
+		UIFadeManager	uifManager = this.btnCancel.GetComponent<UIFadeManager>();
+		if(uifManager)
 		{
-			if(sc.isFading)
+			if(uifManager.isFading)
 			{
 				return ;
 			}
 		}
 		
-		if(sc)
+		if(uifManager)
 		{
-			sc.btnClicked();
+			uifManager.btnClicked();
 		}
 		
 		this.callBack = false;

@@ -35,7 +35,7 @@ public class TaskLevelCS : MonoBehaviour
 
 	void AddExperience(int level)
 	{
-		float add = (float)(1/(level + 1));
+		float add = 1/(level + 1);
 	}
 
 	public void FinishTask()

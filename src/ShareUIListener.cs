@@ -80,8 +80,6 @@ public class ShareUIListener : MonoBehaviour {
 		
 		this.logoMTConfig = this.logoSprite.GetComponent<multyTransformConfig>();
 	
-		PlayerControllerHelper pcHelper = PlayerControllerHelper.instance;
-		
 		int selectedIndex = DataManager.instance.getSelectedCharacter();
 		
 		GameObject characterPrefab = StaticData.instance.getCharacterPrefab(selectedIndex);

@@ -32,8 +32,6 @@ public class UMuengShare  {
 	                  string url,string shareText)
 	{	
 	    Social.SetAppKey(appKey);
-        // Unused here; DirectShare takes the single platform.
-        Platform[] platforms = new Platform[] { sharePlatform };
 		
 	    switch(sharePlatform)
 		{

@@ -161,7 +161,6 @@ public class foreverDataSaver : MonoBehaviour {
 		paramName= coinDup.saveByKey(paramName);
 		for(int i= 0; i< dataList.Count; ++i){
 			if(dataList[i].StartsWith(paramName+":")){
-				string[] tempStr= dataList[i].Split(char.Parse(":"));
 				// Only the first line whose key matches is read; save keeps one line per key, but
 				// lines added by addPureData can share the same prefix.
 				return coinDup.loadByKey(dataList[i].Replace(paramName+":", string.Empty));

@@ -126,8 +126,8 @@ public class ValidDatas : MonoBehaviour {
         if (containsTexturePathes.Count == 0)
             containsTexturePathes.AddRange(absoluteindependentPathes);
         // A set not allowed on this platform forces a new pick even inside the interval.
-        bool hadSTexture = !(string.IsNullOrEmpty(selectedEnemyPath)||!containsTexturePathes.Contains(selectedEnemyPath));
-        if (preTime != -1 && Time.time - preTime < animTexChangeDur && hadSTexture)
+        bool hasTexture = !(string.IsNullOrEmpty(selectedEnemyPath)||!containsTexturePathes.Contains(selectedEnemyPath));
+        if (preTime != -1 && Time.time - preTime < animTexChangeDur && hasTexture)
             return;
         preTime = Time.time;
         // With no candidates at all the range is empty and indexing throws.

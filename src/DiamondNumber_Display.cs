@@ -7,7 +7,7 @@ public class DiamondNumber_Display : Number_Display
      
     public static DiamondNumber_Display d_instance;
 
-    int Diamind;
+    int diamondCount;
 
     void Awake()
     {
@@ -21,7 +21,7 @@ public class DiamondNumber_Display : Number_Display
             yield return null;
         mtConfig = GetComponent<multyTransformConfig>();
 
-        moveFarme();
+        moveFrame();
 
         ab_Event += lateRemoveUI;
     }
@@ -31,15 +31,15 @@ public class DiamondNumber_Display : Number_Display
 
     }
 
-    protected void moveFarme()
+    protected void moveFrame()
     {
-        Diamind = DataManager.instance.DiamondCount;
+        diamondCount = DataManager.instance.DiamondCount;
 
         // Only counts below 1000 are written and animated. Larger counts leave the label
         // unchanged.
-        if (Diamind < 1000)
+        if (diamondCount < 1000)
         {
-            DiamindsNumber.text = Diamind.ToString();
+            DiamindsNumber.text = diamondCount.ToString();
             
             // Skips the number animation while the frame is moving.
             if (mtConfig.needWait) return;

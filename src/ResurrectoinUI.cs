@@ -9,7 +9,7 @@ public class ResurrectoinUI : Number_Display
 	
 	public UILabel DiamindsNumber;
 	
-	private int Diamind;
+	private int diamondCount;
 	
 	public static ResurrectoinUI r_instance;
 
@@ -45,7 +45,7 @@ public class ResurrectoinUI : Number_Display
 		
 		this.mtConfig = GetComponent<multyTransformConfig>();
 		
-		this.moveFarme();
+		this.moveFrame();
 		
 		MenuLoader.getMyMenuLoader().loadMenuByResolutionAndName("ResurrectionFrame");
 		
@@ -63,14 +63,14 @@ public class ResurrectoinUI : Number_Display
 	}
 	
 	
-	protected void moveFarme()
+	protected void moveFrame()
 	{		
-		Diamind = DataManager.instance.DiamondCount;
+		diamondCount = DataManager.instance.DiamondCount;
 		
 		// Only balances under 1000 are shown and counted down.
-		if (Diamind < 1000) 
+		if (diamondCount < 1000) 
 		{
-			this.DiamindsNumber.text = this.Diamind.ToString ();
+			this.DiamindsNumber.text = this.diamondCount.ToString ();
 			
 			if (this.mtConfig.needWait)
 			{

@@ -26,7 +26,7 @@ public class UIFadeManager : MonoBehaviour {
 	void OnEnable(){
 	}
 
-	IEnumerator waitUntielFadeManager(){
+	IEnumerator waitUntilFadeManager(){
 		while(!fadeManager.getMyManager()){
 			yield return null;
 		}
@@ -43,7 +43,7 @@ public class UIFadeManager : MonoBehaviour {
 
 	public void btnClicked(){
 		pushingButton = this;
-		StartCoroutine (waitUntielFadeManager ());
+		StartCoroutine (waitUntilFadeManager ());
 	}
 
 	public void OnDisable(){

@@ -19,7 +19,7 @@ public class TackMobile : MonoBehaviour {
 	
 	private float beganx = -1.0f;
 	
-	private float x2 = -1.0f;
+	private float endedx = -1.0f;
 	
 	protected event executeCondition ecEvent;
 	void Start () 
@@ -82,10 +82,10 @@ public class TackMobile : MonoBehaviour {
 		}
 		
 		// A finished swipe is cleared on the next frame, so -1 marks no press.
-		if(beganx != -1.0f && x2 != -1.0f)
+		if(beganx != -1.0f && endedx != -1.0f)
 		{
 			beganx = -1.0f;
-			x2 = -1.0f;
+			endedx = -1.0f;
 		}
 		
 		if(Input.GetMouseButtonDown(0))
@@ -96,27 +96,27 @@ public class TackMobile : MonoBehaviour {
 		if(Input.GetMouseButtonUp(0))
 		{
 			ended = Input.mousePosition;
-			x2 = ended.x;
+			endedx = ended.x;
 		}
-		if(beganx == -1.0f || x2 == -1.0f)
+		if(beganx == -1.0f || endedx == -1.0f)
 		{
 		    return ;
 		}
 		
 		// Moves under 0.2 pixels are ignored.
-		if(Mathf.Abs(beganx - x2) < 0.2F)
+		if(Mathf.Abs(beganx - endedx) < 0.2F)
 		{
 			return ;
 		}
 
 		
 		// A right-to-left swipe scrolls by minus one width over 0.5 seconds.
-		if(beganx > x2)
+		if(beganx > endedx)
 		{
 			esView.RangeLR(-unitWidth,0.5F);
 		}
 		
-		if(beganx < x2)
+		if(beganx < endedx)
 		{
 			esView.RangeLR(unitWidth,0.5F);
 		}

@@ -15,24 +15,24 @@ public class SlideControl : MonoBehaviour {
 	private float beganx;
 	private float begany;
 	private Vector3 began;
-	private Vector3 world;
+	private Vector3 viewportPoint;
 	private bool needWait = false;
 	void Start()
 	{		
 		// Music defaults to full and the second bar to half when nothing is saved.
-		float value = PlayerPrefs.GetFloat("SetMusic01", 1.0f);
-		Volme_02.fillAmount = value;
-		float value2 = PlayerPrefs.GetFloat("SetMusic02", 0.5f);
-		Volme_02_2.fillAmount = value2;
+		float musicVolume = PlayerPrefs.GetFloat("SetMusic01", 1.0f);
+		Volme_02.fillAmount = musicVolume;
+		float effectVolume = PlayerPrefs.GetFloat("SetMusic02", 0.5f);
+		Volme_02_2.fillAmount = effectVolume;
 	}
 	void Update () {
 		if(Input.GetMouseButton(0))
 		{
 			// The pointer is turned to viewport space and then into this camera's world space.
-			world = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0.0f);
-			Vector3 tmp = camera.ViewportToWorldPoint(new Vector3(world.x, world.y, 0.0f));
-			setMusic(Volme_02,tmp,"SetMusic01");
-			setMusic(Volme_02_2,tmp,"SetMusic02");
+			viewportPoint = new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0.0f);
+			Vector3 worldPoint = camera.ViewportToWorldPoint(new Vector3(viewportPoint.x, viewportPoint.y, 0.0f));
+			setMusic(Volme_02,worldPoint,"SetMusic01");
+			setMusic(Volme_02_2,worldPoint,"SetMusic02");
 			// Applied every frame the button is held, even when neither bar was hit.
 			AudioManager.instance.setBgMusicProperties();
 		}

@@ -7,7 +7,7 @@ public class CharacterSelcetInfo : MonoBehaviour {
 	public GameObject skillSelect;
 	public GameObject skillLevelUp;
 	public GameObject CharacterPoint;
-	GameObject characterPrefab;
+	GameObject previewCharacter;
 	bool needWait;
 	
 	int characterIndex;
@@ -26,27 +26,27 @@ public class CharacterSelcetInfo : MonoBehaviour {
 	public void RenderItem(int index) {
 		// The previous preview is destroyed immediately so two models never render in the same
 		// frame.
-		DestroyImmediate(characterPrefab);
+		DestroyImmediate(previewCharacter);
 			
-		GameObject characterPrefabs = StaticData.instance.getCharacterPrefab(index);
+		GameObject prefab = StaticData.instance.getCharacterPrefab(index);
 		Vector3 pos = CharacterPoint.transform.position;
 		Quaternion rot = CharacterPoint.transform.rotation;
-		characterPrefab = Instantiate(characterPrefabs,pos, rot) as GameObject;
+		previewCharacter = Instantiate(prefab,pos, rot) as GameObject;
 		
 		//修改角色层级
-		Transform[] trans = characterPrefab.GetComponentsInChildren<Transform>(true);
+		Transform[] trans = previewCharacter.GetComponentsInChildren<Transform>(true);
 		// Every child, inactive ones included, is moved to the Player layer so the preview camera
 		// renders the whole model.
 		for(int i=0;i<trans.Length;i++){
 			trans[i].gameObject.layer = LayerMask.NameToLayer("Player");
 		}
 		
-		characterPrefab.transform.localScale *=  ValidDatas.instance.preViewScale;
+		previewCharacter.transform.localScale *=  ValidDatas.instance.preViewScale;
 		// Pushes the model forward along its own facing after scaling.
-		characterPrefab.transform.position += ValidDatas.instance.preViewDistance * characterPrefab.transform.forward;
-		characterPrefab.transform.parent = transform;
+		previewCharacter.transform.position += ValidDatas.instance.preViewDistance * previewCharacter.transform.forward;
+		previewCharacter.transform.parent = transform;
 		
-		PlayerAnimation pa = characterPrefab.GetComponent<PlayerAnimation>();
+		PlayerAnimation pa = previewCharacter.GetComponent<PlayerAnimation>();
 		pa.idle();
 		
 		nameLabel.text = StaticData.instance.getCharacterTitle(index);

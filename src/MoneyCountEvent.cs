@@ -40,14 +40,14 @@ public class MoneyCountEvent : MonoBehaviour {
         if (point == Vector2.zero)
             return;
 
-        Rect g = new Rect();
+        Rect coinRect = new Rect();
         // Sin(upRange*PI) grows the coin from zero; at upRange 0.5 it is full size, and by 0.85 it
         // is shrinking again.
-        g.width = coinSize.x * Mathf.Sin(upRange * Mathf.PI);
-        g.height = coinSize.y * Mathf.Sin(upRange * Mathf.PI);
-        g.x = point.x - g.width / 2;
-        g.y = point.y - g.height / 2;
-        GUI.DrawTexture(g, (Texture2D)Resources.Load(coinAdd.ToString() + "W"));
+        coinRect.width = coinSize.x * Mathf.Sin(upRange * Mathf.PI);
+        coinRect.height = coinSize.y * Mathf.Sin(upRange * Mathf.PI);
+        coinRect.x = point.x - coinRect.width / 2;
+        coinRect.y = point.y - coinRect.height / 2;
+        GUI.DrawTexture(coinRect, (Texture2D)Resources.Load(coinAdd.ToString() + "W"));
 
         // Growth takes about 43 frames at 0.02 per frame before the coin starts moving.
         if (upRange < 0.85f) {

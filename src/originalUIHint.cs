@@ -263,17 +263,17 @@ public class originalUIHint : MonoBehaviour{
 	*/
 	public void DeleteKey(string key){
 		//根据key大小循环数组
-		int num= 0;
+		int index= 0;
 		// The index only moves on when nothing was removed, so entries that slide into the freed
 		// slot are still checked.
-		while(num< ouInfoList.Count){
+		while(index< ouInfoList.Count){
 			//如果找到指定key，则在数据集中删除和key对应的对象
-			if(ouInfoList[num].key== key){
-				ouInfoList[num].texture= null;
-				ouInfoList.RemoveAt(num);
+			if(ouInfoList[index].key== key){
+				ouInfoList[index].texture= null;
+				ouInfoList.RemoveAt(index);
 			}
 			//否则继续查询
-			else num++;
+			else index++;
 		}
 	}
 	

@@ -25,11 +25,11 @@ public class ScoreNumber : MonoBehaviour {
 		
 		int   coins = DataManager.instance.getLevelCoins();
 		
-		int   multy = DataManager.instance.KillCount;
+		int   killCount = DataManager.instance.KillCount;
 		
 		this.scoreLabel.text = score.ToString();
 		this.distanceLabel.text = distances.ToString();
 		this.coinLabel.text = coins.ToString();
-		this.multyLabel.text = multy.ToString();
+		this.multyLabel.text = killCount.ToString();
 	}
 }

@@ -10,9 +10,9 @@ public class ImageListener : MonoBehaviour {
 		dataManager = DataManager.instance;
 		uiTex = GetComponent<UITexture>();
 		
-		int seleted = dataManager.getSelectedCharacter();
+		int selected = dataManager.getSelectedCharacter();
 		
-		string name = dataManager.getCharacterPrefab(seleted).name;
+		string name = dataManager.getCharacterPrefab(selected).name;
 		// Image name is the prefab name up to the first underscore; a name with no underscore
 		// gives -1 and Substring throws.
 		int index = name.IndexOf("_");

@@ -79,9 +79,9 @@ public class MenuLoader : MonoBehaviour {
 		}
 
 		PlayingCameraAdjust.getMyCameraAdjust().Compatation();
-		GameObject loaded2 = Instantiate(getResourceByResolution(defaultResolution, menuName)) as GameObject;
-		PlayingCameraAdjust.getMyCameraAdjust().AddCamera(loaded2);
-		return loaded2;
+		GameObject defaultMenu = Instantiate(getResourceByResolution(defaultResolution, menuName)) as GameObject;
+		PlayingCameraAdjust.getMyCameraAdjust().AddCamera(defaultMenu);
+		return defaultMenu;
 	}
 
 	public GameObject getResourceByResolution(Resolution res, string menuName){

@@ -44,16 +44,16 @@ public class propsManager:itemManager
 		if(!PROP_USE_ENABLE.instance.canBuy(InfoName)){
 			return;
 		}
-		UIFadeManager sc = this.BuyBtn.GetComponent<UIFadeManager>();
-		if(sc)
+		UIFadeManager uifManager = this.BuyBtn.GetComponent<UIFadeManager>();
+		if(uifManager)
 		{
-			if(sc.isFading)
+			if(uifManager.isFading)
 			{
 				return;
 			}
 			else
 			{
-				sc.btnClicked();
+				uifManager.btnClicked();
 			}
 		}
 		AudioManager.instance.playSoundEffect(SoundEffects.BUYSOUNDEFFECT,false);

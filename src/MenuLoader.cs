@@ -98,7 +98,7 @@ public class MenuLoader : MonoBehaviour {
 		rateRes.height = res.height / rate;
 		GET_ALL_UIS(rateRes);
 
-		string heightAndWidth = (int)(res.width / rate) + "_" + (int)(res.height / rate);
+		string heightAndWidth = (res.width / rate) + "_" + (res.height / rate);
 		
 		return getUI(heightAndWidth + menuName);
 	}

@@ -77,7 +77,7 @@ public class NGUIDelloc : MonoBehaviour {
 
 	public void GotoLevel(int level){
 		spriteInscene.Clear();
-		UIRoot[] roots = (UIRoot[])FindObjectsOfType<UIRoot>();
+		UIRoot[] roots = FindObjectsOfType<UIRoot>();
 		for(int i = 0; i < roots.Length; i++){
 			ReleasePanel(roots[i].gameObject);
 		}

@@ -43,7 +43,7 @@ public class TackMobile : MonoBehaviour {
 			return ;
 		}
 		
-		center /= (float)itemPanels.Length;
+		center /= itemPanels.Length;
 		
 		esView.positionMax = this.transform.position;
 		

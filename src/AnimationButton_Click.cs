@@ -28,8 +28,7 @@ public class AnimationButton_Click : PurchaseButton {
 		}
 		
 
-		NewCharacterSelectionListener ncsListener = NewCharacterSelectionListener.instance;
-		ncsListener.ChartInOut(useAlphaBack,targetLinkMenu);
+		NewCharacterSelectionListener.instance.ChartInOut(useAlphaBack,targetLinkMenu);
 
 		// Clears the lock button after navigating so it does not cover the next menu.
 		if(nsListener){

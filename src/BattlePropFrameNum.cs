@@ -24,14 +24,9 @@ public class BattlePropFrameNum : MonoBehaviour {
 	}
 	
 	void Update () {
-		int lc = DataManager.instance.getLevelCoins();
-		string lcStr = lc.ToString();
-		coinLabel.text = lcStr;
-		int sc = DataManager.instance.getScore(true);
-		string scStr = sc.ToString();
-		scoreLabel.text = scStr;
-		int td = DataManager.instance.getTotalDiamond();
-		diamondLabel.text = td.ToString();
+		coinLabel.text = DataManager.instance.getLevelCoins().ToString();
+		scoreLabel.text = DataManager.instance.getScore(true).ToString();
+		diamondLabel.text = DataManager.instance.getTotalDiamond().ToString();
 		
 		// needWait makes the slide-out and release run once, even though Update keeps seeing the
 		// game inactive.

@@ -116,8 +116,7 @@ public class LoadOp_Helper : MonoBehaviour
     }
     public bool reachPreInstantiate(int offIndex,int index,PlatformLink pLink)
     {
-        int number = obstacleList[index].refferIndex;
-        return Mathf.Abs(number - pLink.startIndex) < offIndex;
+        return Mathf.Abs(obstacleList[index].refferIndex - pLink.startIndex) < offIndex;
     }
     #region 编辑相关
     /// <summary>

@@ -43,8 +43,7 @@ public class Number_Display : MonoBehaviour {
 		}
 
 		if(distance > targetDistance) {
-			string tempString = targetDistance.ToString();
-			distanceLabel.text = tempString + "米";
+			distanceLabel.text = targetDistance.ToString() + "米";
 			// Milestones come every 1000 m below 2000 m and every 1500 m after, e.g. 1000, 2000,
 			// 3500, 5000.
 			targetDistance += distance<2000?1000:1500;

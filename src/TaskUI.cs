@@ -15,9 +15,7 @@ public class TaskUI : MonoBehaviour
 	{
 		int taskCode = PlayerPrefs.GetInt("taskCode");
 
-		string TaskName = taskInfo[taskCode].TaskName;
-
-		TaskContent.text = TaskName;
+		TaskContent.text = taskInfo[taskCode].TaskName;
 	}
 
 	void Update ()

@@ -44,8 +44,7 @@ public class fullScreenAdaptation : MonoBehaviour
             FixPosition(targetTransform);
             if(!mtConfigs[i].needWait)
             {
-                Transform mtConfigTransform = mtConfigs[i].transform;
-                FixPosition(mtConfigTransform);
+                FixPosition(mtConfigs[i].transform);
             }
         }
         // Widgets that carry a multyTransformConfig were already handled above.

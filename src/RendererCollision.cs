@@ -72,7 +72,7 @@ public class RendererCollision : MonoBehaviour
         {
             centerPoint += rd.bounds.center;
         }//获取A模型的中心
-        centerPoint /= (float)a_object.Length;
+        centerPoint /= a_object.Length;
         foreach (Renderer b_rd in b_object)
         {
             if (b_rd.bounds.Contains(centerPoint))

@@ -23,7 +23,7 @@ public class VisibleCoinPut : AITemplate
     public void Init()
     {
         currentPlatform = coinLink;
-        subDistance = (1f) * fromIndex * currentPlatform.pointStep;
+        subDistance = fromIndex * currentPlatform.pointStep;
         maxHeightTime = Mathf.Sqrt(2 * jumpHeight / gravity);
         startSpeed = gravity * maxHeightTime;
         selectPosition = true;

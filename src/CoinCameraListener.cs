@@ -64,7 +64,7 @@ public class CoinCameraListener : MonoBehaviour
         float preTime = 0;
         while ( preTime < lerpDur )
         {
-            float lerpValue = preTime / lerpDur;;
+            float lerpValue = preTime / lerpDur;
 
             Vector3 currentScreenPoint = Vector3.Lerp ( screenPoint , targetScreenPoint , lerpValue );
             if ( normal != Vector3.zero )

@@ -129,15 +129,15 @@ public class CharacterSelectionSceneryListener : MonoBehaviour {
         if(!ncsListener) return true;
 
         Rect touchRect = ncsListener.touchRect();
-        Vector3 mousePpsition = Input.mousePosition;
+        Vector3 mousePosition = Input.mousePosition;
 
         if((Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && Input.touchCount > 0) {
-            mousePpsition = Input.GetTouch(0).position;
+            mousePosition = Input.GetTouch(0).position;
         }
 
         // Screen input has its origin at the bottom left, while the rect uses a top-left origin,
         // so y is flipped as Screen.height - y.
-        Vector2 mousePos = new Vector2(mousePpsition.x,Screen.height-mousePpsition.y);
+        Vector2 mousePos = new Vector2(mousePosition.x,Screen.height-mousePosition.y);
         return touchRect.Contains(mousePos);
     }
 

@@ -199,12 +199,12 @@ public class CharacterSelectionSceneryListener : MonoBehaviour {
         // an error.
         currentCharacter.SendMessage("updateWingState",currentIndex,SendMessageOptions.DontRequireReceiver);
 
-        PlayerAnimation pAfterHit = currentCharacter.GetComponent<PlayerAnimation>();
+        PlayerAnimation pAnim = currentCharacter.GetComponent<PlayerAnimation>();
         BeingHitEffect.instance.PlayEffectObject(selectionEffect,playerTransform);
 
         // The selection effect is still played even when the prefab has no PlayerAnimation.
-        if(!pAfterHit) return;
-        pAfterHit.idle();
+        if(!pAnim) return;
+        pAnim.idle();
     }
 
     /// <summary>

@@ -20,10 +20,10 @@ public class RotateOut : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 distance = mainCamTransform.forward;
-		distance.y = 0;
+		Vector3 forward = mainCamTransform.forward;
+		forward.y = 0;
 		// Faces the camera's horizontal direction, so the sprite stays upright.
-		transform.rotation = Quaternion.LookRotation(distance);
+		transform.rotation = Quaternion.LookRotation(forward);
 	}
  
 	IEnumerator randomRotOut(){

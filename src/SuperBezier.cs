@@ -24,12 +24,12 @@ public class SuperBezier
         Vector3 sum = Vector3.zero;
         // An empty list returns zero. For three points at t = 0.5 the weights are 0.25, 0.5,
         // 0.25.
-        float t_value = 1;
+        float coefficient = 1;
         for (int i = 1; i <= pList.Count; i++)
         {
             // Each term is weighted by its binomial coefficient, so the weights sum to one.
-            sum += pList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, pList.Count - i) * t_value;
-            t_value = t_value * (pList.Count - i) / i;
+            sum += pList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, pList.Count - i) * coefficient;
+            coefficient = coefficient * (pList.Count - i) / i;
         }
         return sum;
     }
@@ -37,11 +37,11 @@ public class SuperBezier
     public float getFloat(float t)
     {
         float sum = 0f;
-        float t_value = 1;
+        float coefficient = 1;
         for (int i = 1; i <= fList.Count; i++)
         {
-            sum += fList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, fList.Count - i) * t_value;
-            t_value = t_value * (fList.Count - i) / i;
+            sum += fList[i - 1] * Mathf.Pow(t, i - 1) * Mathf.Pow(1 - t, fList.Count - i) * coefficient;
+            coefficient = coefficient * (fList.Count - i) / i;
         }
         return sum;
     }

@@ -122,26 +122,26 @@ public class QueenCurve : MonoBehaviour {
 	public Vector4 getQueenVec(Transform planePoint, Transform sourcePoint)
 	{
 		Plane p = new Plane (planePoint.position, planePoint.position + planePoint.right, planePoint.position + planePoint.forward);
-		Ray RC = new Ray (sourcePoint.position, sourcePoint.right);
-		Ray RA = new Ray (sourcePoint.position, - sourcePoint.right);
+		Ray rightRay = new Ray (sourcePoint.position, sourcePoint.right);
+		Ray leftRay = new Ray (sourcePoint.position, - sourcePoint.right);
 
 		float distance = 0;
-		Vector3 P;
+		Vector3 hitPoint;
 
-		if (p.Raycast (RC, out distance)) 
+		if (p.Raycast (rightRay, out distance)) 
 		{
 			//点一
-			P = sourcePoint.position + distance * RC.direction;
+			hitPoint = sourcePoint.position + distance * rightRay.direction;
 		}
-		else if(p.Raycast (RA, out distance))
+		else if(p.Raycast (leftRay, out distance))
 		{
 			//点2
-			P = sourcePoint.position + distance * RA.direction;
+			hitPoint = sourcePoint.position + distance * leftRay.direction;
 		}
 		else
 		{
 			return Vector4.zero;
 		}
-		return new Vector4 (P.x, P.y, P.z, distance);
+		return new Vector4 (hitPoint.x, hitPoint.y, hitPoint.z, distance);
 	}
 }

@@ -71,16 +71,16 @@ public class BodyPartTransforms : MonoBehaviour
 
         if ( !hair || !HairPoint )
             return;
-        HairLocalPosition_Listener tempH = hair.GetComponent<HairLocalPosition_Listener> ();
-        tempH.localPosition = hairLocalPosition;
-        tempH.localEulerAngles = hairLocalEulerAngles;
+        HairLocalPosition_Listener hairListener = hair.GetComponent<HairLocalPosition_Listener> ();
+        hairListener.localPosition = hairLocalPosition;
+        hairListener.localEulerAngles = hairLocalEulerAngles;
 
         // If the wing is missing, the hair offsets are still applied.
         if ( !wing || !WingPoint )
             return;
-        HairLocalPosition_Listener tempW = wing.GetComponent<HairLocalPosition_Listener> ();
-        tempW.localPosition = wingLocalPosition;
-        tempW.localEulerAngles = wingLocalEulerAngles;
+        HairLocalPosition_Listener wingListener = wing.GetComponent<HairLocalPosition_Listener> ();
+        wingListener.localPosition = wingLocalPosition;
+        wingListener.localEulerAngles = wingLocalEulerAngles;
     }
 
     [ContextMenu("预览头发")]

@@ -135,14 +135,14 @@ public class multyTransformConfig : SimpleSwitchInOut{
 		if(scaleWait) return;
 		scaleWait= true;
 		// Any state other than "Start" or "Target" scales the object toward zero.
-		Vector3 tempVector= Vector3.zero;
+		Vector3 stateScale= Vector3.zero;
 		if(stateMent== "Start"){
-			tempVector= startScale;
+			stateScale= startScale;
 		}
 		if(stateMent== "Target"){
-			tempVector= targetScale;
+			stateScale= targetScale;
 		}
-		StartCoroutine(LerpScale(tempVector));
+		StartCoroutine(LerpScale(stateScale));
 	}
 	
 	/*使用字面值缓动缩放*/
@@ -165,14 +165,14 @@ public class multyTransformConfig : SimpleSwitchInOut{
 	public void lerpToScaleInTime(string stateMent, float duration){		//缓动到目标缩放
 		if(scaleWait) return;
 		scaleWait= true;
-		Vector3 tempVector= Vector3.zero;
+		Vector3 stateScale= Vector3.zero;
 		if(stateMent== "Start"){
-			tempVector= startScale;
+			stateScale= startScale;
 		}
 		if(stateMent== "Target"){
-			tempVector= targetScale;
+			stateScale= targetScale;
 		}
-		StartCoroutine(lerpScaleInTime(tempVector, duration));
+		StartCoroutine(lerpScaleInTime(stateScale, duration));
 	}
 	
 	/*使用时间的缓动缩放*/

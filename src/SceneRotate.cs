@@ -25,12 +25,12 @@ public class SceneRotate : CharacterSelectionSceneryListener {
 		preFieldOfView = Camera.main.fieldOfView;
 		// The camera is parented to a fresh object at the configured pose; the object is never
 		// destroyed here.
-		GameObject temp = new GameObject("temp");
-		temp.transform.position = cameraTransform.position;
-		temp.transform.rotation = cameraTransform.rotation;
+		GameObject cameraParent = new GameObject("temp");
+		cameraParent.transform.position = cameraTransform.position;
+		cameraParent.transform.rotation = cameraTransform.rotation;
 		Camera.main.transform.position = cameraTransform.position;
 		Camera.main.transform.rotation = cameraTransform.rotation;
-		Camera.main.transform.parent = temp.transform;
+		Camera.main.transform.parent = cameraParent.transform;
 		Camera.main.fieldOfView = fieldOfView;
 
 		int index = DataManager.instance.getSelectedCharacter();

@@ -36,20 +36,20 @@ public class Draw_CallHelper : MonoBehaviour
         while (childrenGameObjectList.Count < childCount)
         {
             int minIndex = -1;
-            GameObject theGameObject = null;
+            GameObject nearestChild = null;
             for (int i = 0; i < unSortList.Count; i++)
             {
-                int tmpIndex = dnStart.getNearestIndex(unSortList[i].transform, pLink);
+                int pointIndex = dnStart.getNearestIndex(unSortList[i].transform, pLink);
                 // Equal indices keep the earlier child, so ties follow the hierarchy order.
-                if (minIndex == -1 || tmpIndex < minIndex)
+                if (minIndex == -1 || pointIndex < minIndex)
                 {
-                    minIndex = tmpIndex;
-                    theGameObject = unSortList[i];
+                    minIndex = pointIndex;
+                    nearestChild = unSortList[i];
                 }
             }
-            childrenGameObjectList.Add(theGameObject);
-            unSortList.Remove(theGameObject);
-            theGameObject.SetActive(false);
+            childrenGameObjectList.Add(nearestChild);
+            unSortList.Remove(nearestChild);
+            nearestChild.SetActive(false);
         }
     }
     [ContextMenu("预览")]

@@ -82,7 +82,7 @@ public class AnimationCameraListener : MonoBehaviour
 			yield return null;
 		}
 		
-		float preAnimTime = rootAnim [(this.rootAnim.clip.name)].time;
+		float preAnimTime = rootAnim [rootAnim.clip.name].time;
 		
 		while (rootAnim.isPlaying)
 		{

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 21 (boss fight), 22 (dragon chaser), 23 (vehicles and wall ride), 30 (camera and effects),
+/// The boss fight, the dragon chaser, vehicles and the wall ride, camera and effects,
 /// each run in the scene of a run built as the host would, started by the start button.
 /// </summary>
 public class EncounterJobsTests : TestWorld
@@ -179,7 +179,7 @@ public class EncounterJobsTests : TestWorld
         Assert.True(Host.exceptions.Count == 0, string.Join("\n", Host.exceptions.ConvertAll(e => e.GetType().Name + ": " + e.Message + " " + e.StackTrace.Split('\n')[0])));
     }
 
-    // ---- job 22: dragon chaser ----
+    // ---- dragon chaser ----
     [Fact]
     public void DragonFollowsTheRunnerAndItsBiteEndsTheRun()
     {
@@ -203,7 +203,7 @@ public class EncounterJobsTests : TestWorld
         Clean();
     }
 
-    // ---- job 30: camera and effects ----
+    // ---- camera and effects ----
     [Fact]
     public void FogZoneSwitchesTheSceneFogAndItsExitRestoresIt()
     {
@@ -333,7 +333,7 @@ public class EncounterJobsTests : TestWorld
         Clean();
     }
 
-    // ---- job 23: vehicles and wall ride ----
+    // ---- vehicles and wall ride ----
     /// <summary>The run with a boat to board at z 18 (moving off at 28) and an exit box at z 60.</summary>
     PlaneListener BuildBoatRide()
     {
@@ -513,7 +513,7 @@ public class EncounterJobsTests : TestWorld
         Clean();
     }
 
-    // ---- job 21: boss fight ----
+    // ---- boss fight ----
     static PlatformLink BossPiece(string name, int points, PlatformLink next)
     {
         PlatformLink p = Track(name, points, true, next);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 24-26 (pause, relive, game over) and 31 (editor commands).</summary>
+/// <summary>Pause, relive, game over and the editor commands.</summary>
 public class EndJobsTests : TestWorld
 {
     // ---- the scene a run's end needs: managers, the UI root, a runner standing still ----
@@ -44,7 +44,7 @@ public class EndJobsTests : TestWorld
         }
     }
 
-    // ---- jobs 25, 26: a death opens GameOver, which opens the resurrection frame; Close leads to Score ----
+    // ---- a death opens GameOver, which opens the resurrection frame; Close leads to Score ----
     void DeathMenus()
     {
         UiPrefab("GameOver", typeof(multyTransformConfig), typeof(GAME_OVER_LISTENER));
@@ -77,7 +77,7 @@ public class EndJobsTests : TestWorld
         Host.Step(2);
     }
 
-    // ---- job 24: pause, countdown, resume ----
+    // ---- pause, countdown, resume ----
     GameObject PauseHud()
     {
         GameObject hud = Make("BattleHud");
@@ -194,7 +194,7 @@ public class EndJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 26 ----
+    // ---- game over ----
     [Fact]
     public void DeathClosedWithoutReliveShowsAndSavesTheResults()
     {
@@ -261,8 +261,8 @@ public class EndJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 25 ----
-    /// <summary>A run (w5's RunScene) with the end menus, the countdown, the in-run HUD with its blood splash,
+    // ---- relive ----
+    /// <summary>A run (RunScene) with the end menus, the countdown, the in-run HUD with its blood splash,
     /// a life on the runner and an obstacle at z that takes it all.</summary>
     RunScene ReliveRun(params float[] obstacleZ)
     {
@@ -384,7 +384,7 @@ public class EndJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 31: editor commands, run on objects built for them as the editor would call them ----
+    // ---- editor commands, run on objects built for them as the editor would call them ----
     /// <summary>A straight piece along +z: entrance at 0, walk points every step (up = heading, forward = ground normal), exit at the end.</summary>
     static T Piece<T>(string name, int points, float step = 1.5f) where T : PlatformLink
     {

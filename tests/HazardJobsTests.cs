@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17-20: coins, obstacles and death, power-ups and props, enemies and combo.</summary>
+/// <summary>Coins, obstacles and death, power-ups and props, enemies and combo.</summary>
 public class HazardJobsTests : TestWorld
 {
     GameObject managers, player;
@@ -196,7 +196,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job17_CoinsLaidOnTheTrackAreCollectedByTouch()
+    public void CoinsLaidOnTheTrackAreCollectedByTouch()
     {
         PlatformLink road = Track(20);
         Scene(road);
@@ -219,7 +219,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job17_MagnetDrawsCoinsFromOtherLanes_DoubleCoinsCountTwice()
+    public void MagnetDrawsCoinsFromOtherLanes_DoubleCoinsCountTwice()
     {
         Scene(Track(400), Hud());
         GameObject passed = CoinAt(-2f, 10f); // left lane, passed before the magnet
@@ -236,7 +236,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job17_CoinCameraFliesCoinsToTheGoldIcon_ACoinLostInFlightCountsOnce()
+    public void CoinCameraFliesCoinsToTheGoldIcon_ACoinLostInFlightCountsOnce()
     {
         Scene(Track(400), Hud());
         Make("CoinCamera", typeof(Camera), typeof(CoinCameraListener));
@@ -256,7 +256,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job17_CableCoinsAreLaidAlongTheCableAndGoWithIt()
+    public void CableCoinsAreLaidAlongTheCableAndGoWithIt()
     {
         Scene(Track(400));
         PlatformLink cable = Track(10);
@@ -284,7 +284,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job18_ObstacleHitsTakeLifeAndTheLastEndsTheRun()
+    public void ObstacleHitsTakeLifeAndTheLastEndsTheRun()
     {
         PlayerPrefs.SetInt("BloodCharacter0", 2); // life (2 + 1) * 10
         Scene(Track(400), Hud());
@@ -304,7 +304,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job18_ShieldAbsorbsAHit_TripRopeCostsTen_SpeedBoostPassesUnhurt()
+    public void ShieldAbsorbsAHit_TripRopeCostsTen_SpeedBoostPassesUnhurt()
     {
         PlayerPrefs.SetInt("BloodCharacter0", 2);
         Scene(Track(400), Hud());
@@ -333,7 +333,7 @@ public class HazardJobsTests : TestWorld
     // A cable missed where its piece's ground goes on to the end: the runner hops, lands back on
     // the ground and stays there until the run ends; the cable's relive undoes its slowing once.
     [Fact]
-    public void Job18_ACableMissedOverGroundHopsOntoItEndsTheRunAndIsUndoneOnlyAtItsOwnRelive()
+    public void ACableMissedOverGroundHopsOntoItEndsTheRunAndIsUndoneOnlyAtItsOwnRelive()
     {
         PlatformLink road = Track(30);
         road.autoLinkNext = false;
@@ -360,7 +360,7 @@ public class HazardJobsTests : TestWorld
     [InlineData("broken")]
     [InlineData("cable")]
     [InlineData("tube")]
-    public void Job18_AFallEndsTheRun(string kind)
+    public void AFallEndsTheRun(string kind)
     {
         PlatformLink road = Track(kind == "cable" ? 30 : 60);
         GameObject below = Child(road.gameObject, "below", typeof(BoxCollider));
@@ -424,7 +424,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job19_UsingABoughtPropLowersItsCountAndRunsItsTime()
+    public void UsingABoughtPropLowersItsCountAndRunsItsTime()
     {
         PlayerPrefs.SetInt("prop_magnetCharacter0", 2);
         Scene(Track(400), Hud());
@@ -447,7 +447,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job19_PropRefusedWhileItsPowerUpRuns_TheLastOneLeavesTheBar()
+    public void PropRefusedWhileItsPowerUpRuns_TheLastOneLeavesTheBar()
     {
         PlayerPrefs.SetInt("prop_magnetCharacter0", 2);
         Scene(Track(600), Hud());
@@ -469,7 +469,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job19_APowerUpTakenAgainRunsOnForTheAddedTime_AShieldOrBoostEndsOnTime()
+    public void APowerUpTakenAgainRunsOnForTheAddedTime_AShieldOrBoostEndsOnTime()
     {
         Scene(Track(900), Hud());
         PlayerPowerUpListener ppu = PlayerPowerUpListener.instance;
@@ -500,7 +500,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job19_APropClickedBeforeTheTimerListWakesIsUsedOnTheNextFrame()
+    public void APropClickedBeforeTheTimerListWakesIsUsedOnTheNextFrame()
     {
         PlayerPrefs.SetInt("prop_magnetCharacter0", 2);
         Scene(Track(400), Hud());
@@ -514,7 +514,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job20_RunnerStrikesEnemies_KillCountAndComboRise()
+    public void RunnerStrikesEnemies_KillCountAndComboRise()
     {
         Scene(Track(400), Hud());
         GameObject first = Enemy(20f), second = Enemy(24f);
@@ -531,7 +531,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job20_OnADoubleSizeScreenTheComboEndsAtItsPoint()
+    public void OnADoubleSizeScreenTheComboEndsAtItsPoint()
     {
         Host.SetScreen(1280, 2272);
         GameObject hud = Hud();
@@ -550,7 +550,7 @@ public class HazardJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job20_WaveButtonSendsABladeThroughEnemiesUpToItsLimit()
+    public void WaveButtonSendsABladeThroughEnemiesUpToItsLimit()
     {
         Scene(Track(400), Hud());
         Host.StepSeconds(1f);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 (boot and menus), 2 (opening intro), 3 (character select) and 27 (tutorial).</summary>
+/// <summary>Boot and menus, the opening intro, character select and the tutorial.</summary>
 public class MenuJobsTests : TestWorld
 {
     const string Start = "640_1136MajorUI(Clone)/StartMenu/", Select = "640_1136CharacterSelectionNew(Clone)/";
@@ -17,7 +17,7 @@ public class MenuJobsTests : TestWorld
         TimeServer.Start();
         managers = Make("Managers", typeof(MenuLoader), typeof(PlayingCameraAdjust), typeof(NGUIDelloc), typeof(fadeManager),
             typeof(SHMRangeMent), typeof(AudioManager), typeof(GameManager), typeof(DataManager), typeof(BaiduTimeGetter), typeof(delayCallMenu));
-        managers.GetComponent<delayCallMenu>().giftOn = false; // the login award is job 7's
+        managers.GetComponent<delayCallMenu>().giftOn = false; // the login award is tested on its own
         Make("Main Camera", typeof(Camera)).tag = "MainCamera";
     }
 
@@ -219,7 +219,7 @@ public class MenuJobsTests : TestWorld
         Host.StepSeconds(0.5f);
     }
 
-    // ---- job 1: boot and menu navigation ----
+    // ---- boot and menu navigation ----
     [Fact]
     public void BootShowsMajorUIAndButtonsMoveBetweenMenus()
     {
@@ -315,7 +315,7 @@ public class MenuJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 2: the opening and its skip ----
+    // ---- the opening and its skip ----
     [Fact]
     public void IntroPlaysAndSkipStartsTheRun()
     {
@@ -356,7 +356,7 @@ public class MenuJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 3: character select ----
+    // ---- character select ----
     [Fact]
     public void SelectingAnUnlockedCharacterAndStartSavesIt()
     {
@@ -498,7 +498,7 @@ public class MenuJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 27: the tutorial, on the run scene of RunJobsTests ----
+    // ---- the tutorial, on the run scene of RunJobsTests ----
     RunScene run;
 
     bool Running { get { return GameManager.instance.isGameActive(); } }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 (daily login award), 8 (daily tasks), 9 (achievements), 28 (saved data) and 29 (analytics).</summary>
+/// <summary>The daily login award, daily tasks, achievements, saved data and analytics.</summary>
 public class ProgressJobsTests : TestWorld
 {
     public ProgressJobsTests()
@@ -86,7 +86,7 @@ public class ProgressJobsTests : TestWorld
         Host.StepSeconds(1f);
     }
 
-    // ---- job 7: daily login award ----
+    // ---- daily login award ----
     [Fact]
     public void FirstLoginOpensTheGiftAndTakingItAddsTheFirstDaysCoins()
     {
@@ -136,7 +136,7 @@ public class ProgressJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 8: daily tasks ----
+    // ---- daily tasks ----
     /// <summary>The one scene of the game: the menu managers with the run's (GameManager, GameTime_Listener, the save file).</summary>
     static void TaskScene()
     {
@@ -289,7 +289,7 @@ public class ProgressJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 9: achievements ----
+    // ---- achievements ----
     static GameObject AchievementScene(achieveMode mode, params coinAchieveSetment[] coinSettings)
     {
         GameObject m = Make("RunManagers", typeof(GameManager), typeof(DataManager), typeof(MissionManager), typeof(RUNNNERACHIEVEMENTS), typeof(COINACHIEVEMANAGER));
@@ -362,7 +362,7 @@ public class ProgressJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 28: saved data ----
+    // ---- saved data ----
     static string SaveFile { get { return Path.Combine(Application.persistentDataPath, "foreverData.txt"); } }
 
     static GameObject SaveScene()
@@ -442,7 +442,7 @@ public class ProgressJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 29: analytics ----
+    // ---- analytics ----
     [Fact]
     public void AnalyticsStartsOnceAndReceivesLevelsPaymentPausesAndQuit()
     {

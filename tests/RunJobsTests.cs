@@ -164,11 +164,11 @@ public class RunScene
     public void Go(float seconds = 2f) { Host.StepSeconds(seconds); }
 }
 
-/// <summary>Job 16: the run starts, the runner follows the walk points, changes lane, jumps, slides, turns; pieces link on.</summary>
+/// <summary>The run starts, the runner follows the walk points, changes lane, jumps, slides, turns; pieces link on.</summary>
 public class RunJobsTests : TestWorld
 {
     [Fact]
-    public void Job16_TheRunStartsFollowsTheTrackAndObeysSwipes()
+    public void TheRunStartsFollowsTheTrackAndObeysSwipes()
     {
         RunScene s = RunScene.Build();
         s.Go();
@@ -198,7 +198,7 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job16_ACornerTurnsTheRunnerAndTheNextPieceLinksOnAlongIt()
+    public void ACornerTurnsTheRunnerAndTheNextPieceLinksOnAlongIt()
     {
         RunScene s = RunScene.Build(20);
         PlatformLink turn = RunScene.Piece("TurnRoad", 10, typeof(TurnTrigger));
@@ -229,7 +229,7 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job16_AtATubeForkTheRunnerWaitsForASteerBeyondTurnAngleThenTakesThatBranch()
+    public void AtATubeForkTheRunnerWaitsForASteerBeyondTurnAngleThenTakesThatBranch()
     {
         RunScene s = RunScene.Build(20);
         s.helper.turnAngle = 1f;
@@ -265,7 +265,7 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job16_ABranchLeftAtAForkLaysNoPieceAndGoesAfterTheRemoveDelay()
+    public void ABranchLeftAtAForkLaysNoPieceAndGoesAfterTheRemoveDelay()
     {
         RunScene s = RunScene.Build(20);
         // The start forks (its second exit heads right) into two Roads, which wait to lay a Road2
@@ -288,7 +288,7 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job16_ATeamPieceStreamsTheLevelTeamsPiecesInOrder()
+    public void ATeamPieceStreamsTheLevelTeamsPiecesInOrder()
     {
         foreach (string n in new[] { "PieceA", "PieceB" })
             Host.RegisterResource("STONEROAD_TEAM/" + n, RunScene.Piece(n, 6).gameObject);
@@ -317,7 +317,7 @@ public class RunJobsTests : TestWorld
     }
 
     [Fact]
-    public void Job16_SwipesSlideAndATooShortSwipeIsIgnored_TiltChangesLanesWithHysteresis()
+    public void SwipesSlideAndATooShortSwipeIsIgnored_TiltChangesLanesWithHysteresis()
     {
         RunScene s = RunScene.Build();
         s.Go();

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10-15: ranking charts, name card, language, sound settings, share, mail / more games / exit.
+/// Ranking charts, name card, language, sound settings, share, mail / more games / exit.
 /// </summary>
 public class ScreenJobsTests : TestWorld
 {
@@ -32,7 +32,7 @@ public class ScreenJobsTests : TestWorld
 		Host.SetKey(KeyCode.Escape, false); Host.Step();
 	}
 
-	// ---- 10 Ranking charts ----
+	// ---- Ranking charts ----
 
 	const string Res = "640_1136";
 
@@ -147,7 +147,7 @@ public class ScreenJobsTests : TestWorld
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- 11 Name card ----
+	// ---- Name card ----
 
 	NameCard_Panel NameCard(out UIInput input, out GameObject card)
 	{
@@ -211,7 +211,7 @@ public class ScreenJobsTests : TestWorld
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- 12 Language ----
+	// ---- Language ----
 
 	UIPopupList Languages()
 	{
@@ -247,7 +247,7 @@ public class ScreenJobsTests : TestWorld
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- 13 Sound settings ----
+	// ---- Sound settings ----
 
 	// A UI camera of one unit per pixel centred on the screen, with the two volume bars 120 wide.
 	SlideControl SoundPanel(out UISprite music, out UISprite effects)
@@ -306,7 +306,7 @@ public class ScreenJobsTests : TestWorld
 		Assert.Equal(1f, music.fillAmount);
 	}
 
-	// ---- 14 Share ----
+	// ---- Share ----
 
 	// The results screen after a run: the runner still stands, the Score menu shows, SHARE_NEW can open.
 	GameObject ResultsScreen()
@@ -411,7 +411,7 @@ public class ScreenJobsTests : TestWorld
 		Assert.Empty(Host.exceptions);
 	}
 
-	// ---- 15 Mail, more games, exit dialog ----
+	// ---- Mail, more games, exit dialog ----
 
 	[Fact]
 	public void Mail_ClickOpensTheMailScreenOnce()

@@ -3,7 +3,7 @@ using JavaStandIns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 (character level-up), 5 (prop shop) and 6 (recharge / in-app purchase).</summary>
+/// <summary>Character level-up, the prop shop and recharge / in-app purchase.</summary>
 public class ShopJobsTests : TestWorld
 {
     // ---- the menu scene the shop screens open in ----
@@ -143,7 +143,7 @@ public class ShopJobsTests : TestWorld
     static int Diamonds { get { return PlayerPrefs.GetInt("TotalDiamond"); } }
     static bool TipShown { get { return GameObject.Find("640_1136PurchaseSuccess(Clone)") != null; } }
 
-    // ---- job 4: character level-up with coins ----
+    // ---- character level-up with coins ----
     [Fact]
     public void LevelUpSpendsCoinsAndRaisesTheCharacterLevel()
     {
@@ -213,7 +213,7 @@ public class ShopJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 5: prop shop ----
+    // ---- prop shop ----
     [Fact]
     public void PropBuySpendsCoinsAndDiamondsAndCountsTheProp()
     {
@@ -279,7 +279,7 @@ public class ShopJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- job 6: recharge / in-app purchase ----
+    // ---- recharge / in-app purchase ----
     static int PayCalls { get { return JavaLog.calls.FindAll(c => c.StartsWith("net.SOLTARIX.mm.UnityEntry.Pay(")).Count; } }
 
     [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the job tests: each test starts in a fresh world (the engine's Host reset, the game's
+/// Base of the tests: each test starts in a fresh world (the engine's Host reset, the game's
 /// static fields back to their first values, PlayerPrefs emptied in a folder of this test process),
 /// as a new start of the game would find it.
 /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 /// The boss fight, the dragon chaser, vehicles and the wall ride, camera and effects,
 /// each run in the scene of a run built as the host would, started by the start button.
 /// </summary>
-public class EncounterJobsTests : TestWorld
+public class EncounterTests : TestWorld
 {
     const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     GameObject managers, runner;

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Ranking charts, name card, language, sound settings, share, mail / more games / exit.
 /// </summary>
-public class ScreenJobsTests : TestWorld
+public class ScreenTests : TestWorld
 {
 	// ---- builders: what the scenes and menu prefabs hold ----
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Character level-up, the prop shop and recharge / in-app purchase.</summary>
-public class ShopJobsTests : TestWorld
+public class ShopTests : TestWorld
 {
     // ---- the menu scene the shop screens open in ----
     GameObject managers;

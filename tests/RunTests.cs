@@ -165,7 +165,7 @@ public class RunScene
 }
 
 /// <summary>The run starts, the runner follows the walk points, changes lane, jumps, slides, turns; pieces link on.</summary>
-public class RunJobsTests : TestWorld
+public class RunTests : TestWorld
 {
     [Fact]
     public void TheRunStartsFollowsTheTrackAndObeysSwipes()

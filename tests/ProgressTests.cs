@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The daily login award, daily tasks, achievements, saved data and analytics.</summary>
-public class ProgressJobsTests : TestWorld
+public class ProgressTests : TestWorld
 {
-    public ProgressJobsTests()
+    public ProgressTests()
     {
         TimeServer.Start();
     }

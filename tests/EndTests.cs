@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Pause, relive, game over and the editor commands.</summary>
-public class EndJobsTests : TestWorld
+public class EndTests : TestWorld
 {
     // ---- the scene a run's end needs: managers, the UI root, a runner standing still ----
     GameObject managers, runner;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Boot and menus, the opening intro, character select and the tutorial.</summary>
-public class MenuJobsTests : TestWorld
+public class MenuTests : TestWorld
 {
     const string Start = "640_1136MajorUI(Clone)/StartMenu/", Select = "640_1136CharacterSelectionNew(Clone)/";
 
@@ -498,7 +498,7 @@ public class MenuJobsTests : TestWorld
         Assert.Empty(Host.exceptions);
     }
 
-    // ---- the tutorial, on the run scene of RunJobsTests ----
+    // ---- the tutorial, on the run scene of RunTests ----
     RunScene run;
 
     bool Running { get { return GameManager.instance.isGameActive(); } }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Coins, obstacles and death, power-ups and props, enemies and combo.</summary>
-public class HazardJobsTests : TestWorld
+public class HazardTests : TestWorld
 {
     GameObject managers, player;
 

@@ -20,8 +20,7 @@ public class EndTests : TestWorld
         countdown = Child(ui, "Discount", typeof(UISprite)).GetComponent<UISprite>();
         countdown.gameObject.SetActive(false);
         ui.GetComponent<MajorUIListener>().discountSprite = countdown;
-        var smm = ui.AddComponent<startGameMenuManager>();
-        smm.hidePanels = new UIPanel[0];
+        ui.AddComponent<startGameMenuManager>().hidePanels = new UIPanel[0];
         runner = Make("Runner", typeof(BoxCollider), typeof(PlayerAnimation), typeof(PlayerController), typeof(PlayerControllerHelper),
             typeof(CharacterReliveListener), typeof(CharacterLifeListener), typeof(PlayerPowerUpListener));
         Make("Input", typeof(InputController), typeof(CameraController)).GetComponent<InputController>().enabled = false; // on until the run starts it

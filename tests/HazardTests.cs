@@ -151,7 +151,7 @@ public class HazardTests : TestWorld
 
     static GameObject CoinAt(float x, float z)
     {
-        GameObject coin = (GameObject)UnityEngine.Object.Instantiate(CoinPrefab());
+        GameObject coin = UnityEngine.Object.Instantiate(CoinPrefab());
         coin.transform.position = new Vector3(x, 1f, z);
         return coin;
     }

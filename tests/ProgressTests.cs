@@ -140,7 +140,7 @@ public class ProgressTests : TestWorld
     /// <summary>The one scene of the game: the menu managers with the run's (GameManager, GameTime_Listener, the save file).</summary>
     static void TaskScene()
     {
-        GameObject m = MenuScene();
+        MenuScene();
         GameObject run = Make("RunManagers", typeof(GameManager), typeof(CoinDuplicator), typeof(foreverDataSaver), typeof(GameTime_Listener));
         var gt = run.GetComponent<GameTime_Listener>();
         gt.tSections = new[] { new TimeSection { hourMax = 2 } };

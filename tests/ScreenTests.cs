@@ -12,7 +12,7 @@ public class ScreenTests : TestWorld
 {
 	// ---- builders: what the scenes and menu prefabs hold ----
 
-	// An object whose inspector fields are set before it wakes, as a loaded scene gives them.
+	// A text asset of the given name and text, as an inspector field holds one.
 	static TextAsset Text(string name, string text) { return new TextAsset(text) { name = name }; }
 
 	// An NGUI button that fades when clicked (UIFadeManager over its sprite).

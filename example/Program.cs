@@ -67,19 +67,19 @@ static class Program
         start.gameObject.AddComponent<DNStart>();
         start.pLinks = new[] { road };
 
-        GameObject m0 = Obj("Managers", typeof(GameManager), typeof(DataManager), typeof(MissionManager), typeof(ValidDatas),
+        GameObject managers = Obj("Managers", typeof(GameManager), typeof(DataManager), typeof(MissionManager), typeof(ValidDatas),
             typeof(GAMEHUNGLISTENER), typeof(AudioManager), typeof(Example), typeof(LevelTeamManager), typeof(TeamManager),
             typeof(BossListener), typeof(MenuLoader), typeof(PlayingCameraAdjust), typeof(NGUIDelloc), typeof(RUNNNERACHIEVEMENTS),
             typeof(BeingHitEffect), typeof(MonoRecordListener), typeof(TrainManager), typeof(InputController), typeof(InputManager));
-        m0.GetComponent<AudioManager>().effectClips = new AudioClip[Enum.GetValues(typeof(SoundEffects)).Length];
-        m0.GetComponent<RUNNNERACHIEVEMENTS>().raSetments = new runnerAchiveSetment[0];
+        managers.GetComponent<AudioManager>().effectClips = new AudioClip[Enum.GetValues(typeof(SoundEffects)).Length];
+        managers.GetComponent<RUNNNERACHIEVEMENTS>().raSetments = new runnerAchiveSetment[0];
         GameObject puff = Host.NewPrefab("StuckPuff");
         Kid(puff, "ps", Vector3.zero, Quaternion.identity).AddComponent<ParticleSystem>();
-        m0.GetComponent<ValidDatas>().stuckPuff = puff;
-        m0.GetComponent<TrainManager>().sourceLink = start;
-        m0.GetComponent<TrainManager>().trainGroup = road;
-        m0.GetComponent<InputController>().swipeToMoveHorizontally = true;
-        m0.GetComponent<InputController>().enabled = false;
+        managers.GetComponent<ValidDatas>().stuckPuff = puff;
+        managers.GetComponent<TrainManager>().sourceLink = start;
+        managers.GetComponent<TrainManager>().trainGroup = road;
+        managers.GetComponent<InputController>().swipeToMoveHorizontally = true;
+        managers.GetComponent<InputController>().enabled = false;
 
         GameObject menu = Obj("StartMenu", typeof(delayCallMenu));
         GameObject button = Kid(menu, "StartButton", Vector3.zero, Quaternion.identity);

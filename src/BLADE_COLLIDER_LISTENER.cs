@@ -6,7 +6,7 @@ public class BLADE_COLLIDER_LISTENER : MonoBehaviour {
 		// Only colliders that carry an EnemyCollisionEvent fire it.
 		if (!other || other.GetComponent<EnemyCollisionEvent>() == null)
 			return;
-		EnemyCollisionEvent _collidEve = other.GetComponent<EnemyCollisionEvent> ();
-		_collidEve.TriggerEvent ();
+		EnemyCollisionEvent collisionEvent = other.GetComponent<EnemyCollisionEvent> ();
+		collisionEvent.TriggerEvent ();
 	}
 }

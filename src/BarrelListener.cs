@@ -163,9 +163,9 @@ public class BarrelListener : hurtListener
             }
             Ray ray = new Ray(pcHelper.collider.bounds.center,Vector3.down);
             Ray roadRay = new Ray(pcHelper.collider.bounds.center + (pcHelper.maxForwardSpeed*pcHelper.transform.forward), Vector3.down);
-            bool flag = list[i].safeBox.Raycast(ray, out ky, float.PositiveInfinity);
+            bool belowFlag = list[i].safeBox.Raycast(ray, out ky, float.PositiveInfinity);
             bool roadFlag=list[i].safeBox.Raycast(roadRay,out ky,float.PositiveInfinity);
-            if(flag||roadFlag)
+            if(belowFlag||roadFlag)
             {
                 tappingPlat = list[i];
                 return false;

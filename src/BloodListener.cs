@@ -40,10 +40,10 @@ public class BloodListener : MonoBehaviour {
 
 		needWait = true;
 
-		Vector3 wordPoint = uiCam.ScreenToWorldPoint(screenPoint);
+		Vector3 worldPoint = uiCam.ScreenToWorldPoint(screenPoint);
 		// Z is zeroed so the sprite lies on the UI plane.
-		wordPoint.z = 0;
-		bloodSprite.transform.position = wordPoint;
+		worldPoint.z = 0;
+		bloodSprite.transform.position = worldPoint;
 
 		StartCoroutine(BloodProc());
 	}

@@ -36,14 +36,14 @@ public class DragonRelivePointGetter : RelivePointGetter {
         float dragonNearDistance = ValidDatas.instance.dragonNearDistance;
         // The near distance is converted into a count of guide points; for example, a distance of
         // 12 with a pointStep of 2 gives 6 steps back.
-        int streLeft = Mathf.RoundToInt(dragonNearDistance / pLink.pointStep);
+        int stepsLeft = Mathf.RoundToInt(dragonNearDistance / pLink.pointStep);
 
         int currentIndex = rpGetter.reliveIndex;
 
         // Walks back across earlier platform links until the remaining step count fits inside the
         // current one; it stops without placing the chaser if the chain ends.
-        while(streLeft > currentIndex) {
-            streLeft -= currentIndex;
+        while(stepsLeft > currentIndex) {
+            stepsLeft -= currentIndex;
 
             pLink = RelivePointGetter.preConnectLink(pLink);
 
@@ -53,6 +53,6 @@ public class DragonRelivePointGetter : RelivePointGetter {
             currentIndex = pLink.walkGuidarPoints.Count - 1;
         }
 
-        DragonAutoMove.dam_Instance.ResetDragon(pLink, currentIndex-streLeft);
+        DragonAutoMove.dam_Instance.ResetDragon(pLink, currentIndex-stepsLeft);
     }
 }

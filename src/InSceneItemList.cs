@@ -78,7 +78,7 @@ public class InSceneItemList : MonoBehaviour {
             return;
         string selectedCharacter = DataManager.instance.getSelectedCharacter().ToString();
         List<string> tags = foreverDataSaver.getMyDataSaver().getDataList(selectedCharacter);
-        int curveIndex = -1;
+        int lastSlotIndex = -1;
         for (int isiIndex = 0; isiIndex < isiUses.Length; isiIndex++)
         {
             bool disAble = true;
@@ -98,20 +98,20 @@ public class InSceneItemList : MonoBehaviour {
                         StartCoroutine(LerpToPointInTime(refference, positions[tagIndex], 1.0f));
                     // Keeps the highest slot used; with items in slots 0 and 2 the sword goes to
                     // slot 3, so at least that many positions must be recorded.
-                    if (curveIndex < tagIndex)
-                        curveIndex = tagIndex;
+                    if (lastSlotIndex < tagIndex)
+                        lastSlotIndex = tagIndex;
                     disAble = false;
                     break;
                 }
             }
             isiUses[isiIndex].transform.parent.gameObject.SetActive(!disAble);
         }
-        if (curveIndex!=-1)
+        if (lastSlotIndex!=-1)
         {
             if (!lerp)
-                sword.position = positions[curveIndex + 1];
+                sword.position = positions[lastSlotIndex + 1];
             else
-                StartCoroutine(LerpToPointInTime(sword, positions[curveIndex + 1], 1.0f));
+                StartCoroutine(LerpToPointInTime(sword, positions[lastSlotIndex + 1], 1.0f));
         }
     }
     public void HideSword()

@@ -19,9 +19,9 @@ public class ObstacleCaller : MonoBehaviour
 
 		int index = Random.Range (0, opGetters.Length);
 		preView (index);
-		obstaclePointGetter ogPointg = targetObject.GetComponentInChildren <obstaclePointGetter> ();
-		if (ogPointg)
-			ogPointg.bindPlatform (pLink);
+		obstaclePointGetter pointGetter = targetObject.GetComponentInChildren <obstaclePointGetter> ();
+		if (pointGetter)
+			pointGetter.bindPlatform (pLink);
 		targetObject.transform.parent = pLink.transform;
 	}
 

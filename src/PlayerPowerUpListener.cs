@@ -167,10 +167,10 @@ public class PlayerPowerUpListener : MonoBehaviour {
         }
 
         int characterIndex = DataManager.instance.getSelectedCharacter();
-        int addtional = PlayerPrefs.GetInt(itemName+refferKey+characterIndex,0);
+        int upgradeLevel = PlayerPrefs.GetInt(itemName+refferKey+characterIndex,0);
         // Each stored upgrade level adds lvUpKey seconds; for example, 10 + 1.5 * 2 gives 13
         // seconds.
-        lTime += lvUpKey*addtional;
+        lTime += lvUpKey*upgradeLevel;
 
         activatePowerUp(pTypes,lTime);
     }

@@ -108,22 +108,22 @@ public class hitChainListener : MonoBehaviour {
 		
 		//转化连击次数为字符串数组
 		List<string> chainCount= new List<string>();
-		List<float> numSacle= new List<float>();
+		List<float> scaleList= new List<float>();
 		List<float> edgeList= new List<float>();
 		//chain 为连击次数，连击次数长度为每个连击数字显示的源数量
 		
 		for(int i= 0; i< num.ToString().Length; ++i){
 			chainCount.Add(num.ToString()[i].ToString());
-			numSacle.Add(_numScale);
+			scaleList.Add(_numScale);
 			edgeList.Add(edge);
 		}
 		
 		//转换
 		string[] chainString= new string[chainCount.Count];
-		float[] scaleArray= new float[numSacle.Count];
+		float[] scaleArray= new float[scaleList.Count];
 		float[] edgeArray= new float[edgeList.Count];
 		chainCount.CopyTo(chainString);
-		numSacle.CopyTo(scaleArray);
+		scaleList.CopyTo(scaleArray);
 		edgeList.CopyTo(edgeArray);
 		
 		/*计算连击显示位置，并记录，这样前面的连击显示动画可以继续完成，然而新的连击显示已经创建，
@@ -152,23 +152,23 @@ public class hitChainListener : MonoBehaviour {
 		
 		//转化连击次数为字符串数组
 		List<string> chainCount= new List<string>();
-		List<float> numSacle= new List<float>();
+		List<float> scaleList= new List<float>();
 		
 		List<float> edgeList= new List<float>();
 		//chain 为连击次数，连击次数长度为每个连击数字显示的源数量
 		
 		for(int i= 0; i< num.ToString().Length; ++i){
 			chainCount.Add(num.ToString()[i].ToString());
-			numSacle.Add(_numScale);
+			scaleList.Add(_numScale);
 			edgeList.Add(edge);
 		}
 		
 		//转换
 		string[] chainString= new string[chainCount.Count];
-		float[] scaleArray= new float[numSacle.Count];
+		float[] scaleArray= new float[scaleList.Count];
 		float[] edgeArray= new float[edgeList.Count];
 		chainCount.CopyTo(chainString);
-		numSacle.CopyTo(scaleArray);
+		scaleList.CopyTo(scaleArray);
 		edgeList.CopyTo(edgeArray);
 		
 		/*计算连击显示位置，并记录，这样前面的连击显示动画可以继续完成，然而新的连击显示已经创建，
@@ -190,22 +190,22 @@ public class hitChainListener : MonoBehaviour {
 		
 		//转化连击次数为字符串数组
 		List<string> chainCount= new List<string>();
-		List<float> numSacle= new List<float>();
+		List<float> scaleList= new List<float>();
 		List<float> edgeList= new List<float>();
 		//chain 为连击次数，连击次数长度为每个连击数字显示的源数量
 		
 		for(int i= 0; i< num.ToString().Length; ++i){
 			chainCount.Add(num.ToString()[i].ToString());
-			numSacle.Add(_numScale);
+			scaleList.Add(_numScale);
 			edgeList.Add(edge);
 		}
 		
 		//转换
 		string[] chainString= new string[chainCount.Count];
-		float[] scaleArray= new float[numSacle.Count];
+		float[] scaleArray= new float[scaleList.Count];
 		float[] edgeArray= new float[edgeList.Count];
 		chainCount.CopyTo(chainString);
-		numSacle.CopyTo(scaleArray);
+		scaleList.CopyTo(scaleArray);
 		edgeList.CopyTo(edgeArray);
 		
 		/*计算连击显示位置，并记录，这样前面的连击显示动画可以继续完成，然而新的连击显示已经创建，

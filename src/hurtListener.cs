@@ -76,7 +76,7 @@ public class hurtListener : MonoBehaviour {
         }
 
         // Read after tpdEvent so the value reflects the damage just taken.
-        int missingLife = CharacterLifeListener.instance.Life;
+        int lifeLeft = CharacterLifeListener.instance.Life;
 
         if (Application.platform == RuntimePlatform.IPhonePlayer
             || Application.platform == RuntimePlatform.Android) {
@@ -85,7 +85,7 @@ public class hurtListener : MonoBehaviour {
 
         // Zero lives means game over; any other value only plays the collision animation, and only
         // when a PlaneListener exists.
-        if (missingLife != 0) {
+        if (lifeLeft != 0) {
             if(PlaneListener.instance) {
                 PlayerAnimation pAnim = pcHelper.GetComponent<PlayerAnimation>();
                 pAnim.driveCollision();

@@ -29,7 +29,7 @@ public class BarrelListener : hurtListener
     protected bool invincible;
     protected bool hasTriggered;
     protected static HangingPlatformListener tappingPlat = null;
-    protected RaycastHit ky;
+    protected RaycastHit rayHit;
     protected bool exitJumpCalling;
     protected new void Start()
     {
@@ -163,8 +163,8 @@ public class BarrelListener : hurtListener
             }
             Ray ray = new Ray(pcHelper.collider.bounds.center,Vector3.down);
             Ray roadRay = new Ray(pcHelper.collider.bounds.center + (pcHelper.maxForwardSpeed*pcHelper.transform.forward), Vector3.down);
-            bool belowFlag = list[i].safeBox.Raycast(ray, out ky, float.PositiveInfinity);
-            bool roadFlag=list[i].safeBox.Raycast(roadRay,out ky,float.PositiveInfinity);
+            bool belowFlag = list[i].safeBox.Raycast(ray, out rayHit, float.PositiveInfinity);
+            bool roadFlag=list[i].safeBox.Raycast(roadRay,out rayHit,float.PositiveInfinity);
             if(belowFlag||roadFlag)
             {
                 tappingPlat = list[i];

@@ -23,12 +23,12 @@ public class HangingPlatformListener : BarrelListener
 		Ray ray = new Ray (safeBox.bounds.center, Vector3.down);
 		// Retries every frame until a collider on the Protect layer lies below the safe box, so
 		// offHeight stays unset until then.
-		while(!Physics.Raycast (ray, out ky, float.PositiveInfinity, 1 << LayerMask.NameToLayer ("Protect")))
+		while(!Physics.Raycast (ray, out rayHit, float.PositiveInfinity, 1 << LayerMask.NameToLayer ("Protect")))
 		{
 			yield return null;
 		}
 
-		offHeight = safeBox.bounds.max.y - ky.point.y - ValidDatas.instance.offHeightDown;
+		offHeight = safeBox.bounds.max.y - rayHit.point.y - ValidDatas.instance.offHeightDown;
 	}
 
 	public void OnTriggerEnter (Collider other)

@@ -47,7 +47,7 @@ public class BLADE_LISTENER : AITemplate
         offHeight = pcHelper.collider.bounds.extents.y + pcHelper.jpHeight + pcHelper.moveOffHeight;
         currentPlatform = pcHelper.CurrentPlatform;
         currentIndex = pcHelper.CurrentPlatform.startIndex;
-        subDistance = (float)currentIndex * currentPlatform.pointStep;
+        subDistance = currentIndex * currentPlatform.pointStep;
         // Time to reach jumpHeight under constant gravity, t = sqrt(2h/g); e.g. h = 2, g = 10
         // gives about 0.63 s, and startSpeed = g * t is about 6.3.
         maxHeightTime = Mathf.Sqrt(2 * jumpHeight / gravity);

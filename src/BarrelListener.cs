@@ -58,8 +58,7 @@ public class BarrelListener : hurtListener
     /// </summary>
     protected void UnCollideEvent()
     {
-        bool yes = RUNNNERACHIEVEMENTS.instance.colliderInsert(collider);
-        if(yes)
+        if(RUNNNERACHIEVEMENTS.instance.colliderInsert(collider))
         {
             OnTriggerEnter(pcHelper.collider);
         }
@@ -99,8 +98,7 @@ public class BarrelListener : hurtListener
         // trigger runs again, so the runner lands on top instead of being hurt.
         if (walkStateJudge && tType == triggerType.Hurt)
         {
-            bool yes = RUNNNERACHIEVEMENTS.instance.colliderInsert(walkStateJudge);
-            if (yes)
+            if (RUNNNERACHIEVEMENTS.instance.colliderInsert(walkStateJudge))
             {
                 obstacleWalkCollider_Listener.inWalking = true;
                 pcHelper.aboveSqurrel = true;

@@ -76,8 +76,7 @@ public class Barrel_20_OffHeight_Listener : BarrelListener
 			return Quaternion.identity;
 		}
 
-		Vector3 vec1 = pcHelper.transform.right;
-		Vector3 vec = Vector3.Cross (vec1, normalDirection);
+		Vector3 vec = Vector3.Cross (pcHelper.transform.right, normalDirection);
 
 		float dot = Vector3.Dot (vec, pcHelper.transform.forward);
 		if (dot < 0) 

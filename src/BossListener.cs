@@ -118,9 +118,7 @@ public class BossListener : MonoBehaviour
 				bossEntered = true;
 				
 				// The boss is attached only after a new platform has been added to linkList.
-				int listCount = PlatformLink.linkList.Count;
-				
-				StartCoroutine (lateLayBAPrefab (listCount));
+				StartCoroutine (lateLayBAPrefab (PlatformLink.linkList.Count));
 			}
 			
 			return currentBossInfo.bossScenePlayingPlatform;

@@ -199,8 +199,7 @@ public class DragonAutoMove : AITemplate {
         // The dragon stays paused after a hit. Nothing here clears paused.
         paused = true;
 		CharacterLifeListener.instance.Trip(60);
-        int blood = CharacterLifeListener.instance.Life;
-        if (blood == 0) PlayerPowerUpListener.instance.GameOverTrigger();
+        if (CharacterLifeListener.instance.Life == 0) PlayerPowerUpListener.instance.GameOverTrigger();
 	}
 
     void OnTriggerExit(Collider other)

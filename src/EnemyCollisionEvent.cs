@@ -47,8 +47,7 @@ public class EnemyCollisionEvent : MonoBehaviour {
         {
             return;
         }
-        GameObject currentObject=BeingHitEffect.instance.effectObject;
-        BeingHitEffect.instance.PlayerAndFollow(currentObject, BodyPartTransforms.instance.FXPoint);
+        BeingHitEffect.instance.PlayerAndFollow(BeingHitEffect.instance.effectObject, BodyPartTransforms.instance.FXPoint);
         pcHelper.Attack();
         TriggerEvent();
     }

@@ -302,8 +302,7 @@ public class Boss01_AI_Listener : AITemplate
 		
 		FectchNext ();
 		
-		// Yaw is added again every step; FectchNext presumably resets the orientation along the
-		// path.
+		// Yaw is added again every step, as FectchNext resets the orientation along the path.
 		this.transform.eulerAngles += new Vector3 (0, towardsFixAngle, 0);
 		
 		if (this.npcList.Count == 0)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component, probably kept as a marker on obstacle objects.
+/// Empty component; it holds no state or behaviour of its own.
 /// </summary>
 public class obstacleJumpTrigger : MonoBehaviour {
 

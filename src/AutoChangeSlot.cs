@@ -18,8 +18,7 @@ public class AutoChangeSlot : MonoBehaviour {
 	void Update() {
 		if (triggered) return;
 		// Backs up the trigger by testing the collider overlap each frame until it has fired.
-		bool judge = RUNNNERACHIEVEMENTS.instance.colliderInsert(this.collider);
-		if (judge) OnTriggerEnter(pcHelper.collider);
+		if (RUNNNERACHIEVEMENTS.instance.colliderInsert(this.collider)) OnTriggerEnter(pcHelper.collider);
 	}
 
 	void OnTriggerEnter(Collider other) {
@@ -31,8 +30,7 @@ public class AutoChangeSlot : MonoBehaviour {
 		BarrelListener bListener = GetComponent<BarrelListener>();
 		// When the player is still inside the barrel's walk-state area, no lane change happens.
 		if (bListener && bListener.walkStateJudge) {
-			bool judge = RUNNNERACHIEVEMENTS.instance.colliderInsert(bListener.walkStateJudge);
-			if (judge) return;
+			if (RUNNNERACHIEVEMENTS.instance.colliderInsert(bListener.walkStateJudge)) return;
 		}
 
 		// Fires once until the player leaves the trigger.

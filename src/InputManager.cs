@@ -47,8 +47,7 @@ public class FingerInfo
         Vector2 dir = getDiff(touch);
         if (dir.x == 0)
             dir.x = 1;
-        float percetnt = Mathf.Abs(dir.y / dir.x);
-        return percetnt;
+        return Mathf.Abs(dir.y / dir.x);
     }
 
     /// <summary>

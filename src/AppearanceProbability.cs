@@ -5,10 +5,6 @@ public class AppearanceProbability : MonoBehaviour {
 	public DistanceValueList occurProbabilities;
 	public DistanceValueList noOccurProbabilities;
 
-	public AppearanceProbability ()
-	{
-	}
-
 	public void init()
 	{
 		occurProbabilities.init ();

@@ -25,7 +25,6 @@ public class CablePointFix : MonoBehaviour {
         GameObject standardPoint = new GameObject("FetchPoint");
         for (int a=startIndex;a<cpListener.ItemPointList.Count;a++)
         {
-            float start = 0;
             standardPoint.transform.position = cpListener.ItemPointList[a].position;
             standardPoint.transform.rotation = cpListener.ItemPointList[a].rotation;
             Ray pointRay = new Ray(standardPoint.transform.position, standardPoint.transform.up);

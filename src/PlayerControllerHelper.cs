@@ -645,7 +645,6 @@ public class PlayerControllerHelper : MonoBehaviour {
     {
         while (CurrentPlatform.startIndex < breakIndex)
             yield return null;
-        float slotValue = realHorMove;
         float targetAngle = 330 * (right ? -1 : 1);
         while (targetTransform)
         {

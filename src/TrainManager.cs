@@ -87,7 +87,6 @@ public class TrainManager : MonoBehaviour
     {
         // A short delay before reviving and restarting.
         yield return new WaitForSeconds(0.5f);
-        TrainStateManager tsManager = TrainStateManager.instance;
         GameManager.instance.gameRelive(true);
         InputController.instance.startGame();
         if (targetObject)

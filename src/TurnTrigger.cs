@@ -277,14 +277,14 @@ public class TurnTrigger : MonoBehaviour {
 		if(tp.Raycast(ray, out detailDistance) == false)
 			return ;
 		// 第一个转角
-		Quaternion z = pLink.walkGuidarPoints[straightEndIndex].rotation;
+		Quaternion pointRotation = pLink.walkGuidarPoints[straightEndIndex].rotation;
 		// With pointStep 0.5 and detailDistance 2, this adds points at 0.5, 1.0 and 1.5.
 		for(float i = pLink.pointStep; i < detailDistance; i += pLink.pointStep)
 		{
 			Vector3 position = pLink.walkGuidarPoints[straightEndIndex].position + pLink.walkGuidarPoints[straightEndIndex].up * i;
 			GameObject go = new GameObject("Turner" + i.ToString());
 			go.transform.position = position;
-			go.transform.rotation = z;
+			go.transform.rotation = pointRotation;
 			go.transform.parent = transform;
 			pLink.walkGuidarPoints.Add(go.transform);
 		}
@@ -298,13 +298,13 @@ public class TurnTrigger : MonoBehaviour {
 		if(tp.Raycast(ray, out detailDistance) == false)
 			return ;
 		// 第二个转角
-		z = turnList[0].rotation;
+		pointRotation = turnList[0].rotation;
 		for(float i = pLink.pointStep; i < detailDistance; i += pLink.pointStep)
 		{
 			Vector3 position = pLink.walkGuidarPoints[straightEndIndex].position + turnList[0].up * i ;
 			GameObject go = new GameObject("Turner" + i.ToString());
 			go.transform.position = position;
-			go.transform.rotation = z;
+			go.transform.rotation = pointRotation;
 			go.transform.parent = transform;
 			pLink.walkGuidarPoints.Add(go.transform);
 		}

@@ -336,9 +336,9 @@ public class PlatformLink : MonoBehaviour {
 				//如果已经是终点就返回
 				return null;
 			}
-			float a = Vector3.Distance(nextPoint.position,sourceTransform.position);
-			if( fix > a ){
-				fix -= a;
+			float segmentLength = Vector3.Distance(nextPoint.position,sourceTransform.position);
+			if( fix > segmentLength ){
+				fix -= segmentLength;
 				offValue = fix;
 			}
 			else{

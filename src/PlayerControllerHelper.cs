@@ -336,13 +336,13 @@ public class PlayerControllerHelper : MonoBehaviour {
 
         normalLeft.y = 0;
         normalRight.y = 0;
-        Vector3 MLUV = Vector3.Cross(Vector3.up, normalLeft);
-        MLUV = Vector3.Dot(transform.forward, MLUV) > 0 ? MLUV : -MLUV;
+        Vector3 leftTangent = Vector3.Cross(Vector3.up, normalLeft);
+        leftTangent = Vector3.Dot(transform.forward, leftTangent) > 0 ? leftTangent : -leftTangent;
 
-        Vector3 MLTV = Vector3.Cross(Vector3.up, normalRight);
-        MLTV = Vector3.Dot(transform.forward, MLTV) > 0 ? MLTV : -MLTV;
+        Vector3 rightTangent = Vector3.Cross(Vector3.up, normalRight);
+        rightTangent = Vector3.Dot(transform.forward, rightTangent) > 0 ? rightTangent : -rightTangent;
 
-        rotation = Quaternion.LookRotation((MLUV + MLTV) / 2);
+        rotation = Quaternion.LookRotation((leftTangent + rightTangent) / 2);
     }
 
     public void FixSpeed()
@@ -868,13 +868,13 @@ public class PlayerControllerHelper : MonoBehaviour {
     {
         // Flattens the heading onto the horizontal plane, then faces it in the same direction as
         // the current forward.
-        Vector3 tmpRigheVec = Vector3.Cross(Vector3.up, transform.right);
-        if (Vector3.Dot(tmpRigheVec, transform.forward) < 0)
+        Vector3 flatForward = Vector3.Cross(Vector3.up, transform.right);
+        if (Vector3.Dot(flatForward, transform.forward) < 0)
         {
-            tmpRigheVec *= -1;
+            flatForward *= -1;
         }
 
-        Quaternion targetRotation = Quaternion.LookRotation(tmpRigheVec, Vector3.up);
+        Quaternion targetRotation = Quaternion.LookRotation(flatForward, Vector3.up);
         rotation = Quaternion.Lerp(rotation, targetRotation, 0.15f);
         position = position + transform.forward * forwardSpeed;
     }

@@ -123,10 +123,10 @@ public class PlaneListener : MonoBehaviour {
 		if(!Application.isPlaying) {
 			bpTransforms = FindObjectOfType<BodyPartTransforms>();
 		}
-		Transform ppT = pcHelper.transform;
+		Transform playerTransform = pcHelper.transform;
 		// Offset from hips to controller root, so the hips land on chPoint rather than the root.
-		Vector3 diff2hips = ppT.position - bpTransforms.Hips.position;
-		ppT.position = chPoint.position + diff2hips;
+		Vector3 diff2hips = playerTransform.position - bpTransforms.Hips.position;
+		playerTransform.position = chPoint.position + diff2hips;
 		refferObj = new GameObject("refferObj");
 		refferObj.transform.position = transform.position;
 		refferObj.transform.rotation = transform.rotation;
@@ -135,7 +135,7 @@ public class PlaneListener : MonoBehaviour {
 			upDownRefferObj.transform.rotation = refferObj.transform.rotation;
 		}
 		// Parenting to the controller makes the vehicle follow the runner's forward motion.
-		refferObj.transform.parent = ppT;
+		refferObj.transform.parent = playerTransform;
 		preUpDownLocalPosition = refferObj.transform.localPosition;
 		animation.clip = startClip;
 		animation.Play ();

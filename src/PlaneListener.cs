@@ -18,7 +18,7 @@ public class PlaneListener : MonoBehaviour {
 	GameObject upDownRefferObj;
 	bool isLeaving = false;
 	BodyPartTransforms bpTransforms;
-	Vector3 preLoacalPosition;
+	Vector3 preLocalPosition;
 	Vector3 preUpDownLocalPosition;
 
 	/// <summary>
@@ -56,7 +56,7 @@ public class PlaneListener : MonoBehaviour {
 		pcHelper.maxForwardSpeed = pcHelper.maxSpeed;
 		// Puts the hips back at the local position saved on boarding, since riding drives them
 		// from hipsRefferObj.
-		bpTransforms.Hips.localPosition = preLoacalPosition;
+		bpTransforms.Hips.localPosition = preLocalPosition;
 		StartCoroutine (jumpOverWait ());
 		AudioManager.instance.loopClipFadeout (planeClip, getOffDuration);
 		MBoxTriggerListener.EndWaveSound ();
@@ -139,7 +139,7 @@ public class PlaneListener : MonoBehaviour {
 		preUpDownLocalPosition = refferObj.transform.localPosition;
 		animation.clip = startClip;
 		animation.Play ();
-		preLoacalPosition = bpTransforms.Hips.localPosition;
+		preLocalPosition = bpTransforms.Hips.localPosition;
 		hipsRefferObj = new GameObject ("hipsRefferObj");
 		hipsRefferObj.transform.position = bpTransforms.Hips.position;
 		hipsRefferObj.transform.rotation = bpTransforms.Hips.rotation;

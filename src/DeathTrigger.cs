@@ -31,11 +31,11 @@ public class DeathTrigger : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		var player = PlayerController.instance.transform;
-		var chack = player.position;
+		var checkPosition = player.position;
 		// Tests the player's horizontal position against the box at the box's centre height.
-		chack.y = collider.bounds.center.y;
+		checkPosition.y = collider.bounds.center.y;
 		
-		if (!player || !collider.bounds.Contains(chack)) return;
+		if (!player || !collider.bounds.Contains(checkPosition)) return;
 		
 		if ( player.position.y <  collider.bounds.min.y)
 		{
@@ -45,9 +45,9 @@ public class DeathTrigger : MonoBehaviour {
 	
 	public void Relive()
 	{
-		var chackpoint = transform.Find("RELIVEPOINT");
-		if (!chackpoint) return;
-		var pos = chackpoint.position + PlayerController.instance.transform.forward * 2f ;
+		var checkpoint = transform.Find("RELIVEPOINT");
+		if (!checkpoint) return;
+		var pos = checkpoint.position + PlayerController.instance.transform.forward * 2f ;
 		PlayerController.instance.transform.position = pos;
 	}
 }
